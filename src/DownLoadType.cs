@@ -1,0 +1,13 @@
+/// <summary>
+/// Starts at 1.
+/// </summary>
+public enum DownLoadType
+{
+	IMAGE = 1,
+	BINARY,
+	TXT,
+	BUNDLE,
+	AUDIO,
+	FONT,
+	GZIP
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The only value is 5.
+/// </summary>
+public enum ItemClassConstants
+{
+	MATERIAL = 5
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Starts at 0.
+/// </summary>
+public enum ItemConstants
+{
+	HOT,
+	RESOURCE,
+	WAR,
+	BUFF,
+	OTHER
+}

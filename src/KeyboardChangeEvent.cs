@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the new keyboard height.
+/// </summary>
+public delegate void KeyboardChangeEvent(float keyboardHeight);

@@ -1,0 +1,9 @@
+/// <summary>
+/// Starts at 1.
+/// </summary>
+public enum LoginChestType
+{
+	bronze = 1,
+	silver,
+	gold
+}

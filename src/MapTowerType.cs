@@ -1,0 +1,8 @@
+/// <summary>
+/// Starts at 0.
+/// </summary>
+public enum MapTowerType
+{
+	MINE,
+	ALLIES
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// Starts at 1; rally values follow in order.
+/// </summary>
+public enum MarchSubType
+{
+	ATTACK = 1,
+	BACK,
+	REINFORCE,
+	RESOURCEHELP,
+	SPY,
+	GATHER,
+	RESIDE,
+	RALLY_STARTUP,
+	RALLY_JOIN,
+	RALLY_ATTACK_MASTER,
+	REINFORCE_RESIDE,
+	RALLY_RESIDE,
+	RALLY_ATTACK_SLAVE,
+	RALLY_ATTACK_DONE,
+	BUILD_FOG_TOWER
+}
