@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using SELSAVIO.MVC;
 using System.Text;
-using GK.I18N;
+using SELSAVIO.I18N;
 using System.Linq;
 
 /// <summary>

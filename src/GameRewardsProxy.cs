@@ -5,7 +5,6 @@ using GKClient;
 using GKServer;
 using GKView;
 using UnityEngine;
-using BestHTTP.JSON;
 
 public class GameRewardsProxy : Proxy
 {

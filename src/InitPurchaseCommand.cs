@@ -1,5 +1,4 @@
 using SELSAVIO.MVC;
-using Http;
 
 /// <summary>
 /// Last step of the startup chain: starts in-app purchasing, then tears down the startup proxy and

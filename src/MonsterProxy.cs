@@ -1,7 +1,6 @@
 using SELSAVIO.AssetBundles;
 using System;
 using System.Collections.Generic;
-using Multimedia;
 using UnityEngine;
 using System.Collections;
 using System.Linq;

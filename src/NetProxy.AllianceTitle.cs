@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GK.Net;
-using GK.I18N;
+using SELSAVIO.I18N;
 using GKServer;
 
 public partial class NetProxy

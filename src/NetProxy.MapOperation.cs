@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GK.Net;
 using SELSAVIO.MVC;
-using GK.I18N;
+using SELSAVIO.I18N;
 using GKServer;
 using GKView;
 using GKClient;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using GK.Net;
 using SELSAVIO.MVC;
-using GK.I18N;
+using SELSAVIO.I18N;
 using GKServer;
 using GKClient;
 

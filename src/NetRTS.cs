@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using SELSAVIO;
-using SELSAVIO.Audio;
-using SELSAVIO.ExportToLua;
-using SELSAVIO.Graphics;
 using SELSAVIO.I18N;
 using SELSAVIO.MVC;
-using UnityEngine.UI;
 using SELSAVIO.Net;
 using GKServer;
-using SELSAVIO.GameTutorial;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using SELSAVIO.MVC;
 using System.Collections.Generic;
-using Http;
 using SELSAVIO.Net;
 using GKServer;
 

@@ -1,5 +1,4 @@
 using SELSAVIO.MVC;
-using Http;
 using SELSAVIO.I18N;
 
 public class SDKCommand : SimpleCommand

@@ -4,10 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SELSAVIO.I18N;
-using SELSAVIO.Core;
 using SELSAVIO.MVC;
 using SELSAVIO.Net;
-using SELSAVIO.Performance;
 
 // Main content windows
 [Register(typeof(SmallGameMediator))]

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using SELSAVIO.Net;
-using SELSAVIO.Scene;
 using GKClient;
 using GKServer;
 using SELSAVIO.MVC;

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using SELSAVIO.MVC;
+
+/// <summary>
+/// The host: builds the Loading and Main scenes' objects, loads Loading and runs frames until the
+/// start-up chain has ended and the main scene's requests are answered (exit 0), or a loading
+/// alert reports a failure (exit 1).
+/// </summary>
+public static class Program
+{
+	/// <summary>Stands in for the loading screen and the alert window, engine assets: prints the progress, keeps the first alert.</summary>
+	private class LoadingScreen : Mediator
+	{
+		public string alert;
+
+		public LoadingScreen() : base("LoadingScreen") {}
+
+		public override IDictionary<string, Action<INotification>> ListNotificationInterests()
+		{
+			return new Dictionary<string, Action<INotification>> {
+				{ LoadingNotication.NAME, delegate(INotification n) {
+					LoadingNotication l = (LoadingNotication)n;
+					Console.WriteLine("loading " + l.percent + "% " + l.step);
+				} },
+				{ NetErrorNotication.NAME, delegate(INotification n) { Show(((NetErrorNotication)n).alertInfo); } },
+				{ ShowFrameNotication.NAME, delegate(INotification n) { Show(((ShowFrameNotication)n).data as AlertInfo); } },
+			};
+		}
+
+		private void Show(AlertInfo info)
+		{
+			if (info != null && alert == null) {
+				alert = info.title + ": " + info.desc;
+			}
+		}
+	}
+
+	public static int Main()
+	{
+		EngineHost.RegisterScene("Loading", delegate() {
+			new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
+			new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
+			new GameObject("StartUp").AddComponent<StartUp>();
+		});
+		EngineHost.RegisterScene("Main", BuildMain);
+		LoadingScreen screen = new LoadingScreen();
+		Facade.Instance.RegisterMediator(screen);
+
+		SceneManager.LoadScene("Loading");
+		bool started = false;
+		bool done = EngineHost.RunUntil(delegate() {
+			bool loading = Facade.Instance.HasProxy(StartUpProxy.NAME);
+			started |= loading;
+			return screen.alert != null || (started && !loading && MainGame.Instance != null
+				&& MapMerchantProxy.Instance != null && MapMerchantProxy.Instance.merchant != null);
+		}, 300f);
+		if (screen.alert != null || !done) {
+			Console.Error.WriteLine("start failed: " + (screen.alert ?? "timed out"));
+			GKNet.Instance.CloseAll();
+			return 1;
+		}
+		// The last by-name step (the city's) runs just after the last request.
+		EngineHost.RunUntil(delegate() { return false; }, 1f);
+		Console.WriteLine("started: main scene loaded, post-load requests answered");
+		GKNet.Instance.CloseAll();
+		return 0;
+	}
+
+	/// <summary>The Main scene: MainGame with its city, map (hidden) and chrome.</summary>
+	private static void BuildMain()
+	{
+		GameObject root = new GameObject("MainGame");
+		MainGame game = root.AddComponent<MainGame>();
+		game.city = Child(root, "City").AddComponent<MainGameCity>();
+		game.map = Child(root, "Map").AddComponent<MainGameMap>();
+		game.map.gameObject.SetActive(false);
+		GameObject chrome = Child(root, "Chrome");
+		game.chrome = chrome.AddComponent<MainGameChrome>();
+		game.chrome.avatar = Child(chrome, "Avatar").AddComponent<MainGameChromeAvatar>();
+		game.chrome.avatar.avatarIco = Child(game.chrome.avatar.gameObject, "AvatarIco").AddComponent<UITexture>();
+		game.chrome.resource = Child(chrome, "Resource").AddComponent<MainGameChromeResource>();
+		game.chrome.resource.lblPower = Child(game.chrome.resource.gameObject, "LblPower").AddComponent<UILabel>();
+		game.chrome.sceneSwitch = Child(chrome, "SceneSwitch").AddComponent<MainGameChromeSceneSwitch>();
+		game.chrome.sceneSwitch.btnGpsList = Child(game.chrome.sceneSwitch.gameObject, "BtnGpsList").AddComponent<UIButton>();
+		game.chrome.bottomRight = Child(chrome, "BottomRight");
+		Child(game.chrome.bottomRight, "Store");
+	}
+
+	private static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+}

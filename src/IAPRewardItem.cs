@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// A gift row of a pack: the item's icon and count ({itemId, count}); odd rows are striped.
+/// </summary>
+public class IAPRewardItem : ViewListItem
+{
+	public UITexture icon;
+	public UILabel countLabel;
+	public GameObject stripe;
+
+	public void setItem(int[] reward, int index)
+	{
+		Data = reward;
+		countLabel.text = "x" + reward[1].FormatWithComma();
+		stripe.SetActive(index % 2 == 1);
+		icon.mainTexture = null;
+		string iconName = ItemProxy.Instance.getItemIconName(reward[0]);
+		if (!string.IsNullOrEmpty(iconName))
+		{
+			ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(iconName), (Texture2D texture) => {
+				if (this != null) icon.mainTexture = texture;
+			});
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace SELSAVIO.MVC
+{
+	/// <summary>Holds a piece of the game's data under a name (by default its class name).</summary>
+	public class Proxy : Notifier
+	{
+		protected string m_proxyName;
+
+		public Proxy() : this(null) { }
+
+		public Proxy(string proxyName)
+		{
+			m_proxyName = proxyName ?? GetType().Name;
+		}
+
+		public string ProxyName {
+			get { return m_proxyName; }
+		}
+
+		public virtual void OnRegister() { }
+
+		public virtual void OnRemove() { }
+	}
+}
