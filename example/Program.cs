@@ -6,8 +6,8 @@ using SELSAVIO.MVC;
 
 /// <summary>
 /// The host: builds the Loading and Main scenes' objects, loads Loading and runs frames until the
-/// start-up chain has ended and the main scene's requests are answered (exit 0), or a loading
-/// alert reports a failure (exit 1).
+/// start-up chain has ended and the main scene's requests are answered (exit 0), or an alert
+/// reports a failure (exit 1).
 /// </summary>
 public static class Program
 {
@@ -33,7 +33,7 @@ public static class Program
 		private void Show(AlertInfo info)
 		{
 			if (info != null && alert == null) {
-				alert = info.title + ": " + info.desc;
+				alert = (info.title + " " + info.desc).Trim();
 			}
 		}
 	}
@@ -51,12 +51,13 @@ public static class Program
 
 		SceneManager.LoadScene("Loading");
 		bool started = false;
+		// Replies come in order, so the city merchant's (the last post-load request) means all are in.
 		bool done = EngineHost.RunUntil(delegate() {
 			bool loading = Facade.Instance.HasProxy(StartUpProxy.NAME);
 			started |= loading;
 			return screen.alert != null || (started && !loading && MainGame.Instance != null
 				&& MapMerchantProxy.Instance != null && MapMerchantProxy.Instance.merchant != null);
-		}, 300f);
+		}, 120f);
 		if (screen.alert != null || !done) {
 			Console.Error.WriteLine("start failed: " + (screen.alert ?? "timed out"));
 			GKNet.Instance.CloseAll();

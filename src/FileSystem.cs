@@ -9,11 +9,11 @@ public static class FileSystem
 {
 	public static string sub_root_gds = "gds";
 
-	public static string CacheRoot {
+	private static string CacheRoot {
 		get { return Path.Combine(Application.persistentDataPath, "cache"); }
 	}
 
-	public static string CachePath(string path)
+	private static string CachePath(string path)
 	{
 		return Path.Combine(CacheRoot, path);
 	}

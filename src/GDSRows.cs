@@ -1,25 +1,25 @@
 // Rows of the game data tables (src/Resources/gds/*.csv); CSVMap fills each public field from the column of the same name.
 
-public class BuildingGDS { public int ID; public string TYPE; public string NAME; }
-public class BuildingLevelGDS { public int ID; public int LEVEL; public int TIME; public int POWER; }
+public class BuildingGDS { public int ID; public string TYPE; }
+public class BuildingLevelGDS { public int ID; public int LEVEL; }
 public class UnitsGDS { public int ID; }
 public class LocalizationGDS { public string S_KEY; public string S_CONTENT; }
 public class StoreGDS { public int ID; public int ITEM_ID; public int TAB; public int ORDER; public int STORE_PRICE; public int HOT_NUM; }
-public class ItemGDS { public int ID; public string NAME; public string DESC; public string ICON; public int TYPE; public int QUALITY; public int VALUE; }
+public class ItemGDS { public int ID; public string ICON; }
 public class ScoutCostGDS { public int ID; }
-public class BuffGDS { public int ID; public string NAME; public int SUB_TYPE; public int VALUE; }
-public class ResourcesGDS { public int ID; public string NAME; }
-public class ResourcesLevelGDS { public int ID; public int RESOURCE_TYPE; public int LEVEL; public int MONSTER_ID; public int AMOUNT; }
+public class BuffGDS { public int ID; }
+public class ResourcesGDS { public int ID; }
+public class ResourcesLevelGDS { public int ID; public int RESOURCE_TYPE; public int LEVEL; public int MONSTER_ID; }
 public class HeroGDS { public int ID; }
-public class MonsterGDS { public int ID; public string NAME; public string DESC; public int TYPE; public int LEVEL; public int AVATAR; }
-public class SkillGDS { public int ID; public string NAME; public int TYPE; }
+public class MonsterGDS { public int ID; public string NAME; public string DESC; public int TYPE; }
+public class SkillGDS { public int ID; public int TYPE; }
 public class SkillLevelGDS {
 	public int ID; public int LEVEL; public int MAX_LEVEL; public string NAME; public string DESC; public string ICON;
 	public int REQ_SKILL_1; public int REQ_SKILL_1_LV; public int REQ_SKILL_2; public int REQ_SKILL_2_LV;
 	public int PROPERTY; public int VALUE;
 }
-public class ResearchGDS { public int ID; public string NAME; }
-public class ResearchLevelGDS { public int ID; public int LEVEL; public int TIME; }
+public class ResearchGDS { public int ID; }
+public class ResearchLevelGDS { public int ID; public int LEVEL; }
 public class TimeResGoldGDS { public int ID; }
 public class HeroAttackStreakGDS { public int ATTACK_STREAK_LEVEL; public int ATTACK_BONUS_RATE; }
 public class WishingTreeGDS { public int ID; }
@@ -40,7 +40,7 @@ public class IapRandomGDS { public int iap_id; public string iap_name; public in
 public class ChestGDS { public int ID; }
 public class KingChestGDS { public int ID; }
 public class MonsterGameGDS { public int ID; public string NAME; public int HP; public int CONSUME; }
-public class TitleGDS { public int ID; public string NAME; }
+public class TitleGDS { public int ID; }
 public class AllianceBuildingGDS { public int ID; }
 public class AllianceFlagCost { public int ID; }
 public class AllianceResearchLevelGDS { public int ID; }

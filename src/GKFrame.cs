@@ -86,7 +86,7 @@ public class GKFrame : MonoBehaviour
 			Type type = ContentType(contentId);
 			if (type == null)
 			{
-				Debug.LogError("No content with id " + contentId);
+				Debug.LogWarning("No content with id " + contentId);
 				return null;
 			}
 			go = new GameObject(contentId);

@@ -21,12 +21,10 @@ public class GKPlatform
 		get { return m_platform; }
 	}
 
-	/// <summary>OASISPlatformCaller is the only platform the game ships; registering again keeps it.</summary>
+	/// <summary>OASISPlatformCaller is the only platform the game ships; each start (a restart too) signs in afresh.</summary>
 	public void RegisterPlatform()
 	{
-		if (m_platform == null) {
-			m_platform = new OASISPlatformCaller();
-		}
+		m_platform = new OASISPlatformCaller();
 	}
 
 	public void Login() { m_platform.ILoginPlatForm(); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A gift row of a pack: the item's icon and count ({itemId, count}); odd rows are striped.
+/// A gift row of a pack: the item's icon and count ({type, id, count}); odd rows are striped.
 /// </summary>
 public class IAPRewardItem : ViewListItem
 {
@@ -12,10 +12,10 @@ public class IAPRewardItem : ViewListItem
 	public void setItem(int[] reward, int index)
 	{
 		Data = reward;
-		countLabel.text = "x" + reward[1].FormatWithComma();
+		countLabel.text = "x" + reward[2].FormatWithComma();
 		stripe.SetActive(index % 2 == 1);
 		icon.mainTexture = null;
-		string iconName = ItemProxy.Instance.getItemIconName(reward[0]);
+		string iconName = ItemProxy.Instance.getItemIconName(reward[1]);
 		if (!string.IsNullOrEmpty(iconName))
 		{
 			ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(iconName), (Texture2D texture) => {

@@ -38,8 +38,10 @@ public class MainGame : MonoBehaviour
 		Instance = this;
 	}
 
+	/// <summary>The game is entered: from now on errors show the game's alerts, not the loading screen's.</summary>
 	void Start()
 	{
+		Settings.InitDone = true;
 		Facade.Instance.SendNotification(new DefaultNotication("main_scene_loaded"));
 	}
 

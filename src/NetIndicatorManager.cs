@@ -55,8 +55,9 @@ public class NetIndicatorManager
 
 	public void Clear()
 	{
-		foreach (NetIndicatorVO vo in new List<NetIndicatorVO>(showing.Values)) Toggle(vo, false);
+		List<NetIndicatorVO> shown = new List<NetIndicatorVO>(showing.Values);
 		showing.Clear();
+		foreach (NetIndicatorVO vo in shown) Toggle(vo, false);
 		foreach (GameObject indicator in custom.Values) if (indicator != null) indicator.SetActive(false);
 		custom.Clear();
 	}

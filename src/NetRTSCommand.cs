@@ -15,17 +15,15 @@ public class NetRTSCommand : SimpleCommand
 		if (notification.Name != NetErrorNotication.NAME)
 		{
 			// Maintenance and ban end the session; a reason sent along replaces the default key.
-			string reason = noti != null && noti.data is string ? (string)noti.data : notification.Name;
+			string reason = noti != null && noti.data is string ? (string)noti.data : "alert." + notification.Name;
 			NetRTS.HandleLoadingSvrCode(0, reason);
 			return;
 		}
-		if (noti == null)
+		// A loading alert (alertInfo) is for the loading screen, which listens to this name itself.
+		if (noti == null || noti.alertInfo != null)
 			return;
-		AlertInfo info = noti.alertInfo;
 		Error error = noti.data as Error;
-		if (info != null)
-			GKAlert.Show(info.desc, info.title, info.level, info.flag, info.confirmLabel, info.confirmCallback, info.cancelCallback, info.cancelLabel, info.alignment);
-		else if (error != null && Settings.InitDone)
+		if (error != null && Settings.InitDone)
 			NetRTS.HandleSvrCode(error.error_no, error.error_msg);
 		else if (error != null)
 			NetRTS.HandleLoadingSvrCode(error.error_no, error.error_msg);

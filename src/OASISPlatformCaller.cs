@@ -285,7 +285,7 @@ public class OASISPlatformCaller : IPlatForm
 
 	public override void IChangeLanguage(int lang)
 	{
-		OASISPlatformCaller.OasisSetLanguage(lang);
+		OASISPlatformCaller.OasisSetLanguage(getOASISLang(lang));
 	}
 
 	/// <summary>

@@ -105,23 +105,21 @@ public class PlayerProxy : Proxy
 		return false;
 	}
 
-	public string getHeroAvatarName(int avatar)
-	{
-		return "hero_avatar_" + avatar;
-	}
-
 	/// <summary>
-	/// Loads the avatar's portrait into the texture, showing the indicator meanwhile. Only the last
-	/// request of a tag is applied.
+	/// Loads the avatar's portrait into the texture, showing the indicator meanwhile; a missing
+	/// bundle falls back to the local copy. Only the last request of a tag is applied.
 	/// </summary>
 	public void loadHeroAvatar(int avatar, Object owner, GameObject indicator, UITexture texture, Action callback, string tag)
 	{
 		_avatarLoads[tag] = avatar;
 		if (indicator != null)
 			indicator.SetActive(true);
-		Bundles.Instance.LoadAsset(owner, getHeroAvatarName(avatar), typeof(Texture2D), delegate(Object receive) {
+		string name = "hero_avatar_" + avatar;
+		Bundles.Instance.LoadAsset(owner, name, typeof(Texture2D), delegate(Object receive) {
 			if (_avatarLoads[tag] != avatar)
 				return;
+			if (receive == null)
+				receive = Resources.Load<Texture2D>("Textures/localbundle/" + name);
 			if (indicator != null)
 				indicator.SetActive(false);
 			if (texture != null)

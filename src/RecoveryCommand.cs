@@ -2,7 +2,7 @@ using SELSAVIO.MVC;
 
 /// <summary>
 /// "restart_game" starts the game over from the loading scene; "reconnect_game" opens the game
-/// server's socket again and, once it is back, restarts the screen indicator.
+/// server's socket again, with its push and reconnect handlers, as at start.
 /// </summary>
 public class RecoveryCommand : SimpleCommand
 {
@@ -13,8 +13,7 @@ public class RecoveryCommand : SimpleCommand
 			NetRTS.RestartGame();
 			return;
 		}
-		NetProxy.Instance.ReconnectGameServer(delegate() {
-			SocketProxy.Instance.ReStartScreenIndicator();
+		NetRTS.ActiveSocket(delegate() {
 			NetIndicatorManager.Instance.Clear();
 		});
 	}

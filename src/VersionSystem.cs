@@ -94,7 +94,7 @@ public class VersionSystem
 	}
 
 	/// <summary>Marks for download each table whose version in the server list is newer than ours.</summary>
-	public void MarkDownloads(string serverList, string baseUrl)
+	private void MarkDownloads(string serverList, string baseUrl)
 	{
 		CSVMap csv = new CSVMap();
 		csv.defineColumns(typeof(GDSAttr));

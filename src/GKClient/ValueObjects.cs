@@ -108,9 +108,6 @@ namespace GKClient
 	public class MessageSummaryVO
 	{
 		public long id;
-		public int type;
-		public string title;
-		public int time;
 		public bool read;
 	}
 
@@ -150,10 +147,6 @@ namespace GKClient
 		{
 			this.id = id;
 			this.count = count;
-		}
-
-		public ItemGDS gds {
-			get { return GDSManager.Instance.GetItemGDS(id); }
 		}
 	}
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GKClient;
 
-/// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
 namespace GKServer
 {
 	// shared parts

@@ -75,6 +75,9 @@ namespace GameServer
 			apis[13120] = d => new { techs = new Dictionary<string, int> { { "101", 1 } } };
 			apis[13151] = d => new { mission_list = new[] { new { mission_id = 1, status = 0, progress = 0 } } };
 			apis[16090] = d => new { refresh = Now + 3600, list = new[] { new { mission_id = 301, status = 0, progress = 0 } }, gds_list = new[] { 301, 302 } };
+			// post-load requests of the main scene (MainGame) and the throne
+			for (int api = 16100; api <= 16112; api++) apis[api] = d => new { result = 1 };
+			apis[16200] = d => new { status = 1, king_id = 0, king_name = "", end_time = Now + 86400 };
 			apis[12010] = ChangeName;
 			apis[18001] = Payment;
 			apis[18002] = d => new { iap_list = Packs };
@@ -111,6 +114,8 @@ namespace GameServer
 			apis[14020] = d => { KingFlag = Int(d, "flag"); return new { result = 1 }; };
 			apis[14030] = d => new { merchant_status_in_city = new { gen_id = 7001, coc_id = 1, status = 1, start_time = Now - 60, end_time = Now + 3600 }, merchant_saled_list = Merchant };
 			apis[14031] = Exchange;
+			apis[16106] = apis[14001];
+			apis[16113] = apis[14030];
 			// alliance
 			apis[15001] = d => {
 				if (AllianceId != 0) throw new Refused(15001, "server.error.alliance.joined");

@@ -72,6 +72,12 @@ namespace GameServer
 			foreach (Client c in Clients()) _ = Send(c, json);
 		}
 
+		/// <summary>Drops every open socket (the server stays up), as a lost connection.</summary>
+		public void DropAll()
+		{
+			foreach (Client c in Clients()) _ = c.ws.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "dropped", CancellationToken.None);
+		}
+
 		public void Stop()
 		{
 			if (!http.IsListening) return;

@@ -1,7 +1,6 @@
 // Stand-in for Unity's built-in components and assets: Camera, Physics and colliders, renderers, materials, particles, Animator, textures.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -13,8 +12,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		/// <summary>Viewport rectangle (0..1).</summary>
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		/// <summary>Width / height of the pixel rectangle unless set.</summary>
@@ -52,16 +49,6 @@ namespace UnityEngine
 			Transform t = transform;
 			Vector3 o = t.position + t.rotation * Offset(pos, nearClipPlane);
 			return new Ray(o, orthographic ? t.forward : o - t.position);
-		}
-		/// <summary>pos.z is the distance in front of the camera.</summary>
-		public Vector3 ScreenToWorldPoint(Vector3 pos) { return transform.position + transform.rotation * Offset(pos, pos.z); }
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			float hh = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * l.z;
-			if (hh == 0f)
-				return new Vector3(0, 0, l.z);
-			return new Vector3((l.x / (hh * aspect) + 1f) / 2f * pixelWidth, (l.y / hh + 1f) / 2f * pixelHeight, l.z);
 		}
 	}
 
@@ -106,7 +93,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		internal virtual bool Intersect(Ray ray, out float distance) { distance = 0; return false; }
 	}
 
@@ -192,12 +178,9 @@ namespace UnityEngine
 		public Color startColor { get; set; } = Color.white;
 		public float startDelay { get; set; }
 		public float startSize { get; set; } = 1f;
-		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
 		public bool isPlaying { get; private set; }
 		public void Play(bool withChildren = true) { Set(withChildren, true); }
 		public void Stop(bool withChildren = true) { Set(withChildren, false); }
-		public void Clear(bool withChildren = true) { }
 		void Set(bool withChildren, bool on)
 		{
 			if (!withChildren)
@@ -252,14 +235,5 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		internal AssetBundle() { }
-	}
-
-	public class TextAsset : Object
-	{
-		readonly byte[] data;
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-		internal TextAsset(byte[] bytes) { data = bytes; }
-		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 }

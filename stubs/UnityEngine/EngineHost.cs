@@ -111,7 +111,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Destroys every object (OnDisable/OnDestroy run), clears posted actions, timers and coroutines, and sets time to 0.</summary>
+		/// <summary>Destroys every object (OnDisable/OnDestroy run), clears posted actions, timers, coroutines and input, restores Application's platform and reachability, and sets time to 0.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -126,6 +126,8 @@ namespace UnityEngine
 			Resources.cache.Clear();
 			Input.m_touches = new Touch[0];
 			Input.m_held = Input.m_wasHeld = false;
+			Application.platform = RuntimePlatform.Android;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Time.Clear();
 		}
 

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float unscaledTime { get { return (float)unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)unscaled; } }
-		public static float timeSinceLevelLoad { get { return (float)now; } }
 		public static int frameCount { get { return frames; } }
 		public static float timeScale { get; set; } = 1f;
 		internal static void Advance(float dt)
@@ -53,10 +52,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 
 		static void Write(LogType type, object message)
 		{
@@ -86,11 +82,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		/// <summary>Reachable by default; settable by the host to simulate a lost network (not in Unity).</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static string version { get; set; } = "1.0";
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		/// <summary>Env GK_DATA_PATH, else &lt;temp&gt;/gkgame; created if missing.</summary>
 		public static string persistentDataPath {
 			get {
@@ -101,7 +92,6 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static void Quit()
 		{
 			Action q = quitting;
@@ -115,7 +105,6 @@ namespace UnityEngine
 		static int w = 1280, h = 720;
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
-		public static float dpi { get; set; } = 160f;
 		public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
 	}
 
@@ -139,8 +128,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
 		public static Touch GetTouch(int index) { return m_touches[index]; }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition { get { return m_mouse; } }
 		/// <summary>The host sets one (left) button; other buttons are never down.</summary>
 		public static bool GetMouseButton(int button) { return button == 0 && m_held; }
@@ -180,15 +167,6 @@ namespace UnityEngine
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "InCityUI" };
 		public int value;
 		public static int NameToLayer(string layerName) { return layerName == null ? -1 : Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] ?? "" : ""; }
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames)
-				if (NameToLayer(n) >= 0)
-					m |= 1 << NameToLayer(n);
-			return m;
-		}
 		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int value) { LayerMask m; m.value = value; return m; }
 	}
@@ -198,8 +176,6 @@ namespace UnityEngine
 	{
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
-		public static Color contentColor { get; set; } = Color.white;
 		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
 	}
 }

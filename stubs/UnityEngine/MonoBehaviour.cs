@@ -50,7 +50,6 @@ namespace UnityEngine
 				if (c.owner == this)
 					c.Stop();
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

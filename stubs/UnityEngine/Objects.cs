@@ -43,14 +43,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Clone(original, null, true); }
 		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false); }
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Clone(original, null, true);
-			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
-		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
 
@@ -194,7 +186,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_go == null ? null : m_go.transform; } }
 		public override string name { get { return m_go.name; } set { m_go.name = value; } }
 		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-		public bool CompareTag(string tag) { return m_go.tag == tag; }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
@@ -255,7 +246,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string tag) { return this.tag == tag; }
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy { get { return !m_asset && !m_destroyed && ActiveChain(); } }
 		bool ActiveChain()

@@ -113,14 +113,12 @@ namespace UnityEngine.Purchasing
 		/// <summary>Set when a (test-paid) purchase goes through; null otherwise.</summary>
 		public string receipt { get; internal set; }
 		public string transactionID { get; internal set; }
-		public bool hasReceipt { get { return receipt != null; } }
 	}
 
 	public class ProductCollection
 	{
 		internal readonly List<Product> list = new List<Product>();
 		public Product WithID(string id) { return list.Find(p => p.definition.id == id); }
-		public Product WithStoreSpecificID(string id) { return list.Find(p => p.definition.storeSpecificId == id); }
 		public Product[] all { get { return list.ToArray(); } }
 	}
 

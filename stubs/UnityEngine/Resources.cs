@@ -13,7 +13,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Looks in &lt;base&gt;/Resources/ for a file named path plus any extension. A .prefab text file lists one
 	/// component type name per line and becomes a template GameObject (outside the scene, for Instantiate);
-	/// other files become a blank Texture2D, or a TextAsset. Missing gives null. Results are cached by path.
+	/// other files become a blank Texture2D when a texture is asked for. Missing gives null. Results are cached by path.
 	/// </summary>
 	public static class Resources
 	{
@@ -50,8 +50,6 @@ namespace UnityEngine
 			bool image = ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".tga" || ext == ".psd";
 			if (typeof(Texture2D).IsAssignableFrom(type) || type.IsAssignableFrom(typeof(Texture2D)) && image)
 				return new Texture2D(2, 2) { name = name };
-			if (type.IsAssignableFrom(typeof(TextAsset)))
-				return new TextAsset(File.ReadAllBytes(file)) { name = name };
 			return null;
 		}
 

@@ -1,0 +1,546 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GKClient;
+using GKServer;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ViewRuleTests : IDisposable
+	{
+		class Catch : Mediator
+		{
+			readonly string name;
+			public readonly List<INotification> got = new List<INotification>();
+			public Catch(string name) : base("tviewCatch") { this.name = name; }
+			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
+			{
+				return new Dictionary<string, Action<INotification>> { { name, got.Add } };
+			}
+		}
+
+		readonly List<string> crashes = new List<string>();
+
+		public ViewRuleTests()
+		{
+			EngineHost.Reset();
+			Facade.Instance.RemoveAllProxy();
+			Facade.Instance.RemoveAllCommand();
+			Facade.Instance.RemoveAllMediator();
+			GKNet.Instance.CloseAll();
+			NetIndicatorManager.Instance.Clear();
+			Application.logMessageReceived += OnLog;
+		}
+
+		void OnLog(string text, string stack, LogType type)
+		{
+			if (type == LogType.Exception)
+				crashes.Add(text + "\n" + stack);
+		}
+
+		// Nothing the frames ran may have thrown.
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+			EngineHost.Reset();
+			Assert.Empty(crashes);
+		}
+
+		static T Reg<T>(T proxy) where T : Proxy
+		{
+			Facade.Instance.RegisterProxy(proxy);
+			return proxy;
+		}
+
+		static GameObject Kid(Transform parent, string name, params Type[] comps)
+		{
+			GameObject go = new GameObject(name, comps);
+			go.transform.parent = parent;
+			return go;
+		}
+
+		// An inactive object carrying T, to be given its fields' children before it wakes.
+		static T Asleep<T>() where T : Component
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			return go.AddComponent<T>();
+		}
+
+		static T Wake<T>(T c) where T : Component
+		{
+			GKFrame.Build(c.gameObject, typeof(T));
+			c.gameObject.SetActive(true);
+			return c;
+		}
+
+		static void Run(float seconds)
+		{
+			EngineHost.RunUntil(() => false, seconds);
+		}
+
+		static IapVO Pack(int id, IAPTypeConstants type)
+		{
+			return new IapVO { Id = id, Name = "p" + id, IapGDS = new IapGDS { iap_id = id, iap_type = (int)type } };
+		}
+
+		// As IAPViewMediator opens the list.
+		static void Open(IAPView v, IAPViewTypeConstants type)
+		{
+			v.clearData();
+			v.initData(type);
+		}
+
+		static string[] Pages(IAPView v)
+		{
+			return v.listView.GetComponentsInChildren<IAPItem>().OrderBy(i => i.ItemIndex)
+				.Select(i => string.Join(",", ((IAPItemData)i.Data).voList.Select(p => p.Id))).ToArray();
+		}
+
+		static void AtPage(IAPView v, int page, string title)
+		{
+			Assert.Equal(page, v.listView.FocusedItemIndex);
+			Assert.Equal(title, v.lblTitle.text);
+			Assert.False(v.pagePointsParent.Find(page + "/off").gameObject.activeSelf);
+		}
+
+		[Fact]
+		// Pages hold 1 special, 2 advance (an odd one alone) or 6 other packs; one page point each, 38 apart around the
+		// template; QUEUE opens on its pack's page; an arrow move ignores clicks until it settles; reopening rebuilds.
+		public void IapViewPaging()
+		{
+			PaymentProxy pay = Reg(new PaymentProxy());
+			int q = (int)IAPIDConstants.QUEUE;
+			pay.iapList.AddRange(new[] { Pack(1, IAPTypeConstants.SPECIAL), Pack(2, IAPTypeConstants.SPECIAL),
+				Pack(3, IAPTypeConstants.ADVANCE), Pack(4, IAPTypeConstants.ADVANCE), Pack(q, IAPTypeConstants.ADVANCE) });
+			for (int i = 10; i < 17; i++)
+				pay.iapList.Add(Pack(i, IAPTypeConstants.NORMAL));
+			IAPView view = Asleep<IAPView>();
+			Transform root = view.transform;
+			view.window = new GameObject("iapview_dialog").AddComponent<GKWindow>();
+			root.parent = view.window.transform;
+			view.tempItem = Kid(root, "tempItem", typeof(IAPItem)).GetComponent<IAPItem>();
+			view.pagePointsParent = Kid(root, "points", typeof(UIPanel)).transform;
+			view.pagePointTemp = Kid(root, "point").transform;
+			view.pagePointTemp.localPosition = new Vector3(100, -300, 0);
+			Kid(view.pagePointTemp, "off");
+			Wake(view);
+			EngineHost.Frame();
+
+			view.SetJumpPage(q);
+			Open(view, IAPViewTypeConstants.ANY);
+			Assert.Equal(new[] { "1", "2", "3,4", q.ToString(), "10,11,12,13,14,15", "16" }, Pages(view));
+			Assert.Equal(6, view.pagePointsParent.childCount);
+			for (int i = 0; i < 6; i++)
+				Assert.Equal(100 + (i - 2.5f) * 38, view.pagePointsParent.Find(i.ToString()).localPosition.x, 3);
+			AtPage(view, 3, "p" + q);
+			Assert.True(view.pagePointsParent.Find("0/off").gameObject.activeSelf);
+			Assert.False(view.lblTitle.gameObject.activeSelf);
+
+			view.OnClickRightArrow();
+			Run(0.3f);
+			view.OnClickRightArrow();
+			Run(1f);
+			AtPage(view, 4, "p10");
+			Assert.True(view.pagePointsParent.Find("3/off").gameObject.activeSelf);
+
+			Open(view, IAPViewTypeConstants.GIFT);
+			Assert.Equal(new[] { "1", "2", "3,4", q.ToString() }, Pages(view));
+			Assert.Equal(4, view.pagePointsParent.childCount);
+			AtPage(view, 3, "p" + q);
+			Assert.True(view.lblTitle.gameObject.activeSelf);
+		}
+
+		// slotItems: pairs of slot_id and item_id.
+		static ApiCaveMonsterVO Cave(int mode, int freeLeft, int canClaim, params int[] slotItems)
+		{
+			ApiCaveMonsterVO vo = new ApiCaveMonsterVO { mon_type_id = 1, mon_hp = 250, attack_mode = mode, swords = 100,
+				free_left_seconds = freeLeft, can_claim = canClaim, rewards = new List<Dictionary<string, int>>() };
+			for (int i = 0; i + 1 < slotItems.Length; i += 2)
+				vo.rewards.Add(new Dictionary<string, int> { { "no", i / 2 + 1 }, { "slot_id", slotItems[i] }, { "item_id", slotItems[i + 1] }, { "item_num", 2 } });
+			return vo;
+		}
+
+		// As a server reply does: store the info, then tell the screen.
+		static void Refresh(ApiCaveMonsterVO vo)
+		{
+			SmallGameProxy.Instance.SeedMonsterInfo(vo);
+			Facade.Instance.SendNotification(new DefaultNotication("update_cave_monster_info"));
+		}
+
+		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests them.
+		static void Group(Component c, params string[] kids)
+		{
+			GameObject g = new GameObject(c.name + "_group", typeof(UISprite), typeof(UIButton));
+			g.transform.parent = c.transform.parent;
+			c.transform.parent = g.transform;
+			foreach (string k in kids)
+				Kid(g.transform, k, typeof(UISprite), typeof(BoxCollider));
+		}
+
+		static SmallGameChest[] Chests(GameObject parent, int n)
+		{
+			return Enumerable.Range(0, n).Select(i => {
+				SmallGameChest c = (SmallGameChest)GKFrame.Build(new GameObject("chest" + i), typeof(SmallGameChest));
+				c.transform.parent = parent.transform;
+				return c;
+			}).ToArray();
+		}
+
+		static SmallGame OpenSmallGame(ApiCaveMonsterVO vo)
+		{
+			GDSManager gds = Reg(new GDSManager());
+			gds.monsterGameGDS = new List<MonsterGameGDS> { new MonsterGameGDS { ID = 1, NAME = "cave", HP = 1000, CONSUME = 5 } };
+			gds.itemGDS = new Dictionary<int, ItemGDS>();
+			Reg(new SmallGameProxy());
+			Reg(new MonsterProxy());
+			Reg(new NetProxy());
+			Reg(new ItemProxy());
+			Reg(new GKFrameManager());
+			SmallGame sg = Asleep<SmallGame>();
+			GKFrame.Build(sg.gameObject, typeof(SmallGame));
+			sg.contentGroup.AddComponent<UIPanel>();
+			sg.lblFreeAttack.gameObject.AddComponent<TweenAlpha>();
+			Group(sg.lblSwordCount, "button", "ico");
+			Group(sg.lblCostVale, "button", "Sprite");
+			Group(sg.lblAdvanceAccept);
+			Group(sg.lblNormalAccept);
+			Group(sg.listView);
+			sg.normalSmallGameChests = Chests(sg.goNormalRewards, 3);
+			sg.advanceSmallGameChests = Chests(sg.goAdvanceRewards, 5);
+			Wake(sg);
+			SmallGameProxy.Instance.SeedMonsterInfo(vo);
+			sg.Open(null);
+			EngineHost.Frame();
+			return sg;
+		}
+
+		static void Shows(SmallGameChest[] chests, int[] items, bool[] collected)
+		{
+			Assert.Equal(items, chests.Select(c => c.itemID));
+			Assert.Equal(collected, chests.Select(c => c.collected.activeSelf));
+			Assert.Equal(items.Select(i => i == 0), chests.Select(c => c.closed.activeSelf));
+		}
+
+		[Fact]
+		// An attack costs CONSUME, ten times it in advanced mode, nothing while free. Opened rewards sit in chest slot_id-1;
+		// unopened ones fill the free chests in order (normal mode skips only the opened slot), shown when claimable
+		// and closed otherwise; the claim button shows only when claimable.
+		public void SmallGameCostAndChests()
+		{
+			SmallGame sg = OpenSmallGame(Cave(0, 100, 0));
+			Assert.Equal("5", sg.lblCostVale.text);
+			Refresh(Cave(1, 100, 0));
+			Assert.Equal("50", sg.lblCostVale.text);
+			Refresh(Cave(1, 0, 0));
+			Assert.Equal("0", sg.lblCostVale.text);
+			Assert.True(sg.contentGroup.activeSelf);
+			Assert.False(sg.goAdvanceRewards.activeSelf);
+
+			Refresh(Cave(0, 100, 1, 2, 101, 0, 102, 0, 103));
+			Shows(sg.normalSmallGameChests, new[] { 102, 101, 103 }, new[] { false, true, false });
+			Assert.True(sg.goNormalRewards.activeSelf);
+			Assert.False(sg.contentGroup.activeSelf);
+			Assert.True(sg.lblNormalAccept.transform.parent.gameObject.activeSelf);
+
+			Refresh(Cave(1, 100, 1, 3, 201, 1, 202, 0, 203, 0, 204, 0, -1));
+			Shows(sg.advanceSmallGameChests, new[] { 202, 203, 201, 204, -1 }, new[] { true, false, true, false, false });
+			Assert.True(sg.goAdvanceRewards.activeSelf);
+			Assert.False(sg.goNormalRewards.activeSelf);
+			Refresh(Cave(1, 100, 0, 3, 201, 1, 202, 0, 203, 0, 204, 0, -1));
+			Shows(sg.advanceSmallGameChests, new[] { 202, 0, 201, 0, 0 }, new[] { true, false, true, false, false });
+			Assert.False(sg.lblAdvanceAccept.transform.parent.gameObject.activeSelf);
+		}
+
+		[Fact]
+		// A chest click that the server refuses (here: no connection) is rolled back: slot_id back to 0, can_claim back
+		// (in advanced mode only for the -1 reward), the chest closed and clickable again, and the refusal shown.
+		public void SmallGameChestRollback()
+		{
+			Catch alerts = new Catch(ShowFrameNotication.NAME);
+			Facade.Instance.RegisterMediator(alerts);
+			SmallGame sg = OpenSmallGame(Cave(0, 100, 0, 0, 101, 0, 102));
+			ApiCaveMonsterVO api = SmallGameProxy.Instance.CaveInfo.api;
+			sg.normalSmallGameChests[2].OnClick();
+			Assert.Equal(new[] { 0, 0 }, api.rewards.Select(r => r["slot_id"]));
+			Assert.Equal(0, api.can_claim);
+			Assert.True(sg.normalSmallGameChests[2].button.isEnabled);
+			Assert.True(sg.normalSmallGameChests[2].closed.activeSelf);
+			Assert.IsType<AlertInfo>(((ShowFrameNotication)Assert.Single(alerts.got)).data);
+
+			Refresh(Cave(1, 100, 0, 1, 201, 0, -1, 0, 203));
+			api = SmallGameProxy.Instance.CaveInfo.api;
+			sg.advanceSmallGameChests[3].OnClick();
+			Assert.Equal(new[] { 1, 0, 0 }, api.rewards.Select(r => r["slot_id"]));
+			Assert.Equal(0, api.can_claim);
+			Assert.True(sg.advanceSmallGameChests[3].button.isEnabled);
+			Assert.Equal(201, sg.advanceSmallGameChests[0].itemID);
+			Assert.Equal(2, alerts.got.Count);
+		}
+
+		[Fact]
+		// Hide before any Show does nothing; a second Show while one is pending is ignored; Show calls back once covered;
+		// a Show during a Hide waits for it, then plays; a Hide during a Show drops its callback and plays back after it.
+		public void CloudQueuesShowAndHide()
+		{
+			Cloud cloud = Asleep<Cloud>();
+			GKFrame.Build(cloud.gameObject, typeof(Cloud));
+			Transform piece = cloud.rightBottomTween.transform;
+			Vector3 start = new Vector3(9, -9, 0);
+			piece.localPosition = start;
+			cloud.gameObject.SetActive(true);
+			List<string> calls = new List<string>();
+			cloud.Hide();
+			Run(1f);
+			Assert.Equal(start, piece.localPosition);
+			cloud.Show(() => calls.Add("a"));
+			cloud.Show(() => calls.Add("b"));
+			Run(1f);
+			Assert.Equal(new[] { "a" }, calls);
+			Assert.Equal(Vector3.zero, piece.localPosition);
+			cloud.Hide();
+			Run(0.3f);
+			cloud.Show(() => calls.Add("c"));
+			Run(0.5f);
+			Assert.Equal(new[] { "a" }, calls);
+			Run(1f);
+			Assert.Equal(new[] { "a", "c" }, calls);
+			Assert.Equal(Vector3.zero, piece.localPosition);
+			cloud.Show(() => calls.Add("d"));
+			Run(0.3f);
+			cloud.Hide();
+			Run(2f);
+			Assert.Equal(new[] { "a", "c" }, calls);
+			Assert.Equal(start, piece.localPosition);
+		}
+
+		// A walker on nodes (a node named *hide at index hide) fast enough to cover a segment per 0.033 s tick.
+		static T Walker<T>(PathMoving3D.PathMoveType type, int hide, params Vector3[] nodes) where T : PathMoving3D
+		{
+			GameObject path = new GameObject("path");
+			for (int i = 0; i < nodes.Length; i++)
+				Kid(path.transform, i == hide ? "n_hide" : "n" + i).transform.position = nodes[i];
+			T w = Asleep<T>();
+			w.moveType = type;
+			w.path = path;
+			w.moveObject = new GameObject("walker", typeof(Animator), typeof(SpriteRenderer)).transform;
+			w.speed = 200;
+			return w;
+		}
+
+		// The labels seen on 0.033 s frames, each change once.
+		static List<string> Watch(Func<string> label, int frames)
+		{
+			List<string> seen = new List<string> { label() };
+			for (int i = 0; i < frames; i++) {
+				EngineHost.Frame(0.033f);
+				string s = label();
+				if (s != seen[seen.Count - 1])
+					seen.Add(s);
+			}
+			return seen;
+		}
+
+		static List<string> Walk(PathMoving3D.PathMoveType type, int count)
+		{
+			Vector3[] nodes = { Vector3.zero, new Vector3(0, 0, 4), new Vector3(4, 0, 4) };
+			PathMoving3D w = Walker<PathMoving3D>(type, 2, nodes);
+			w.Init();
+			w.gameObject.SetActive(true);
+			Transform t = w.moveObject;
+			return Watch(() => Array.FindIndex(nodes, n => (n - t.position).magnitude < 1e-3f) + (t.gameObject.activeSelf ? "" : "h"), 75).Take(count).ToList();
+		}
+
+		[Fact]
+		// A loop jumps from the last node back to the first; ping-pong turns at the ends without repeating them; the walker
+		// hides while heading to a *hide node. In 2D the heading's quadrant picks the walk and the flip.
+		public void PathWalkOrderAndFacing()
+		{
+			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(PathMoving3D.PathMoveType.LOOP, 5));
+			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(PathMoving3D.PathMoveType.PINGPANG, 7));
+
+			PathMoving2D w = Walker<PathMoving2D>(PathMoving3D.PathMoveType.LOOP, -1, Vector3.zero, new Vector3(1, 0, 1),
+				new Vector3(2, 0, 0), new Vector3(1, 0, -1), Vector3.zero);
+			w.animator = w.moveObject.GetComponent<Animator>();
+			SpriteRenderer sprite = w.moveObject.GetComponent<SpriteRenderer>();
+			w.Init();
+			w.gameObject.SetActive(true);
+			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Watch(() => w.animator.GetInteger("city_walk") + (sprite.flipX ? "f" : ""), 66).Take(5));
+			Assert.Equal(Quaternion.identity, w.moveObject.rotation);
+		}
+
+		[Fact]
+		// The first weather of a day is stored under the day and shown again all that day: snow for 0, no snow otherwise.
+		public void SkyWeatherKeptPerDay()
+		{
+			const string key = "GKGame_Weather_Day";
+			int day = DateTime.Now.Day;
+			SkyLayer sky = Wake(Asleep<SkyLayer>());
+			PlayerPrefs.SetInt(key, day + 40);
+			try {
+				foreach (int stored in new[] { -1, 5, 0 }) {
+					if (stored >= 0)
+						PlayerPrefs.SetInt(key + day, stored);
+					sky.playParticles();
+					Run(1.5f);
+					int w = PlayerPrefs.GetInt(key + day, -1);
+					Assert.Equal(day, PlayerPrefs.GetInt(key));
+					if (stored >= 0)
+						Assert.Equal(stored, w);
+					else
+						Assert.InRange(w, 0, 1);
+					Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
+					Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
+				}
+			} finally {
+				PlayerPrefs.DeleteKey(key);
+				PlayerPrefs.DeleteKey(key + day);
+			}
+		}
+
+		static void Touches(params Vector2[] at)
+		{
+			EngineHost.SetTouches(at.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray());
+			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
+			EngineHost.Frame();
+		}
+
+		// At the map's +/- corner for the current zoom (map 40 x 30 units).
+		static void AtEdge(Camera cam, float sign)
+		{
+			Assert.Equal(sign * (20 - cam.orthographicSize * cam.aspect), cam.transform.position.x, 3);
+			Assert.Equal(sign * (15 - cam.orthographicSize), cam.transform.position.z, 3);
+		}
+
+		[Fact]
+		// Drags stop at the map's edge less the half view, which follows the zoom; pinches clamp the zoom to
+		// [normal, min(2 x normal, map fit)]; on release an over-wide zoom eases back to 85% of the maximum and the
+		// bounds follow.
+		public void TouchCameraBounds()
+		{
+			GameObject ui = new GameObject("ui", typeof(UICamera));
+			ui.transform.position = new Vector3(0, 500, 0);
+			ui.transform.rotation = Quaternion.Euler(-90, 0, 0);
+			GameObject go = new GameObject("city", typeof(BoxCollider));
+			go.tag = "MainCamera";
+			go.transform.rotation = Quaternion.Euler(90, 0, 0);
+			TouchCamera tc = go.AddComponent<TouchCamera>();
+			tc.mapWidth = 4000;
+			tc.mapHeight = 3000;
+			tc.pixelPerUnit = 0.01f;
+			Camera cam = go.GetComponent<Camera>();
+			Touches();
+			Assert.Equal(3.75f, tc.MinZoom, 3);
+			Assert.Equal(7.5f, tc.MaxZoom, 3);
+			Assert.Equal(5.625f, cam.orthographicSize, 3);
+			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, far = new Vector2(9000, 9000), x = new Vector2(100, 0);
+			Touches(c);
+			Touches(c - far);
+			AtEdge(cam, 1);
+			Touches(c + far);
+			AtEdge(cam, -1);
+			Touches(c - x, c + x);
+			Touches(c - 3 * x, c + 3 * x);
+			Assert.Equal(3.75f, cam.orthographicSize, 3);
+			Touches(c);
+			Touches(c + far);
+			AtEdge(cam, -1);
+			Touches(c - 3 * x, c + 3 * x);
+			Touches(c - x * 0.5f, c + x * 0.5f);
+			Assert.Equal(7.5f, cam.orthographicSize, 3);
+			AtEdge(cam, -1);
+			Touches();
+			Run(1f);
+			Assert.Equal(7.5f * 0.85f, cam.orthographicSize, 3);
+			AtEdge(cam, -1);
+		}
+
+		[Fact]
+		// Fog points, bookmarks and coordinates as NGUI markup text.
+		public void CoordText()
+		{
+			Assert.Equal("[47FDFF] 3 [FF0000]- 12", CoordUtils.FormatFogPoint(3, 12));
+			Assert.Equal("K:7 X:120 Y:45", CoordUtils.FormatBookMark(7, 120, 45));
+			Assert.Equal("[u]X:120 Y:45[/u]", CoordUtils.FormatCoord(120, 45));
+		}
+
+		[Fact]
+		// An item flight shows "x<count>" on its backing for any count but -1; a resource flight shows "+<count>" 42 below
+		// on a red sliced backing 16 wider than the text and 32 high, and hides the item frames.
+		public void CollectEffectCountBadge()
+		{
+			GameObject tpl = new GameObject("fly_icon");
+			tpl.SetActive(false);
+			FlyIcon icon = (FlyIcon)GKFrame.Build(tpl, typeof(FlyIcon));
+			foreach (Transform t in new[] { icon.sprite.transform, icon.texture.transform }) {
+				Kid(t, "number", typeof(UILabel)).SetActive(false);
+				Kid(t, "number_bg", typeof(UISprite)).SetActive(false);
+				Kid(t, "item_bg");
+				Kid(t, "outside");
+				Kid(t, "equip_quality", typeof(UITexture));
+			}
+			LevelUpCollectEffect fx = new GameObject("LevelUpCollectEffect").AddComponent<LevelUpCollectEffect>();
+			fx.flyIcon = icon;
+			Utils.collectionItems(Vector3.zero, Vector3.one, null, 0, 7f);
+			Utils.collectionItems(Vector3.zero, Vector3.one, null, -1, 7f);
+			fx.collectionResItems(Vector3.zero, Vector3.one, "gold", 25);
+			FlyIcon[] made = fx.GetComponentsInChildren<FlyIcon>();
+			Assert.Equal(3, made.Length);
+			Transform t0 = made[0].texture.transform, t1 = made[1].texture.transform, s = made[2].sprite.transform;
+			Assert.Equal("x0", t0.Find("number").GetComponent<UILabel>().text);
+			Assert.True(t0.Find("number").gameObject.activeSelf && t0.Find("number_bg").gameObject.activeSelf);
+			Assert.False(t1.Find("number").gameObject.activeSelf || t1.Find("number_bg").gameObject.activeSelf);
+			UILabel label = s.Find("number").GetComponent<UILabel>();
+			UISprite bg = s.Find("number_bg").GetComponent<UISprite>();
+			Assert.Equal("+25", label.text);
+			Assert.True(label.gameObject.activeSelf && bg.gameObject.activeSelf);
+			Assert.Equal(new Vector3(0, -42, 0), label.transform.localPosition);
+			Assert.Equal(new Vector3(0, -42, 0), bg.transform.localPosition);
+			Assert.Equal(UIBasicSprite.Type.Sliced, bg.type);
+			Assert.Equal("red_small_bg", bg.spriteName);
+			Assert.Equal(label.width + 16, bg.width);
+			Assert.Equal(32, bg.height);
+			Assert.False(s.Find("item_bg").gameObject.activeSelf || s.Find("outside").gameObject.activeSelf);
+		}
+
+		[Fact]
+		// The polling load yields a frame after each long table and calls back once, after the last table.
+		public void GdsCallbackAfterLastTable()
+		{
+			string old = Environment.GetEnvironmentVariable("GK_DATA_PATH");
+			string dir = Path.Combine(Path.GetTempPath(), "tview-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("GK_DATA_PATH", dir);
+			try {
+				VersionSystem.Instance.Clear();
+				Reg(new StartUpProxy());
+				GDSManager gds = Reg(new GDSManager());
+				new GameObject("coroutines").AddComponent<CoroutineSystem>();
+				int calls = 0;
+				bool last = false;
+				gds.Load(delegate {
+					calls++;
+					last = gds.merchantStationRewardGDS != null;
+				});
+				int longTables = VersionSystem.Instance.GetGDSAttr.Keys.Count(GDSManager.isLongTimeGDS);
+				Assert.True(longTables > 1);
+				for (int f = 0; f < longTables; f++) {
+					Assert.Equal(0, calls);
+					EngineHost.Frame();
+				}
+				Assert.Equal(1, calls);
+				Assert.True(last);
+				Run(0.5f);
+				Assert.Equal(1, calls);
+			} finally {
+				Environment.SetEnvironmentVariable("GK_DATA_PATH", old);
+				VersionSystem.Instance.Clear();
+				if (Directory.Exists(dir))
+					Directory.Delete(dir, true);
+			}
+		}
+	}
+}
