@@ -70,11 +70,12 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>The Main scene: MainGame with its city, map (hidden) and chrome.</summary>
+	/// <summary>The Main scene: MainGame with its city, map (hidden), chrome and window layer.</summary>
 	private static void BuildMain()
 	{
 		GameObject root = new GameObject("MainGame");
 		MainGame game = root.AddComponent<MainGame>();
+		Child(root, "GKFrame").AddComponent<GKFrame>();
 		game.city = Child(root, "City").AddComponent<MainGameCity>();
 		game.map = Child(root, "Map").AddComponent<MainGameMap>();
 		game.map.gameObject.SetActive(false);

@@ -60,10 +60,12 @@ public class MainGame : MonoBehaviour
 		GC.Collect();
 	}
 
-	/// <summary>A request whose proxy keeps nothing of it yet: the reply is only checked by GKNet.</summary>
-	private void Request(int api)
+	/// <summary>A request whose reply the named proxy keeps as its data.</summary>
+	private void Request(int api, string proxyName)
 	{
-		GKNet.Instance.Send<ServerResponseVO>(NetAPI.GAME_SERVER, api, new Dictionary<string, object>(), null);
+		GKNet.Instance.Send<ServerResponseVO>(NetAPI.GAME_SERVER, api, new Dictionary<string, object>(), delegate(ServerResponseVO receive) {
+			Facade.Instance.RetrieveProxy(proxyName).Data = receive;
+		});
 	}
 
 	private void Notify(string name)
@@ -75,17 +77,17 @@ public class MainGame : MonoBehaviour
 
 	void MainSceneLoadedCommandOnIapList() { PaymentProxy.Instance.RequestIapList(null); }
 
-	void MainSceneLoadedCommandGetTipList() { Request(TIP_LIST); }
+	void MainSceneLoadedCommandGetTipList() { Request(TIP_LIST, AllianceTipProxy.NAME); }
 
-	void MainSceneLoadedCommandInitMessageMaxId() { Request(MESSAGE_MAX_ID); }
+	void MainSceneLoadedCommandInitMessageMaxId() { Request(MESSAGE_MAX_ID, MessageProxy.NAME); }
 
-	void MainSceneLoadedCommandBlockList() { Request(BLOCK_LIST); }
+	void MainSceneLoadedCommandBlockList() { Request(BLOCK_LIST, BlockListProxy.NAME); }
 
-	void MainSceneLoadedCommandInitChat() { Request(INIT_CHAT); }
+	void MainSceneLoadedCommandInitChat() { Request(INIT_CHAT, ChatProxy.NAME); }
 
-	void MainSceneLoadedCommandInitVIPConfig() { Request(VIP_CONFIG); }
+	void MainSceneLoadedCommandInitVIPConfig() { Request(VIP_CONFIG, VIPProxy.NAME); }
 
-	void MainSceneLoadedCommandAccountSignin() { Request(ACCOUNT_SIGNIN); }
+	void MainSceneLoadedCommandAccountSignin() { Request(ACCOUNT_SIGNIN, AccountProxy.NAME); }
 
 	void MainSceneLoadedCommandINIT_PLAYER_STATUS() { Notify("init_player_status"); }
 
@@ -98,11 +100,11 @@ public class MainGame : MonoBehaviour
 
 	void MainSceneLoadedCommandGetServerGift() { NetProxy.Instance.GetPlayerEvaGift(); }
 
-	void MainSceneLoadedCommandGetLoginChestList() { Request(LOGIN_CHEST_LIST); }
+	void MainSceneLoadedCommandGetLoginChestList() { Request(LOGIN_CHEST_LIST, ActivityLoginProxy.NAME); }
 
-	void MainSceneLoadedCommandGetEvents() { Request(EVENTS); }
+	void MainSceneLoadedCommandGetEvents() { Request(EVENTS, ActivityProxy.NAME); }
 
-	void MainSceneLoadedCommandNotificationsSettings() { Request(NOTIFICATIONS_SETTINGS); }
+	void MainSceneLoadedCommandNotificationsSettings() { Request(NOTIFICATIONS_SETTINGS, PushNotificationProxy.NAME); }
 
 	void MainSceneLoadedCommandCaveMonsterInfo() { SmallGameProxy.Instance.GetMonsterInfo(null, null); }
 
@@ -110,11 +112,11 @@ public class MainGame : MonoBehaviour
 
 	void MainSceneLoadedCommandRESOURCE_CHANGE() { Notify("resource_change"); }
 
-	void MainSceneLoadedCommandUpdateAllianceWar() { Request(ALLIANCE_WAR); }
+	void MainSceneLoadedCommandUpdateAllianceWar() { Request(ALLIANCE_WAR, AllianceProxy.NAME); }
 
-	void MainSceneLoadedCommandOnEquipmentList() { Request(EQUIPMENT_LIST); }
+	void MainSceneLoadedCommandOnEquipmentList() { Request(EQUIPMENT_LIST, EquipProxy.NAME); }
 
-	void MainSceneLoadedCommandAllianceResearch() { Request(ALLIANCE_RESEARCH); }
+	void MainSceneLoadedCommandAllianceResearch() { Request(ALLIANCE_RESEARCH, AllianceResearchProxy.NAME); }
 
 	void MainSceneLoadedCommandUPDATE_CITY_DEFENSE() { Notify("update_city_defense"); }
 

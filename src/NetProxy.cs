@@ -96,8 +96,7 @@ public partial class NetProxy : Proxy
 		// Page is sent as well, even though the reply holds a single comment.
 		postData["page"] = Page;
 		
-		// The indicator uses COMMENT_ADD even though the request goes to COMMENT_EDIT.
-		NetIndicatorManager.Instance.ShowIndicator(NetAPI.COMMENT_ADD, vo);
+		NetIndicatorManager.Instance.ShowIndicator(NetAPI.COMMENT_EDIT, vo);
 
 		GKNet.Instance.Send<AllianceCommentVO>(
 			NetAPI.GAME_SERVER,

@@ -16,6 +16,7 @@ namespace GameServer
 			int port = args.Length > 0 ? int.Parse(args[0]) : string.IsNullOrEmpty(url) ? 9100 : new Uri(url).Port;
 			string files = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("GK_SERVER_FILES") ?? "src/Resources";
 			string newer = args.Length > 2 ? args[2] : Environment.GetEnvironmentVariable("GK_GDS_NEWER");
+			Server.Log = Console.WriteLine;
 			using (Server server = Server.Start(port, files, newer))
 			{
 				Console.WriteLine("game server stand-in on " + server.Url + ", files from " + files);

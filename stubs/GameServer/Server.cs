@@ -175,10 +175,14 @@ namespace GameServer
 			c.ws.Dispose();
 		}
 
+		/// <summary>Where the program prints each request it answers; null in tests.</summary>
+		public static Action<string> Log;
+
 		private string Answer(string json, string host)
 		{
 			JsonData msg = JsonMapper.ToObject(json);
 			int seq = (int)msg["seq"];
+			if (Log != null) Log("server: api " + msg["api"]);
 			try
 			{
 				object data;

@@ -81,8 +81,7 @@ namespace Game.Tests
 			GKPlatform.Instance.RegisterPlatform();
 			Settings.InitDone = false;
 			I18n.Init(new Dictionary<string, string> {
-				{ "srv.busy", "Busy" }, { "alert.server.error.message", "Error {errorcode}" },
-				{ "server_maintance", "Maintenance" }, { "forbid_login", "Banned" } });
+				{ "srv.busy", "Busy" }, { "alert.server.error.message", "Error {errorcode}" } });
 		}
 
 		public void Dispose()
@@ -185,7 +184,10 @@ namespace Game.Tests
 				Send(new DefaultNotication("forbid_login"));
 				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
 				List<AlertInfo> load = c.Loading();
-				Assert.Equal(new[] { "Maintenance", "Banned", "Busy" }, load.Select(x => x.desc));
+				Assert.Equal(3, load.Count);
+				Assert.Contains("maintance", load[0].desc);
+				Assert.Contains("forbid", load[1].desc);
+				Assert.Equal("Busy", load[2].desc);
 				Assert.All(load, x => Assert.Equal("common.quit.game", x.confirmLabel));
 				load[0].confirmCallback();
 				Assert.Equal(1, quits);

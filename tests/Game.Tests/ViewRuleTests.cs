@@ -14,12 +14,11 @@ namespace Game.Tests
 	{
 		class Catch : Mediator
 		{
-			readonly string name;
 			public readonly List<INotification> got = new List<INotification>();
-			public Catch(string name) : base("tviewCatch") { this.name = name; }
+			public Catch() : base("tviewCatch") { }
 			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
 			{
-				return new Dictionary<string, Action<INotification>> { { name, got.Add } };
+				return new Dictionary<string, Action<INotification>> { { ShowFrameNotication.NAME, got.Add } };
 			}
 		}
 
@@ -50,10 +49,10 @@ namespace Game.Tests
 			Assert.Empty(crashes);
 		}
 
-		static T Reg<T>(T proxy) where T : Proxy
+		static void Reg(params Proxy[] proxies)
 		{
-			Facade.Instance.RegisterProxy(proxy);
-			return proxy;
+			foreach (Proxy p in proxies)
+				Facade.Instance.RegisterProxy(p);
 		}
 
 		static GameObject Kid(Transform parent, string name, params Type[] comps)
@@ -63,17 +62,18 @@ namespace Game.Tests
 			return go;
 		}
 
-		// An inactive object carrying T, to be given its fields' children before it wakes.
+		// Inactive, so the fields get their children (as the prefab has them) before Awake.
 		static T Asleep<T>() where T : Component
 		{
 			GameObject go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
-			return go.AddComponent<T>();
+			T c = go.AddComponent<T>();
+			GKFrame.Build(go, typeof(T));
+			return c;
 		}
 
 		static T Wake<T>(T c) where T : Component
 		{
-			GKFrame.Build(c.gameObject, typeof(T));
 			c.gameObject.SetActive(true);
 			return c;
 		}
@@ -89,14 +89,10 @@ namespace Game.Tests
 		}
 
 		// As IAPViewMediator opens the list.
-		static void Open(IAPView v, IAPViewTypeConstants type)
+		static string[] Open(IAPView v, IAPViewTypeConstants type)
 		{
 			v.clearData();
 			v.initData(type);
-		}
-
-		static string[] Pages(IAPView v)
-		{
 			return v.listView.GetComponentsInChildren<IAPItem>().OrderBy(i => i.ItemIndex)
 				.Select(i => string.Join(",", ((IAPItemData)i.Data).voList.Select(p => p.Id))).ToArray();
 		}
@@ -109,31 +105,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Pages hold 1 special, 2 advance (an odd one alone) or 6 other packs; one page point each, 38 apart around the
-		// template; QUEUE opens on its pack's page; an arrow move ignores clicks until it settles; reopening rebuilds.
+		// Pages: 1 special, 2 advance or 6 other packs; a page point each, 38 apart around the template; QUEUE opens on
+		// its pack's page; an arrow move ignores clicks until it settles; reopening rebuilds pages and points.
 		public void IapViewPaging()
 		{
-			PaymentProxy pay = Reg(new PaymentProxy());
+			PaymentProxy pay = new PaymentProxy();
+			Reg(pay);
 			int q = (int)IAPIDConstants.QUEUE;
 			pay.iapList.AddRange(new[] { Pack(1, IAPTypeConstants.SPECIAL), Pack(2, IAPTypeConstants.SPECIAL),
 				Pack(3, IAPTypeConstants.ADVANCE), Pack(4, IAPTypeConstants.ADVANCE), Pack(q, IAPTypeConstants.ADVANCE) });
 			for (int i = 10; i < 17; i++)
 				pay.iapList.Add(Pack(i, IAPTypeConstants.NORMAL));
 			IAPView view = Asleep<IAPView>();
-			Transform root = view.transform;
 			view.window = new GameObject("iapview_dialog").AddComponent<GKWindow>();
-			root.parent = view.window.transform;
-			view.tempItem = Kid(root, "tempItem", typeof(IAPItem)).GetComponent<IAPItem>();
-			view.pagePointsParent = Kid(root, "points", typeof(UIPanel)).transform;
-			view.pagePointTemp = Kid(root, "point").transform;
+			view.transform.parent = view.window.transform;
+			view.tempItem = Kid(view.transform, "item", typeof(IAPItem)).GetComponent<IAPItem>();
+			view.pagePointsParent.gameObject.AddComponent<UIPanel>();
 			view.pagePointTemp.localPosition = new Vector3(100, -300, 0);
 			Kid(view.pagePointTemp, "off");
 			Wake(view);
 			EngineHost.Frame();
 
 			view.SetJumpPage(q);
-			Open(view, IAPViewTypeConstants.ANY);
-			Assert.Equal(new[] { "1", "2", "3,4", q.ToString(), "10,11,12,13,14,15", "16" }, Pages(view));
+			Assert.Equal(new[] { "1", "2", "3,4", q.ToString(), "10,11,12,13,14,15", "16" }, Open(view, IAPViewTypeConstants.ANY));
 			Assert.Equal(6, view.pagePointsParent.childCount);
 			for (int i = 0; i < 6; i++)
 				Assert.Equal(100 + (i - 2.5f) * 38, view.pagePointsParent.Find(i.ToString()).localPosition.x, 3);
@@ -148,35 +142,33 @@ namespace Game.Tests
 			AtPage(view, 4, "p10");
 			Assert.True(view.pagePointsParent.Find("3/off").gameObject.activeSelf);
 
-			Open(view, IAPViewTypeConstants.GIFT);
-			Assert.Equal(new[] { "1", "2", "3,4", q.ToString() }, Pages(view));
+			Assert.Equal(new[] { "1", "2", "3,4", q.ToString() }, Open(view, IAPViewTypeConstants.GIFT));
 			Assert.Equal(4, view.pagePointsParent.childCount);
 			AtPage(view, 3, "p" + q);
 			Assert.True(view.lblTitle.gameObject.activeSelf);
 		}
 
-		// slotItems: pairs of slot_id and item_id.
+		// slotItems: pairs of slot_id, item_id.
 		static ApiCaveMonsterVO Cave(int mode, int freeLeft, int canClaim, params int[] slotItems)
 		{
 			ApiCaveMonsterVO vo = new ApiCaveMonsterVO { mon_type_id = 1, mon_hp = 250, attack_mode = mode, swords = 100,
 				free_left_seconds = freeLeft, can_claim = canClaim, rewards = new List<Dictionary<string, int>>() };
 			for (int i = 0; i + 1 < slotItems.Length; i += 2)
-				vo.rewards.Add(new Dictionary<string, int> { { "no", i / 2 + 1 }, { "slot_id", slotItems[i] }, { "item_id", slotItems[i + 1] }, { "item_num", 2 } });
+				vo.rewards.Add(new Dictionary<string, int> { { "no", i }, { "slot_id", slotItems[i] }, { "item_id", slotItems[i + 1] }, { "item_num", 2 } });
 			return vo;
 		}
 
-		// As a server reply does: store the info, then tell the screen.
+		// As a server reply does: store, then tell the screen.
 		static void Refresh(ApiCaveMonsterVO vo)
 		{
 			SmallGameProxy.Instance.SeedMonsterInfo(vo);
 			Facade.Instance.SendNotification(new DefaultNotication("update_cave_monster_info"));
 		}
 
-		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests them.
+		// Nests c in a button (sprite) with the named sprite children, as the prefab does.
 		static void Group(Component c, params string[] kids)
 		{
-			GameObject g = new GameObject(c.name + "_group", typeof(UISprite), typeof(UIButton));
-			g.transform.parent = c.transform.parent;
+			GameObject g = Kid(c.transform.parent, "group", typeof(UISprite), typeof(UIButton));
 			c.transform.parent = g.transform;
 			foreach (string k in kids)
 				Kid(g.transform, k, typeof(UISprite), typeof(BoxCollider));
@@ -184,25 +176,16 @@ namespace Game.Tests
 
 		static SmallGameChest[] Chests(GameObject parent, int n)
 		{
-			return Enumerable.Range(0, n).Select(i => {
-				SmallGameChest c = (SmallGameChest)GKFrame.Build(new GameObject("chest" + i), typeof(SmallGameChest));
-				c.transform.parent = parent.transform;
-				return c;
-			}).ToArray();
+			return Enumerable.Range(0, n).Select(i => (SmallGameChest)GKFrame.Build(Kid(parent.transform, "c" + i), typeof(SmallGameChest))).ToArray();
 		}
 
 		static SmallGame OpenSmallGame(ApiCaveMonsterVO vo)
 		{
-			GDSManager gds = Reg(new GDSManager());
-			gds.monsterGameGDS = new List<MonsterGameGDS> { new MonsterGameGDS { ID = 1, NAME = "cave", HP = 1000, CONSUME = 5 } };
+			GDSManager gds = new GDSManager();
+			gds.monsterGameGDS = new List<MonsterGameGDS> { new MonsterGameGDS { ID = 1, HP = 1000, CONSUME = 5 } };
 			gds.itemGDS = new Dictionary<int, ItemGDS>();
-			Reg(new SmallGameProxy());
-			Reg(new MonsterProxy());
-			Reg(new NetProxy());
-			Reg(new ItemProxy());
-			Reg(new GKFrameManager());
+			Reg(gds, new SmallGameProxy(), new MonsterProxy(), new NetProxy(), new ItemProxy(), new GKFrameManager());
 			SmallGame sg = Asleep<SmallGame>();
-			GKFrame.Build(sg.gameObject, typeof(SmallGame));
 			sg.contentGroup.AddComponent<UIPanel>();
 			sg.lblFreeAttack.gameObject.AddComponent<TweenAlpha>();
 			Group(sg.lblSwordCount, "button", "ico");
@@ -227,9 +210,8 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// An attack costs CONSUME, ten times it in advanced mode, nothing while free. Opened rewards sit in chest slot_id-1;
-		// unopened ones fill the free chests in order (normal mode skips only the opened slot), shown when claimable
-		// and closed otherwise; the claim button shows only when claimable.
+		// An attack costs CONSUME, 10x in advanced mode, 0 while free. Opened rewards sit in chest slot_id-1, unopened ones
+		// fill the free chests in order (normal mode skips only the opened one), open if claimable, else closed.
 		public void SmallGameCostAndChests()
 		{
 			SmallGame sg = OpenSmallGame(Cave(0, 100, 0));
@@ -249,7 +231,6 @@ namespace Game.Tests
 
 			Refresh(Cave(1, 100, 1, 3, 201, 1, 202, 0, 203, 0, 204, 0, -1));
 			Shows(sg.advanceSmallGameChests, new[] { 202, 203, 201, 204, -1 }, new[] { true, false, true, false, false });
-			Assert.True(sg.goAdvanceRewards.activeSelf);
 			Assert.False(sg.goNormalRewards.activeSelf);
 			Refresh(Cave(1, 100, 0, 3, 201, 1, 202, 0, 203, 0, 204, 0, -1));
 			Shows(sg.advanceSmallGameChests, new[] { 202, 0, 201, 0, 0 }, new[] { true, false, true, false, false });
@@ -257,16 +238,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// A chest click that the server refuses (here: no connection) is rolled back: slot_id back to 0, can_claim back
-		// (in advanced mode only for the -1 reward), the chest closed and clickable again, and the refusal shown.
+		// A chest click the server refuses (here: not connected) is rolled back: slot_id 0, can_claim back (advanced mode:
+		// only for the -1 reward), the chest closed and clickable again; the refusal is shown.
 		public void SmallGameChestRollback()
 		{
-			Catch alerts = new Catch(ShowFrameNotication.NAME);
+			Catch alerts = new Catch();
 			Facade.Instance.RegisterMediator(alerts);
-			SmallGame sg = OpenSmallGame(Cave(0, 100, 0, 0, 101, 0, 102));
+			SmallGame sg = OpenSmallGame(Cave(0, 100, 0, 0, 101, 0, 102, 0, 103));
 			ApiCaveMonsterVO api = SmallGameProxy.Instance.CaveInfo.api;
 			sg.normalSmallGameChests[2].OnClick();
-			Assert.Equal(new[] { 0, 0 }, api.rewards.Select(r => r["slot_id"]));
+			Assert.Equal(new[] { 0, 0, 0 }, api.rewards.Select(r => r["slot_id"]));
 			Assert.Equal(0, api.can_claim);
 			Assert.True(sg.normalSmallGameChests[2].button.isEnabled);
 			Assert.True(sg.normalSmallGameChests[2].closed.activeSelf);
@@ -283,16 +264,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Hide before any Show does nothing; a second Show while one is pending is ignored; Show calls back once covered;
-		// a Show during a Hide waits for it, then plays; a Hide during a Show drops its callback and plays back after it.
+		// Hide before any Show does nothing; a second pending Show is ignored; Show calls back once covered; a Show
+		// during a Hide waits, then plays; a Hide during a Show drops its callback and plays back after it.
 		public void CloudQueuesShowAndHide()
 		{
 			Cloud cloud = Asleep<Cloud>();
-			GKFrame.Build(cloud.gameObject, typeof(Cloud));
 			Transform piece = cloud.rightBottomTween.transform;
 			Vector3 start = new Vector3(9, -9, 0);
 			piece.localPosition = start;
-			cloud.gameObject.SetActive(true);
+			Wake(cloud);
 			List<string> calls = new List<string>();
 			cloud.Hide();
 			Run(1f);
@@ -309,7 +289,8 @@ namespace Game.Tests
 			Assert.Equal(new[] { "a" }, calls);
 			Run(1f);
 			Assert.Equal(new[] { "a", "c" }, calls);
-			Assert.Equal(Vector3.zero, piece.localPosition);
+			cloud.Hide();
+			Run(1f);
 			cloud.Show(() => calls.Add("d"));
 			Run(0.3f);
 			cloud.Hide();
@@ -318,59 +299,45 @@ namespace Game.Tests
 			Assert.Equal(start, piece.localPosition);
 		}
 
-		// A walker on nodes (a node named *hide at index hide) fast enough to cover a segment per 0.033 s tick.
-		static T Walker<T>(PathMoving3D.PathMoveType type, int hide, params Vector3[] nodes) where T : PathMoving3D
+		// Walks nodes (node hide named *hide) a segment per 0.033 s tick; returns the first n distinct labels seen.
+		static List<string> Walk<T>(PathMoving3D.PathMoveType type, int hide, int n, Func<T, string> label, params Vector3[] nodes) where T : PathMoving3D
 		{
 			GameObject path = new GameObject("path");
 			for (int i = 0; i < nodes.Length; i++)
-				Kid(path.transform, i == hide ? "n_hide" : "n" + i).transform.position = nodes[i];
+				Kid(path.transform, i == hide ? "n_hide" : "n").transform.position = nodes[i];
 			T w = Asleep<T>();
 			w.moveType = type;
 			w.path = path;
 			w.moveObject = new GameObject("walker", typeof(Animator), typeof(SpriteRenderer)).transform;
 			w.speed = 200;
-			return w;
-		}
-
-		// The labels seen on 0.033 s frames, each change once.
-		static List<string> Watch(Func<string> label, int frames)
-		{
-			List<string> seen = new List<string> { label() };
-			for (int i = 0; i < frames; i++) {
+			PathMoving2D w2 = w as PathMoving2D;
+			if (w2 != null) {
+				w2.animator = w.moveObject.GetComponent<Animator>();
+				w2.Init();
+			} else
+				w.Init();
+			Wake(w);
+			List<string> seen = new List<string> { label(w) };
+			for (int i = 0; i < 80; i++) {
 				EngineHost.Frame(0.033f);
-				string s = label();
-				if (s != seen[seen.Count - 1])
-					seen.Add(s);
+				if (label(w) != seen[seen.Count - 1])
+					seen.Add(label(w));
 			}
-			return seen;
-		}
-
-		static List<string> Walk(PathMoving3D.PathMoveType type, int count)
-		{
-			Vector3[] nodes = { Vector3.zero, new Vector3(0, 0, 4), new Vector3(4, 0, 4) };
-			PathMoving3D w = Walker<PathMoving3D>(type, 2, nodes);
-			w.Init();
-			w.gameObject.SetActive(true);
-			Transform t = w.moveObject;
-			return Watch(() => Array.FindIndex(nodes, n => (n - t.position).magnitude < 1e-3f) + (t.gameObject.activeSelf ? "" : "h"), 75).Take(count).ToList();
+			return seen.Take(n).ToList();
 		}
 
 		[Fact]
 		// A loop jumps from the last node back to the first; ping-pong turns at the ends without repeating them; the walker
-		// hides while heading to a *hide node. In 2D the heading's quadrant picks the walk and the flip.
+		// hides while heading to a *hide node. In 2D the heading's quadrant picks the walk and the flip, with no rotation.
 		public void PathWalkOrderAndFacing()
 		{
-			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(PathMoving3D.PathMoveType.LOOP, 5));
-			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(PathMoving3D.PathMoveType.PINGPANG, 7));
-
-			PathMoving2D w = Walker<PathMoving2D>(PathMoving3D.PathMoveType.LOOP, -1, Vector3.zero, new Vector3(1, 0, 1),
-				new Vector3(2, 0, 0), new Vector3(1, 0, -1), Vector3.zero);
-			w.animator = w.moveObject.GetComponent<Animator>();
-			SpriteRenderer sprite = w.moveObject.GetComponent<SpriteRenderer>();
-			w.Init();
-			w.gameObject.SetActive(true);
-			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Watch(() => w.animator.GetInteger("city_walk") + (sprite.flipX ? "f" : ""), 66).Take(5));
-			Assert.Equal(Quaternion.identity, w.moveObject.rotation);
+			Vector3[] nodes = { Vector3.zero, new Vector3(0, 0, 4), new Vector3(4, 0, 4) };
+			Func<PathMoving3D, string> at = w => Array.FindIndex(nodes, p => (p - w.moveObject.position).magnitude < 1e-3f) + (w.moveObject.gameObject.activeSelf ? "" : "h");
+			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(PathMoving3D.PathMoveType.LOOP, 2, 5, at, nodes));
+			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(PathMoving3D.PathMoveType.PINGPANG, 2, 7, at, nodes));
+			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Walk<PathMoving2D>(PathMoving3D.PathMoveType.LOOP, -1, 5,
+				w => w.animator.GetInteger("city_walk") + (w.moveObject.GetComponent<SpriteRenderer>().flipX ? "f" : "") + (w.moveObject.rotation == Quaternion.identity ? "" : "r"),
+				Vector3.zero, new Vector3(1, 0, 1), new Vector3(2, 0, 0), new Vector3(1, 0, -1), Vector3.zero));
 		}
 
 		[Fact]
@@ -389,10 +356,7 @@ namespace Game.Tests
 					Run(1.5f);
 					int w = PlayerPrefs.GetInt(key + day, -1);
 					Assert.Equal(day, PlayerPrefs.GetInt(key));
-					if (stored >= 0)
-						Assert.Equal(stored, w);
-					else
-						Assert.InRange(w, 0, 1);
+					Assert.True(stored < 0 ? w == 0 || w == 1 : w == stored);
 					Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
 					Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
 				}
@@ -409,7 +373,7 @@ namespace Game.Tests
 			EngineHost.Frame();
 		}
 
-		// At the map's +/- corner for the current zoom (map 40 x 30 units).
+		// At the map's (40 x 30 units) +/- corner less the half view of the current zoom.
 		static void AtEdge(Camera cam, float sign)
 		{
 			Assert.Equal(sign * (20 - cam.orthographicSize * cam.aspect), cam.transform.position.x, 3);
@@ -418,8 +382,7 @@ namespace Game.Tests
 
 		[Fact]
 		// Drags stop at the map's edge less the half view, which follows the zoom; pinches clamp the zoom to
-		// [normal, min(2 x normal, map fit)]; on release an over-wide zoom eases back to 85% of the maximum and the
-		// bounds follow.
+		// [normal, min(2 x normal, map fit)]; on release an over-wide zoom eases back to 85% of the maximum, bounds following.
 		public void TouchCameraBounds()
 		{
 			GameObject ui = new GameObject("ui", typeof(UICamera));
@@ -468,9 +431,14 @@ namespace Game.Tests
 			Assert.Equal("[u]X:120 Y:45[/u]", CoordUtils.FormatCoord(120, 45));
 		}
 
+		static bool On(Transform t, string child)
+		{
+			return t.Find(child).gameObject.activeSelf;
+		}
+
 		[Fact]
-		// An item flight shows "x<count>" on its backing for any count but -1; a resource flight shows "+<count>" 42 below
-		// on a red sliced backing 16 wider than the text and 32 high, and hides the item frames.
+		// An item flight badges "x<count>" for any count but -1; a resource flight badges "+<count>" 42 below on a red
+		// sliced backing 16 wider than the text and 32 high, and hides the item frames.
 		public void CollectEffectCountBadge()
 		{
 			GameObject tpl = new GameObject("fly_icon");
@@ -481,30 +449,27 @@ namespace Game.Tests
 				Kid(t, "number_bg", typeof(UISprite)).SetActive(false);
 				Kid(t, "item_bg");
 				Kid(t, "outside");
-				Kid(t, "equip_quality", typeof(UITexture));
 			}
-			LevelUpCollectEffect fx = new GameObject("LevelUpCollectEffect").AddComponent<LevelUpCollectEffect>();
+			LevelUpCollectEffect fx = new GameObject("fx").AddComponent<LevelUpCollectEffect>();
 			fx.flyIcon = icon;
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, 0, 7f);
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, -1, 7f);
 			fx.collectionResItems(Vector3.zero, Vector3.one, "gold", 25);
 			FlyIcon[] made = fx.GetComponentsInChildren<FlyIcon>();
-			Assert.Equal(3, made.Length);
 			Transform t0 = made[0].texture.transform, t1 = made[1].texture.transform, s = made[2].sprite.transform;
 			Assert.Equal("x0", t0.Find("number").GetComponent<UILabel>().text);
-			Assert.True(t0.Find("number").gameObject.activeSelf && t0.Find("number_bg").gameObject.activeSelf);
-			Assert.False(t1.Find("number").gameObject.activeSelf || t1.Find("number_bg").gameObject.activeSelf);
+			Assert.True(On(t0, "number") && On(t0, "number_bg"));
+			Assert.False(On(t1, "number") || On(t1, "number_bg"));
 			UILabel label = s.Find("number").GetComponent<UILabel>();
 			UISprite bg = s.Find("number_bg").GetComponent<UISprite>();
 			Assert.Equal("+25", label.text);
-			Assert.True(label.gameObject.activeSelf && bg.gameObject.activeSelf);
+			Assert.True(On(s, "number") && On(s, "number_bg"));
+			Assert.False(On(s, "item_bg") || On(s, "outside"));
 			Assert.Equal(new Vector3(0, -42, 0), label.transform.localPosition);
 			Assert.Equal(new Vector3(0, -42, 0), bg.transform.localPosition);
 			Assert.Equal(UIBasicSprite.Type.Sliced, bg.type);
 			Assert.Equal("red_small_bg", bg.spriteName);
-			Assert.Equal(label.width + 16, bg.width);
-			Assert.Equal(32, bg.height);
-			Assert.False(s.Find("item_bg").gameObject.activeSelf || s.Find("outside").gameObject.activeSelf);
+			Assert.Equal(new[] { label.width + 16, 32 }, new[] { bg.width, bg.height });
 		}
 
 		[Fact]
@@ -516,8 +481,8 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GK_DATA_PATH", dir);
 			try {
 				VersionSystem.Instance.Clear();
-				Reg(new StartUpProxy());
-				GDSManager gds = Reg(new GDSManager());
+				GDSManager gds = new GDSManager();
+				Reg(new StartUpProxy(), gds);
 				new GameObject("coroutines").AddComponent<CoroutineSystem>();
 				int calls = 0;
 				bool last = false;

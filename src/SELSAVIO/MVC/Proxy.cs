@@ -5,6 +5,9 @@ namespace SELSAVIO.MVC
 	{
 		protected string m_proxyName;
 
+		/// <summary>The data the proxy holds where it has no member of its own for it.</summary>
+		public object Data;
+
 		public Proxy() : this(null) { }
 
 		public Proxy(string proxyName)
