@@ -130,7 +130,7 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType) {
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-					if ((f.IsPublic || engine) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serializable(f.FieldType))
+					if ((f.IsPublic || engine || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serializable(f.FieldType))
 						f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			}
@@ -351,6 +351,10 @@ namespace UnityEngine
 			EngineHost.Message(this, methodName, true, value, true, options == SendMessageOptions.RequireReceiver);
 		}
 	}
+
+	/// <summary>A non-public field that Instantiate copies, as it copies public ones.</summary>
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute {}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute

@@ -80,7 +80,7 @@ namespace UnityEngine.Purchasing
 		public ProductType type { get; private set; }
 	}
 
-	/// <summary>Made-up store metadata: a product id ending in a price such as "0.99" costs that many US dollars; other ids have no price.</summary>
+	/// <summary>Made-up store metadata: a product id ending in a price such as "0.99" costs that many US dollars; other ids cost 0.99.</summary>
 	public class ProductMetadata
 	{
 		internal ProductMetadata(string id)
@@ -88,14 +88,10 @@ namespace UnityEngine.Purchasing
 			localizedTitle = id;
 			localizedDescription = "";
 			Match m = Regex.Match(id, @"(?<!\d)\d+\.\d\d$");
-			if (m.Success) {
-				localizedPrice = decimal.Parse(m.Value, CultureInfo.InvariantCulture);
-				localizedPriceString = "$" + m.Value;
-				isoCurrencyCode = "USD";
-			} else {
-				localizedPriceString = "";
-				isoCurrencyCode = "";
-			}
+			string price = m.Success ? m.Value : "0.99";
+			localizedPrice = decimal.Parse(price, CultureInfo.InvariantCulture);
+			localizedPriceString = "$" + price;
+			isoCurrencyCode = "USD";
 		}
 		public string localizedPriceString { get; private set; }
 		public string localizedTitle { get; private set; }

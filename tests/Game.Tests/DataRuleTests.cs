@@ -209,7 +209,7 @@ namespace Game.Tests
 			Assert.Equal(100f, prop.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, 100));
 			Assert.False(skills.isSkillLock("1002", 0));
 			Assert.True(skills.isSkillLock("2002", 0));
-			skills.ResetPlayerSkills(new Dictionary<string, int> { { "2001", 1 } });
+			skills.SeedPlayerSkills(new Dictionary<string, int> { { "1001", 0 }, { "2001", 1 } });
 			Assert.True(skills.isSkillLock("2002", 0));
 
 			Assert.Equal(1, skills.getSkillVO("1001", 0).level);

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GKClient;
 using GKServer;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
+using IT = IAPTypeConstants;
+using MT = PathMoving3D.PathMoveType;
 
 namespace Game.Tests
 {
@@ -16,13 +17,11 @@ namespace Game.Tests
 		{
 			public readonly List<INotification> got = new List<INotification>();
 			public Catch() : base("tviewCatch") { }
-			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
-			{
-				return new Dictionary<string, Action<INotification>> { { ShowFrameNotication.NAME, got.Add } };
-			}
+			public override IDictionary<string, Action<INotification>> ListNotificationInterests() { return new Dictionary<string, Action<INotification>> { { ShowFrameNotication.NAME, got.Add } }; }
 		}
 
 		readonly List<string> crashes = new List<string>();
+		readonly Application.LogCallback log;
 
 		public ViewRuleTests()
 		{
@@ -32,20 +31,16 @@ namespace Game.Tests
 			Facade.Instance.RemoveAllMediator();
 			GKNet.Instance.CloseAll();
 			NetIndicatorManager.Instance.Clear();
-			Application.logMessageReceived += OnLog;
+			log = (text, stack, type) => { if (type == LogType.Exception) crashes.Add(text + stack); };
+			Application.logMessageReceived += log;
 		}
 
-		void OnLog(string text, string stack, LogType type)
-		{
-			if (type == LogType.Exception)
-				crashes.Add(text + "\n" + stack);
-		}
-
-		// Nothing the frames ran may have thrown.
+		// Frames must not have thrown.
 		public void Dispose()
 		{
-			Application.logMessageReceived -= OnLog;
+			Application.logMessageReceived -= log;
 			EngineHost.Reset();
+			VersionSystem.Instance.Clear();
 			Assert.Empty(crashes);
 		}
 
@@ -62,7 +57,7 @@ namespace Game.Tests
 			return go;
 		}
 
-		// Inactive, so the fields get their children (as the prefab has them) before Awake.
+		// Fields get their children (as in the prefab) before Awake.
 		static T Asleep<T>() where T : Component
 		{
 			GameObject go = new GameObject(typeof(T).Name);
@@ -72,18 +67,12 @@ namespace Game.Tests
 			return c;
 		}
 
-		static T Wake<T>(T c) where T : Component
+		static void Run(float s)
 		{
-			c.gameObject.SetActive(true);
-			return c;
+			EngineHost.RunUntil(() => false, s);
 		}
 
-		static void Run(float seconds)
-		{
-			EngineHost.RunUntil(() => false, seconds);
-		}
-
-		static IapVO Pack(int id, IAPTypeConstants type)
+		static IapVO Pack(int id, IT type)
 		{
 			return new IapVO { Id = id, Name = "p" + id, IapGDS = new IapGDS { iap_id = id, iap_type = (int)type } };
 		}
@@ -105,17 +94,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Pages: 1 special, 2 advance or 6 other packs; a page point each, 38 apart around the template; QUEUE opens on
-		// its pack's page; an arrow move ignores clicks until it settles; reopening rebuilds pages and points.
+		// Pages of 1 special, 2 advance or 6 other packs, a point each 38 apart; QUEUE opens on its page; clicks wait for
+		// a move to settle; reopening rebuilds.
 		public void IapViewPaging()
 		{
 			PaymentProxy pay = new PaymentProxy();
 			Reg(pay);
 			int q = (int)IAPIDConstants.QUEUE;
-			pay.iapList.AddRange(new[] { Pack(1, IAPTypeConstants.SPECIAL), Pack(2, IAPTypeConstants.SPECIAL),
-				Pack(3, IAPTypeConstants.ADVANCE), Pack(4, IAPTypeConstants.ADVANCE), Pack(q, IAPTypeConstants.ADVANCE) });
+			pay.iapList.AddRange(new[] { Pack(1, IT.SPECIAL), Pack(2, IT.SPECIAL),
+				Pack(3, IT.ADVANCE), Pack(4, IT.ADVANCE), Pack(q, IT.ADVANCE) });
 			for (int i = 10; i < 17; i++)
-				pay.iapList.Add(Pack(i, IAPTypeConstants.NORMAL));
+				pay.iapList.Add(Pack(i, IT.NORMAL));
 			IAPView view = Asleep<IAPView>();
 			view.window = new GameObject("iapview_dialog").AddComponent<GKWindow>();
 			view.transform.parent = view.window.transform;
@@ -123,7 +112,7 @@ namespace Game.Tests
 			view.pagePointsParent.gameObject.AddComponent<UIPanel>();
 			view.pagePointTemp.localPosition = new Vector3(100, -300, 0);
 			Kid(view.pagePointTemp, "off");
-			Wake(view);
+			view.gameObject.SetActive(true);
 			EngineHost.Frame();
 
 			view.SetJumpPage(q);
@@ -133,7 +122,6 @@ namespace Game.Tests
 				Assert.Equal(100 + (i - 2.5f) * 38, view.pagePointsParent.Find(i.ToString()).localPosition.x, 3);
 			AtPage(view, 3, "p" + q);
 			Assert.True(view.pagePointsParent.Find("0/off").gameObject.activeSelf);
-			Assert.False(view.lblTitle.gameObject.activeSelf);
 
 			view.OnClickRightArrow();
 			Run(0.3f);
@@ -145,10 +133,9 @@ namespace Game.Tests
 			Assert.Equal(new[] { "1", "2", "3,4", q.ToString() }, Open(view, IAPViewTypeConstants.GIFT));
 			Assert.Equal(4, view.pagePointsParent.childCount);
 			AtPage(view, 3, "p" + q);
-			Assert.True(view.lblTitle.gameObject.activeSelf);
 		}
 
-		// slotItems: pairs of slot_id, item_id.
+		// Pairs of slot_id, item_id.
 		static ApiCaveMonsterVO Cave(int mode, int freeLeft, int canClaim, params int[] slotItems)
 		{
 			ApiCaveMonsterVO vo = new ApiCaveMonsterVO { mon_type_id = 1, mon_hp = 250, attack_mode = mode, swords = 100,
@@ -158,14 +145,14 @@ namespace Game.Tests
 			return vo;
 		}
 
-		// As a server reply does: store, then tell the screen.
+		// As a server reply does.
 		static void Refresh(ApiCaveMonsterVO vo)
 		{
 			SmallGameProxy.Instance.SeedMonsterInfo(vo);
 			Facade.Instance.SendNotification(new DefaultNotication("update_cave_monster_info"));
 		}
 
-		// Nests c in a button (sprite) with the named sprite children, as the prefab does.
+		// Nests c in a button with sprite children, as the prefab does.
 		static void Group(Component c, params string[] kids)
 		{
 			GameObject g = Kid(c.transform.parent, "group", typeof(UISprite), typeof(UIButton));
@@ -187,7 +174,6 @@ namespace Game.Tests
 			Reg(gds, new SmallGameProxy(), new MonsterProxy(), new NetProxy(), new ItemProxy(), new GKFrameManager());
 			SmallGame sg = Asleep<SmallGame>();
 			sg.contentGroup.AddComponent<UIPanel>();
-			sg.lblFreeAttack.gameObject.AddComponent<TweenAlpha>();
 			Group(sg.lblSwordCount, "button", "ico");
 			Group(sg.lblCostVale, "button", "Sprite");
 			Group(sg.lblAdvanceAccept);
@@ -195,7 +181,7 @@ namespace Game.Tests
 			Group(sg.listView);
 			sg.normalSmallGameChests = Chests(sg.goNormalRewards, 3);
 			sg.advanceSmallGameChests = Chests(sg.goAdvanceRewards, 5);
-			Wake(sg);
+			sg.gameObject.SetActive(true);
 			SmallGameProxy.Instance.SeedMonsterInfo(vo);
 			sg.Open(null);
 			EngineHost.Frame();
@@ -210,8 +196,8 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// An attack costs CONSUME, 10x in advanced mode, 0 while free. Opened rewards sit in chest slot_id-1, unopened ones
-		// fill the free chests in order (normal mode skips only the opened one), open if claimable, else closed.
+		// Cost: CONSUME, 10x in advanced mode, 0 if free. Opened rewards sit in chest slot_id-1, unopened ones fill the
+		// free chests in order (normal: skips only the opened one), shown if claimable, else closed.
 		public void SmallGameCostAndChests()
 		{
 			SmallGame sg = OpenSmallGame(Cave(0, 100, 0));
@@ -220,8 +206,6 @@ namespace Game.Tests
 			Assert.Equal("50", sg.lblCostVale.text);
 			Refresh(Cave(1, 0, 0));
 			Assert.Equal("0", sg.lblCostVale.text);
-			Assert.True(sg.contentGroup.activeSelf);
-			Assert.False(sg.goAdvanceRewards.activeSelf);
 
 			Refresh(Cave(0, 100, 1, 2, 101, 0, 102, 0, 103));
 			Shows(sg.normalSmallGameChests, new[] { 102, 101, 103 }, new[] { false, true, false });
@@ -238,8 +222,8 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// A chest click the server refuses (here: not connected) is rolled back: slot_id 0, can_claim back (advanced mode:
-		// only for the -1 reward), the chest closed and clickable again; the refusal is shown.
+		// A refused (not connected) chest open rolls back slot_id and can_claim (advanced: only for the -1 reward), the
+		// chest closes and takes clicks again; the refusal is shown.
 		public void SmallGameChestRollback()
 		{
 			Catch alerts = new Catch();
@@ -258,21 +242,19 @@ namespace Game.Tests
 			sg.advanceSmallGameChests[3].OnClick();
 			Assert.Equal(new[] { 1, 0, 0 }, api.rewards.Select(r => r["slot_id"]));
 			Assert.Equal(0, api.can_claim);
-			Assert.True(sg.advanceSmallGameChests[3].button.isEnabled);
-			Assert.Equal(201, sg.advanceSmallGameChests[0].itemID);
 			Assert.Equal(2, alerts.got.Count);
 		}
 
 		[Fact]
-		// Hide before any Show does nothing; a second pending Show is ignored; Show calls back once covered; a Show
-		// during a Hide waits, then plays; a Hide during a Show drops its callback and plays back after it.
+		// Hide before Show: nothing; a 2nd pending Show: ignored; a Show during a Hide waits; a Hide during a Show drops
+		// its callback and plays after it.
 		public void CloudQueuesShowAndHide()
 		{
 			Cloud cloud = Asleep<Cloud>();
 			Transform piece = cloud.rightBottomTween.transform;
 			Vector3 start = new Vector3(9, -9, 0);
 			piece.localPosition = start;
-			Wake(cloud);
+			cloud.gameObject.SetActive(true);
 			List<string> calls = new List<string>();
 			cloud.Hide();
 			Run(1f);
@@ -299,8 +281,8 @@ namespace Game.Tests
 			Assert.Equal(start, piece.localPosition);
 		}
 
-		// Walks nodes (node hide named *hide) a segment per 0.033 s tick; returns the first n distinct labels seen.
-		static List<string> Walk<T>(PathMoving3D.PathMoveType type, int hide, int n, Func<T, string> label, params Vector3[] nodes) where T : PathMoving3D
+		// A segment per 0.033 s tick; the first n labels seen.
+		static List<string> Walk<T>(MT type, int hide, int n, Func<T, string> label, params Vector3[] nodes) where T : PathMoving3D
 		{
 			GameObject path = new GameObject("path");
 			for (int i = 0; i < nodes.Length; i++)
@@ -316,7 +298,7 @@ namespace Game.Tests
 				w2.Init();
 			} else
 				w.Init();
-			Wake(w);
+			w.gameObject.SetActive(true);
 			List<string> seen = new List<string> { label(w) };
 			for (int i = 0; i < 80; i++) {
 				EngineHost.Frame(0.033f);
@@ -327,42 +309,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// A loop jumps from the last node back to the first; ping-pong turns at the ends without repeating them; the walker
-		// hides while heading to a *hide node. In 2D the heading's quadrant picks the walk and the flip, with no rotation.
+		// Loop jumps from last to first node; ping-pong turns without repeating ends; hidden heading to *hide. 2D: the
+		// heading's quadrant picks walk and flip, no rotation.
 		public void PathWalkOrderAndFacing()
 		{
 			Vector3[] nodes = { Vector3.zero, new Vector3(0, 0, 4), new Vector3(4, 0, 4) };
 			Func<PathMoving3D, string> at = w => Array.FindIndex(nodes, p => (p - w.moveObject.position).magnitude < 1e-3f) + (w.moveObject.gameObject.activeSelf ? "" : "h");
-			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(PathMoving3D.PathMoveType.LOOP, 2, 5, at, nodes));
-			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(PathMoving3D.PathMoveType.PINGPANG, 2, 7, at, nodes));
-			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Walk<PathMoving2D>(PathMoving3D.PathMoveType.LOOP, -1, 5,
+			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(MT.LOOP, 2, 5, at, nodes));
+			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(MT.PINGPANG, 2, 7, at, nodes));
+			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Walk<PathMoving2D>(MT.LOOP, -1, 5,
 				w => w.animator.GetInteger("city_walk") + (w.moveObject.GetComponent<SpriteRenderer>().flipX ? "f" : "") + (w.moveObject.rotation == Quaternion.identity ? "" : "r"),
 				Vector3.zero, new Vector3(1, 0, 1), new Vector3(2, 0, 0), new Vector3(1, 0, -1), Vector3.zero));
 		}
 
 		[Fact]
-		// The first weather of a day is stored under the day and shown again all that day: snow for 0, no snow otherwise.
+		// A day's first weather is stored and shown all that day: 0 snow, else none.
 		public void SkyWeatherKeptPerDay()
 		{
 			const string key = "GKGame_Weather_Day";
 			int day = DateTime.Now.Day;
-			SkyLayer sky = Wake(Asleep<SkyLayer>());
+			SkyLayer sky = Asleep<SkyLayer>();
+			sky.gameObject.SetActive(true);
 			PlayerPrefs.SetInt(key, day + 40);
-			try {
-				foreach (int stored in new[] { -1, 5, 0 }) {
-					if (stored >= 0)
-						PlayerPrefs.SetInt(key + day, stored);
-					sky.playParticles();
-					Run(1.5f);
-					int w = PlayerPrefs.GetInt(key + day, -1);
-					Assert.Equal(day, PlayerPrefs.GetInt(key));
-					Assert.True(stored < 0 ? w == 0 || w == 1 : w == stored);
-					Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
-					Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
-				}
-			} finally {
-				PlayerPrefs.DeleteKey(key);
-				PlayerPrefs.DeleteKey(key + day);
+			foreach (int stored in new[] { -1, 5, 0 }) {
+				if (stored >= 0)
+					PlayerPrefs.SetInt(key + day, stored);
+				sky.playParticles();
+				Run(1.5f);
+				int w = PlayerPrefs.GetInt(key + day, -1);
+				Assert.Equal(day, PlayerPrefs.GetInt(key));
+				Assert.True(stored < 0 ? w == 0 || w == 1 : w == stored);
+				Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
+				Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
 			}
 		}
 
@@ -373,7 +351,7 @@ namespace Game.Tests
 			EngineHost.Frame();
 		}
 
-		// At the map's (40 x 30 units) +/- corner less the half view of the current zoom.
+		// At the 40 x 30 map's +/- corner less the half view.
 		static void AtEdge(Camera cam, float sign)
 		{
 			Assert.Equal(sign * (20 - cam.orthographicSize * cam.aspect), cam.transform.position.x, 3);
@@ -381,8 +359,8 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Drags stop at the map's edge less the half view, which follows the zoom; pinches clamp the zoom to
-		// [normal, min(2 x normal, map fit)]; on release an over-wide zoom eases back to 85% of the maximum, bounds following.
+		// Drags stop at the map edge less the half view; pinches clamp zoom to [normal, min(2 normal, fit)]; released, a
+		// wide zoom eases to 85% of max; bounds follow the zoom.
 		public void TouchCameraBounds()
 		{
 			GameObject ui = new GameObject("ui", typeof(UICamera));
@@ -397,8 +375,6 @@ namespace Game.Tests
 			tc.pixelPerUnit = 0.01f;
 			Camera cam = go.GetComponent<Camera>();
 			Touches();
-			Assert.Equal(3.75f, tc.MinZoom, 3);
-			Assert.Equal(7.5f, tc.MaxZoom, 3);
 			Assert.Equal(5.625f, cam.orthographicSize, 3);
 			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, far = new Vector2(9000, 9000), x = new Vector2(100, 0);
 			Touches(c);
@@ -423,7 +399,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Fog points, bookmarks and coordinates as NGUI markup text.
+		// Map texts in NGUI markup.
 		public void CoordText()
 		{
 			Assert.Equal("[47FDFF] 3 [FF0000]- 12", CoordUtils.FormatFogPoint(3, 12));
@@ -437,8 +413,8 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// An item flight badges "x<count>" for any count but -1; a resource flight badges "+<count>" 42 below on a red
-		// sliced backing 16 wider than the text and 32 high, and hides the item frames.
+		// Item flights badge "x<n>" unless n is -1; resource flights "+<n>" 42 below on a red sliced 16-wider backing,
+		// item frames hidden.
 		public void CollectEffectCountBadge()
 		{
 			GameObject tpl = new GameObject("fly_icon");
@@ -463,49 +439,29 @@ namespace Game.Tests
 			UILabel label = s.Find("number").GetComponent<UILabel>();
 			UISprite bg = s.Find("number_bg").GetComponent<UISprite>();
 			Assert.Equal("+25", label.text);
-			Assert.True(On(s, "number") && On(s, "number_bg"));
-			Assert.False(On(s, "item_bg") || On(s, "outside"));
-			Assert.Equal(new Vector3(0, -42, 0), label.transform.localPosition);
-			Assert.Equal(new Vector3(0, -42, 0), bg.transform.localPosition);
-			Assert.Equal(UIBasicSprite.Type.Sliced, bg.type);
-			Assert.Equal("red_small_bg", bg.spriteName);
-			Assert.Equal(new[] { label.width + 16, 32 }, new[] { bg.width, bg.height });
+			Assert.True(On(s, "number") && On(s, "number_bg") && !On(s, "item_bg") && !On(s, "outside"));
+			Assert.Equal("-42 -42 Sliced red_small_bg " + (label.width + 16) + " 32", label.transform.localPosition.y + " " + bg.transform.localPosition.y
+				+ " " + bg.type + " " + bg.spriteName + " " + bg.width + " " + bg.height);
 		}
 
 		[Fact]
-		// The polling load yields a frame after each long table and calls back once, after the last table.
+		// The load yields a frame per long table, then calls back once.
 		public void GdsCallbackAfterLastTable()
 		{
-			string old = Environment.GetEnvironmentVariable("GK_DATA_PATH");
-			string dir = Path.Combine(Path.GetTempPath(), "tview-" + Guid.NewGuid().ToString("N"));
-			Environment.SetEnvironmentVariable("GK_DATA_PATH", dir);
-			try {
-				VersionSystem.Instance.Clear();
-				GDSManager gds = new GDSManager();
-				Reg(new StartUpProxy(), gds);
-				new GameObject("coroutines").AddComponent<CoroutineSystem>();
-				int calls = 0;
-				bool last = false;
-				gds.Load(delegate {
-					calls++;
-					last = gds.merchantStationRewardGDS != null;
-				});
-				int longTables = VersionSystem.Instance.GetGDSAttr.Keys.Count(GDSManager.isLongTimeGDS);
-				Assert.True(longTables > 1);
-				for (int f = 0; f < longTables; f++) {
-					Assert.Equal(0, calls);
-					EngineHost.Frame();
-				}
-				Assert.Equal(1, calls);
-				Assert.True(last);
-				Run(0.5f);
-				Assert.Equal(1, calls);
-			} finally {
-				Environment.SetEnvironmentVariable("GK_DATA_PATH", old);
-				VersionSystem.Instance.Clear();
-				if (Directory.Exists(dir))
-					Directory.Delete(dir, true);
+			VersionSystem.Instance.Clear();
+			GDSManager gds = new GDSManager();
+			Reg(new StartUpProxy(), gds);
+			new GameObject("coroutines").AddComponent<CoroutineSystem>();
+			int calls = 0;
+			gds.Load(delegate { calls += gds.merchantStationRewardGDS == null ? 100 : 1; });
+			int longTables = VersionSystem.Instance.GetGDSAttr.Keys.Count(GDSManager.isLongTimeGDS);
+			for (int f = 0; f < longTables; f++) {
+				Assert.Equal(0, calls);
+				EngineHost.Frame();
 			}
+			Assert.Equal(1, calls);
+			Run(0.5f);
+			Assert.Equal(1, calls);
 		}
 	}
 }

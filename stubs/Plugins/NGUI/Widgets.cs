@@ -6,10 +6,14 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour {
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
+	[SerializeField]
 	protected int mWidth = 100;
+	[SerializeField]
 	protected int mHeight = 100;
 
+	[field: SerializeField]
 	public Color color { get; set; } = Color.white;
+	[field: SerializeField]
 	public Pivot pivot { get; set; } = Pivot.Center;
 
 	/// <summary>Never below 2 pixels, as in NGUI.</summary>
@@ -23,28 +27,36 @@ public abstract class UIBasicSprite : UIWidget {
 	public enum FillDirection { Radial360 }
 	public enum Flip { Nothing }
 
+	[SerializeField]
 	float mFillAmount = 1f;
 
+	[field: SerializeField]
 	public Type type { get; set; }
+	[field: SerializeField]
 	public FillDirection fillDirection { get; set; }
+	[field: SerializeField]
 	public Flip flip { get; set; }
+	[field: SerializeField]
 	public bool invert { get; set; }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
 /// <summary>A sprite from an atlas, chosen by name.</summary>
 public class UISprite : UIBasicSprite {
+	[field: SerializeField]
 	public string spriteName { get; set; }
 }
 
 /// <summary>A sprite showing one whole texture.</summary>
 public class UITexture : UIBasicSprite {
+	[field: SerializeField]
 	public Texture mainTexture { get; set; }
 }
 
 /// <summary>A text label that resizes freely: its width and height follow the text (half the font size per character, one font size per line).</summary>
 public class UILabel : UIWidget {
 	const int fontSize = 20;
+	[SerializeField]
 	string mText = "";
 
 	/// <summary>Right-to-left languages have their text reversed unless this is false.</summary>
@@ -66,8 +78,10 @@ public class UILabel : UIWidget {
 
 /// <summary>A clickable button: its idle sprite and whether it takes clicks.</summary>
 public class UIButton : MonoBehaviour {
+	[SerializeField]
 	bool mEnabled = true;
 
+	[field: SerializeField]
 	public string normalSprite { get; set; }
 
 	/// <summary>A disabled button ignores clicks; its collider is switched with it when it has one.</summary>
@@ -84,6 +98,7 @@ public class UIButton : MonoBehaviour {
 
 /// <summary>A progress bar or slider, value 0..1.</summary>
 public class UISlider : MonoBehaviour {
+	[SerializeField]
 	float mValue = 1f;
 	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }
@@ -94,12 +109,14 @@ public class UIToggle : MonoBehaviour {
 
 /// <summary>A text input field.</summary>
 public class UIInput : MonoBehaviour {
+	[SerializeField]
 	string mValue = "";
 	public string value { get { return mValue; } set { mValue = value ?? ""; } }
 }
 
 /// <summary>A group of widgets drawn together; depth orders panels, startingRenderQueue is the first render queue it uses.</summary>
 public class UIPanel : MonoBehaviour {
+	[field: SerializeField]
 	public int depth { get; set; }
 	public int startingRenderQueue = 3000;
 }

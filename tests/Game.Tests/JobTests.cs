@@ -1,0 +1,802 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.gkg.mwoken.android;
+using GameServer;
+using GKClient;
+using GKServer;
+using GKView;
+using SELSAVIO.MVC;
+using SELSAVIO.Net;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	// One end-to-end check per job of JOBS.md, on the engine stand-in's frames and the server stand-in in-process.
+	public class JobTests : IDisposable
+	{
+		// Records every notification of the given names.
+		class Catch : Mediator
+		{
+			readonly string[] names;
+			public readonly List<INotification> got = new List<INotification>();
+			public Catch(params string[] names) : base("tjobsCatch" + string.Join(",", names)) { this.names = names; }
+			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
+			{
+				Dictionary<string, Action<INotification>> d = new Dictionary<string, Action<INotification>>();
+				foreach (string n in names)
+					d[n] = got.Add;
+				return d;
+			}
+			public IEnumerable<T> Of<T>() { return got.OfType<T>(); }
+		}
+
+		readonly string oldData = Environment.GetEnvironmentVariable("GK_DATA_PATH");
+		readonly string dataDir = Path.Combine(Path.GetTempPath(), "tjobs-" + Guid.NewGuid().ToString("N"));
+		Server srv;
+		Catch seen;
+
+		public JobTests()
+		{
+			EngineHost.Reset();
+			Facade.Instance.RemoveAllProxy();
+			Facade.Instance.RemoveAllCommand();
+			Facade.Instance.RemoveAllMediator();
+			GKNet.Instance.CloseAll();
+			VersionSystem.Instance.Clear();
+			Settings.InitDone = false;
+			AccountProxy.ResetAccountInfo();
+			Environment.SetEnvironmentVariable("GK_DATA_PATH", dataDir);
+		}
+
+		public void Dispose()
+		{
+			UnityPurchasing.Pays = false;
+			OasisNativeLib.Pays = false;
+			GKVersion.IsDev = false;
+			GKNet.Instance.CloseAll();
+			if (srv != null)
+				srv.Stop();
+			EngineHost.Reset();
+			VersionSystem.Instance.Clear();
+			Settings.InitDone = false;
+			PlayerPrefs.DeleteAll();
+			Environment.SetEnvironmentVariable("GK_DATA_PATH", oldData);
+			if (Directory.Exists(dataDir))
+				Directory.Delete(dataDir, true);
+		}
+
+		static Catch Listen(params string[] names)
+		{
+			Catch c = new Catch(names);
+			Facade.Instance.RegisterMediator(c);
+			return c;
+		}
+
+		static void Until(Func<bool> done) { Assert.True(EngineHost.RunUntil(done, 60f)); }
+		static void Run(float seconds) { EngineHost.RunUntil(() => false, seconds); }
+
+		static GameObject Kid(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		// The server stand-in on a free port serving files (the shipped Resources by default); the line server's
+		// address is the setting NetAPI reads (once per process, so it is pointed again here).
+		void Serve(string newer = null, string files = null)
+		{
+			srv = Server.Start(0, files ?? Path.Combine(AppContext.BaseDirectory, "Resources"), newer);
+			Environment.SetEnvironmentVariable("GK_SERVER_URL", srv.Url);
+			NetAPI.Address[NetAPI.LINE_SERVER] = NetAPI.Address[NetAPI.LINE_TEST_SERVER] = srv.Url;
+		}
+
+		// Starts the game as the host does (example/Program.cs): the Loading scene's objects, then frames until
+		// InitPurchaseCommand has removed StartUpProxy and the Main scene's last post-load reply is in.
+		void StartGame(string newer = null, string files = null)
+		{
+			Serve(newer, files);
+			EngineHost.RegisterScene("Loading", delegate {
+				new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
+				new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
+				new GameObject("StartUp").AddComponent<StartUp>();
+			});
+			EngineHost.RegisterScene("Main", delegate {
+				MainGame game = (MainGame)GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
+				game.map.gameObject.SetActive(false);
+				Kid(game.chrome.bottomRight, "Store");
+				GKFrame.Build(new GameObject("GKFrame"), typeof(GKFrame));
+			});
+			seen = Listen(LoadingNotication.NAME, NetErrorNotication.NAME, ShowFrameNotication.NAME);
+			SceneManager.LoadScene("Loading");
+			AwaitStarted();
+		}
+
+		static void AwaitStarted()
+		{
+			bool began = false;
+			Until(() => {
+				bool loading = Facade.Instance.HasProxy(StartUpProxy.NAME);
+				began |= loading;
+				return began && !loading && MainGame.Instance != null && MapMerchantProxy.Instance != null && MapMerchantProxy.Instance.merchant != null;
+			});
+			// The city's step runs just after the last request.
+			Run(1f);
+		}
+
+		// The alerts the game opens (GKAlert) and those sent to the loading screen.
+		static IEnumerable<AlertInfo> GameAlerts(Catch c)
+		{
+			return c.Of<ShowFrameNotication>().Where(s => s.id == GKAlert.DIALOG_ID).Select(s => (AlertInfo)s.data);
+		}
+
+		static IEnumerable<AlertInfo> LoadingAlerts(Catch c)
+		{
+			return c.Of<NetErrorNotication>().Where(n => n.alertInfo != null).Select(n => n.alertInfo);
+		}
+
+		static long Gold { get { return CityProxy.Instance.City.resources[ResourceConstants.GOLD]; } }
+
+		// An inactive object carrying T with a child for each of its fields, to be woken by the test.
+		static T Asleep<T>() where T : Component
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			return (T)GKFrame.Build(go, typeof(T));
+		}
+
+		static void Touches(params Vector2[] at)
+		{
+			EngineHost.SetTouches(at.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray());
+			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
+			EngineHost.Frame();
+		}
+
+		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests it.
+		static void Group(Component c, params string[] kids)
+		{
+			GameObject g = new GameObject(c.name + "_group", typeof(UISprite), typeof(UIButton));
+			g.transform.parent = c.transform.parent;
+			c.transform.parent = g.transform;
+			foreach (string k in kids)
+				new GameObject(k, typeof(UISprite), typeof(BoxCollider)).transform.parent = g.transform;
+		}
+
+		// The cave monster screen's prefab: children named as its fields, the counters' groups and the chests.
+		static SmallGame SmallGamePrefab()
+		{
+			GameObject go = new GameObject("small_game");
+			go.SetActive(false);
+			SmallGame sg = (SmallGame)GKFrame.Build(go, typeof(SmallGame));
+			sg.contentGroup.AddComponent<UIPanel>();
+			sg.lblFreeAttack.gameObject.AddComponent<TweenAlpha>();
+			Group(sg.lblSwordCount, "button", "ico");
+			Group(sg.lblCostVale, "button", "Sprite");
+			Group(sg.lblAdvanceAccept);
+			Group(sg.lblNormalAccept);
+			Group(sg.listView);
+			sg.normalSmallGameChests = Enumerable.Range(0, 3).Select(i => (SmallGameChest)GKFrame.Build(Kid(sg.goNormalRewards, "chest" + i), typeof(SmallGameChest))).ToArray();
+			sg.advanceSmallGameChests = Enumerable.Range(0, 5).Select(i => (SmallGameChest)GKFrame.Build(Kid(sg.goAdvanceRewards, "chest" + i), typeof(SmallGameChest))).ToArray();
+			return sg;
+		}
+
+		// The shop's prefab: a page template with one slot's labels, the page points; and the pack detail's.
+		static GKContent[] IapPrefabs()
+		{
+			GameObject go = new GameObject("iapview"), detail = new GameObject("iapreward");
+			go.SetActive(false);
+			detail.SetActive(false);
+			IAPView v = go.AddComponent<IAPView>();
+			GameObject slot = Kid(Kid(go, "page"), "0");
+			IAPItem page = slot.transform.parent.gameObject.AddComponent<IAPItem>();
+			page.nameLabels = new[] { Kid(slot, "name").AddComponent<UILabel>() };
+			page.priceLabels = new[] { Kid(slot, "price").AddComponent<UILabel>() };
+			v.tempItem = page;
+			GKFrame.Build(go, typeof(IAPView));
+			v.pagePointsParent.gameObject.AddComponent<UIPanel>();
+			Kid(v.pagePointTemp.gameObject, "off");
+			IAPRewardView r = detail.AddComponent<IAPRewardView>();
+			r.tempItem = Kid(detail, "row").AddComponent<IAPRewardItem>();
+			GKFrame.Build(detail, typeof(IAPRewardView));
+			Group(r.buyLabel, "black_line");
+			Group(r.timeLabel);
+			return new GKContent[] { v, r };
+		}
+
+		// The content open in the frame's window id.
+		static T Opened<T>(string id) where T : Component
+		{
+			Transform w = GKFrameManager.Instance.GKFrame.transform.Find(id);
+			return w == null ? null : w.GetComponentInChildren<T>();
+		}
+
+		[Fact]
+		// Job 1: the Loading scene's StartUp signs in, connects, loads the data, runs the main-game chain to
+		// InitPurchaseCommand and loads Main, whose post-load requests are answered.
+		public void StartTheGame()
+		{
+			StartGame();
+			List<LoadingNotication> steps = seen.Of<LoadingNotication>().ToList();
+			Assert.Equal(Enum.GetValues(typeof(LoadingStep)).Length, steps.Count);
+			Assert.Equal(Enum.GetNames(typeof(LoadingStep)).Select(s => s.ToLower()), steps.Select(s => s.step));
+			Assert.Equal(100, steps.Last().percent);
+			Assert.Empty(seen.Of<NetErrorNotication>());
+			Assert.False(Facade.Instance.HasCommand("mainGameNotification") || Facade.Instance.HasCommand("gdsItemNotification"));
+			Assert.True(Settings.InitDone);
+			// Replies of the sign-in, the chain and the post-load requests.
+			Assert.Equal(srv.Player.Name, PlayerProxy.Instance.playerVO.name);
+			Assert.Equal(1, SkillProxy.Instance.getPlayerSkillLevel("1001"));
+			Assert.Equal(srv.Player.MonHp, SmallGameProxy.Instance.CaveInfo.api.mon_hp);
+			Assert.Equal(srv.Player.Merchant.Count, MapMerchantProxy.Instance.items.Count);
+		}
+
+		[Fact]
+		// Job 2: a table the server marks newer is downloaded over HTTP, cached with the version list and loaded
+		// from the cache; the lookups return its rows.
+		public void GameDataDownloadsNewerTable()
+		{
+			string files = Path.Combine(dataDir, "served");
+			Directory.CreateDirectory(Path.Combine(files, "gds"));
+			foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "gds")))
+				File.Copy(f, Path.Combine(files, "gds", Path.GetFileName(f)));
+			string served = Path.Combine(files, "gds", "GDS_store.csv");
+			File.AppendAllText(served, "6,10401,1,3,300,0\n");
+			StartGame("GDS_store", files);
+			string cache = Path.Combine(dataDir, "cache", "gds");
+			Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(cache, "GDS_store.csv")));
+			Assert.Contains("GDS_store,2,1", File.ReadAllLines(Path.Combine(cache, "gds_version.csv")));
+			Assert.Equal(300, GDSManager.Instance.GetStoreGDS(6).STORE_PRICE);
+			Assert.Equal(100, StoreProxy.Instance.getStorePrice(1));
+			Assert.Equal("castle", GDSManager.Instance.FindBuildingType(1));
+			Assert.Equal("item_sword", GDSManager.Instance.GetItemGDS(10901).ICON);
+		}
+
+		[Fact]
+		// Job 3: in game a refused request shows the server's reason; pushed maintenance and bans end the session
+		// with a quit-only alert; a lost socket whose session is stale gets 20064, whose confirm restarts from
+		// scratch; with the server gone the heartbeat's check reports the dead socket once.
+		public void ServerErrorsAndLostConnection()
+		{
+			StartGame();
+			NetProxy.Instance.InvokeAllianceBuilding(1, 999, null);
+			Until(() => GameAlerts(seen).Any());
+			Assert.Equal("That building does not exist.", GameAlerts(seen).Single().desc);
+			srv.Push(NetAPI.PUSH_MAINTANCE, null);
+			srv.Push(NetAPI.PUSH_FORBID_LOGIN, null);
+			Until(() => LoadingAlerts(seen).Count() == 2);
+			Assert.All(LoadingAlerts(seen), a => Assert.Equal("Quit Game", a.confirmLabel));
+
+			srv.Player.Token = "stale";
+			srv.DropAll();
+			Until(() => GameAlerts(seen).Count() == 2);
+			AlertInfo stale = GameAlerts(seen).Last();
+			Assert.Equal("Could not reach the server. Check your connection.", stale.desc);
+			stale.confirmCallback();
+			AwaitStarted();
+			Assert.NotEqual("stale", srv.Player.Token);
+
+			Catch lost = Listen(NetErrorNotication.NAME);
+			srv.Stop();
+			Run(5f);
+			Assert.Single(lost.Of<NetErrorNotication>(), n => n.error == GKWebSocketErrors.CLOSE);
+		}
+
+		[Fact]
+		// Job 4: the heartbeat's checks run about once a second, not every frame: the map monsters update and an
+		// ended buff is dropped.
+		public void HeartbeatChecksOncePerSecond()
+		{
+			StartGame();
+			Catch c = Listen("update_map_monster", "buff_change");
+			MainGame.Instance.map.gameObject.SetActive(true);
+			BuffProxy.Instance.buffs.Add(new BuffProxy.Buff { id = 9, endTime = Settings.ServerTime - 1 });
+			Run(3.5f);
+			Assert.InRange(c.got.Count(n => n.Name == "update_map_monster"), 3, 4);
+			Assert.Single(c.got, n => n.Name == "buff_change");
+			Assert.Equal(new[] { 1 }, BuffProxy.Instance.buffs.Select(b => b.id));
+		}
+
+		[Fact]
+		// Job 5: the chain's InitStoreCommand builds the catalogue from the shipped table: hot tab first, tabs in
+		// order, prices, and tab names from the language table.
+		public void StoreCatalogue()
+		{
+			StartGame();
+			StoreProxy store = StoreProxy.Instance;
+			Assert.Equal(new[] { 0, 1, 2 }, store.storeMap.Keys.OrderBy(k => k));
+			Assert.Equal(new[] { 4, 1 }, store.storeMap[StoreProxy.HOT_TAB].Select(s => s.id));
+			Assert.Equal(new[] { 3, 4, 5 }, store.storeMap[2].Select(s => s.id));
+			Assert.Equal(200, store.getStorePrice(3));
+			Assert.Equal(new[] { "Hot", "Resources", "War" }, new[] { 0, 1, 2 }.Select(store.getTabName));
+		}
+
+		[Fact]
+		// Job 6: the player's skills come from the server over the GDS tree; locks, grades and icons follow;
+		// a reset replaces them.
+		public void PlayerSkills()
+		{
+			StartGame();
+			SkillProxy s = SkillProxy.Instance;
+			Assert.Equal(1, s.getPlayerNormalSkillLevel("1001"));
+			Assert.True(s.isPlayerMonsterSkill("2001"));
+			Assert.True(s.isSkillLock("1002", 0));
+			Assert.False(s.isSkillLock("2002", 0));
+			Assert.Equal(2, s.getGrade(GDSManager.Instance.skillLevelGDS["1002"][1].NAME));
+			Assert.Equal("skill_ico_2001", s.loadIcoTexture(s.getSkillVO("2001", 1)).name);
+			Assert.Equal("skill_ico_1001", s.loadIcoTexture(s.getSkillVO("2002", 1)).name);
+			s.ResetPlayerSkills(new Dictionary<string, int> { { "1001", 2 } });
+			Assert.False(s.isSkillLock("1002", 0));
+			Assert.False(s.isPlayerMonsterSkill("2001"));
+			Assert.Equal(2, s.normalSkillPoints);
+		}
+
+		[Fact]
+		// Job 7: a monster model comes from the bundle's local fallback, is pooled and reused; the learned streak
+		// skill lifts the streak bonus; type checks and names come from the monster table.
+		public void Monsters()
+		{
+			StartGame();
+			MonsterProxy mp = MonsterProxy.Instance;
+			Transform holder = new GameObject("holder").transform;
+			Monster made = null, again = null;
+			mp.loadMonsterFromPool(3, holder, m => made = m);
+			Assert.Same(holder, made.transform.parent);
+			mp.addMonsterToPool(3, made);
+			Assert.False(made.gameObject.activeSelf);
+			mp.loadMonsterFromPool(3, holder, m => again = m);
+			Assert.Same(made, again);
+			Assert.True(again.gameObject.activeSelf);
+			Assert.Equal(11, mp.getHeroAttackStreakValue(2));
+			Assert.Equal(10, mp.getStaminaCost(10));
+			Assert.True(mp.isFogTower(201) && mp.isMapMerchant(401) && mp.isMapMerchantStation(501) && !mp.isFogTower(101));
+			Assert.Equal("Goblin", mp.getMonster(0, 101).name);
+			Assert.Equal("Goblin", mp.GetMonsterNameByResourceLevel(4, 1, 2));
+		}
+
+		[Fact]
+		// Job 8: the cave monster screen opened by the frame: four attacks (the first free, then a sword each) fell
+		// the monster, a chest is opened and claimed; the server's inventory and the screen follow.
+		public void CaveMonsterGame()
+		{
+			StartGame();
+			GKFrameManager.Instance.GKFrame.contents.Add(SmallGamePrefab());
+			GKFrameManager.Instance.Show("smallgame_dialog", "small_game_content");
+			EngineHost.Frame();
+			SmallGame sg = Opened<SmallGame>("smallgame_dialog");
+			for (int i = 0; i < 4; i++) {
+				sg.OnSwitchAttackMode();
+				Assert.False(sg.btnAttackMask.isEnabled);
+				Until(() => sg.btnAttackMask.isEnabled);
+			}
+			Assert.Equal(7, srv.Player.Count(Player.SWORD));
+			Assert.True(sg.goNormalRewards.activeSelf);
+			sg.normalSmallGameChests[1].OnClick();
+			Until(() => srv.Player.CanClaim == 1);
+			sg.OnClaimReward();
+			Until(() => sg.contentGroup.activeSelf);
+			Assert.Equal(5 + 4 + 5, srv.Player.Count(10001));
+			Assert.Empty(srv.Player.Chests);
+			Assert.Equal(1000, SmallGameProxy.Instance.CaveInfo.api.mon_hp);
+			Assert.Equal("7", sg.lblSwordCount.text);
+			Assert.False(sg.goNormalRewards.activeSelf);
+		}
+
+		[Fact]
+		// Job 9: wheel info, a free spin (items at once, resources 3 s later) and the second jackpot reach the
+		// player's items and resources as the server holds them.
+		public void WheelOfFortune()
+		{
+			StartGame();
+			WheelGameInfoVO info = null;
+			PlayWheelGameVO spin = null;
+			ActiveWheelGame2ndJackpotVO jackpot = null;
+			NetProxy.Instance.getWheelGameInfo(r => info = r);
+			NetProxy.Instance.playWheelGame(r => spin = r, null);
+			Until(() => spin != null);
+			Assert.Equal(1, info.free_count);
+			Assert.Equal(srv.Player.Count(10001), ItemProxy.Instance.getPlayerItemCount(10001));
+			Run(3.2f);
+			Assert.Equal(srv.Player.Resource["gold"], Gold);
+			NetProxy.Instance.activeWheelGame2ndJackpot(r => jackpot = r);
+			Until(() => jackpot != null);
+			Assert.Equal(1, ItemProxy.Instance.getPlayerItemCount(10201));
+			Assert.Equal(500, Gold);
+		}
+
+		[Fact]
+		// Job 10: alliance requests land in their proxies: create, comments, titles, war history, leader and
+		// member positions, a placed territory building.
+		public void Alliance()
+		{
+			StartGame();
+			NetProxy np = NetProxy.Instance;
+			AllianceWarHistoryListVO wars = null;
+			List<AllianceMemberMapPosVO> members = null;
+			bool placed = false;
+			np.OnCreateAlliance("Knights", "KN", "en", "3", null);
+			np.OnAddAllianceComment(3001, "hello");
+			np.OnChangeAllianceComment(3001, 1, 1, 0);
+			np.AppointAllianceTitle(77, 3);
+			np.GetAllianceWarHistoryList(0, r => wars = r);
+			np.OnGetAllianceLeaderPos(null);
+			np.GetAllianceMemberListMapPos((m, v) => members = m);
+			np.PlaceAllianceBuilding(105, 110, 2, 0, 1, () => placed = true, 0);
+			Until(() => placed);
+			AllianceVO a = AllianceProxy.Instance.alliance;
+			Assert.Equal("Knights", a.info.name);
+			Assert.Equal(1, CityProxy.Instance.City.allianceComments.Single().like);
+			Assert.Equal(77, a.titles.Single().pid);
+			Assert.Equal(3, wars.history_list.Count);
+			Assert.True(AllianceProxy.Instance.isLeader);
+			Assert.Equal(104, AllianceProxy.Instance.RecommendX);
+			Assert.Equal(srv.Player.Name, members.Single().name);
+			AllianceBuildingResultVO b = AllianceTerritoryProxy.Instance.buildings[2].Single();
+			Assert.Equal(new[] { 105, 110 }, new[] { b.x, b.y });
+			Assert.Equal(900, Gold);
+		}
+
+		[Fact]
+		// Job 11: bookmarks saved, renamed and deleted with the server's ids, the king flag, a found cell, the
+		// GPS list's view points, and mapCommand's switch from the city to the map.
+		public void WorldMap()
+		{
+			StartGame();
+			NetProxy np = NetProxy.Instance;
+			np.SaveBookMarkInfo(new BookMarkVO { kingdomId = 1, x = 120, y = 45, name = "home" });
+			np.SaveBookMarkInfo(new BookMarkVO { kingdomId = 1, x = 7, y = 8, name = "mine" });
+			np.ChooseKingFlag(4);
+			int[] cell = null;
+			np.FindEntityCell(r => cell = r, 2, 3);
+			Until(() => cell != null);
+			List<BookMarkVO> marks = BookmarkProxy.Instance.BookMarkList;
+			Assert.Equal(new long[] { 1, 2 }, marks.Select(b => b.id));
+			marks[0].name = "castle";
+			np.UpdateBookMarkInfo(marks[0]);
+			np.DeleteBookMarkInfo(new List<BookMarkVO> { marks[1] });
+			FindGPSListVO gps = null;
+			np.FindGPSList(1, 1, 0, 0, 0, r => gps = r, null);
+			Until(() => gps != null);
+			Assert.Equal(new[] { "castle" }, srv.Player.Bookmarks.Select(b => b.name));
+			Assert.Equal(new long[] { 1 }, marks.Select(b => b.id));
+			Assert.Equal(4, srv.Player.KingFlag);
+			Assert.Equal(new[] { 122, 83 }, cell);
+			Assert.Contains(MapFogProxy.Instance.points, p => p.x == 120 && p.y == 80);
+
+			Catch shown = Listen("showMapNotification");
+			Catch city = Listen("hideCityNotification");
+			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 30, 40, false, true, null));
+			// The city view (an engine asset) covers itself with the cloud, then calls back.
+			((CloudNotication)city.got.Single()).callback();
+			Assert.Equal(30, ((SearchMapNotification)shown.got.Single()).localX);
+			Assert.True(MainGame.Instance.map.gameObject.activeSelf);
+			Assert.False(MainGame.Instance.city.gameObject.activeSelf);
+		}
+
+		[Fact]
+		// Job 12: the merchant's items, a refresh and an exchange that pays and delivers as the server says.
+		public void MapMerchant()
+		{
+			StartGame();
+			Catch fly = Listen(OpenRewardsEffectNotication.NAME);
+			MapCellVO cell = new MapCellVO { obj_id = 9, merchant = new MapMerchantVO { obj_id = 9 } };
+			bool got = false, refreshed = false;
+			NetProxy.Instance.OnGetMerchantItemList(cell, () => got = true, null);
+			Until(() => got);
+			Assert.Same(cell.merchant, MapMerchantProxy.Instance.merchant);
+			lock (srv.Player)
+				srv.Player.Merchant.Add(new MerchantItem { id = 3, item_id = 10301, count = 1, price = 50, coin_type = 2 });
+			NetProxy.Instance.OnRefreshMerchantItemList(9, () => refreshed = true);
+			Until(() => refreshed);
+			Assert.Equal(new[] { 10001, 10201, 10301 }, MapMerchantProxy.Instance.items.Select(i => i.item_id));
+			NetProxy.Instance.OnExchangeMerchantItem(9, 1, 10001, "Food", 2, Vector3.zero);
+			Until(() => fly.got.Any());
+			Assert.Equal(srv.Player.Count(10001), ItemProxy.Instance.getPlayerItemCount(10001));
+			Assert.Equal(900, Gold);
+			Assert.Equal(1, MapMerchantProxy.Instance.items[0].saled);
+			Assert.Equal("Bought Food x2.", ToasterProxy.Instance.toasts.Last().message);
+		}
+
+		[Fact]
+		// Job 13: the read message ids reach the server.
+		public void MarkMessagesRead()
+		{
+			StartGame();
+			NetProxy.Instance.ReadMessage(new List<long> { 11, 12 }, new List<long> { 1 }, 0, 1);
+			Until(() => srv.Player.ReadMessages.Count == 2);
+			Assert.Equal(new long[] { 11, 12 }, srv.Player.ReadMessages);
+		}
+
+		[Fact]
+		// Job 14: the server gift fetched at start is claimed (gift cleared, items in, the change flown), the
+		// obtain dialog is asked for, and a castle achievement is listed and claimed.
+		public void Rewards()
+		{
+			StartGame();
+			Assert.Equal(1, EvaGiftProxy.Instance.gift.status);
+			Catch fly = Listen(OpenRewardsEffectNotication.NAME);
+			List<CastleAchievementVO> list = null, claimed = null;
+			NetProxy.Instance.ClaimPlayerEvaGift(Vector3.zero, null);
+			NetProxy.Instance.getCastleAchievementList(r => list = r);
+			NetProxy.Instance.ClaimCastleAchievement(1, r => claimed = r, null);
+			Until(() => claimed != null);
+			Assert.Null(EvaGiftProxy.Instance.gift);
+			Assert.Equal(8, ItemProxy.Instance.getPlayerItemCount(10002));
+			Assert.Equal(3, ((OpenRewardsEffectNotication)fly.got.Single()).changes["10002"]);
+			Assert.Equal(new[] { 1, 0 }, list.Select(a => a.status));
+			Assert.Equal(new[] { 2, 0 }, claimed.Select(a => a.status));
+			Assert.Equal(srv.Player.Count(10001), ItemProxy.Instance.getPlayerItemCount(10001));
+			GameRewardsProxy.Instance.NotifyChestObtainView(new ApiReceiveRewardsVO { inventory = new Dictionary<string, int> { { "10002", 10 } } });
+			ObtainViewVO shown = (ObtainViewVO)seen.Of<ShowFrameNotication>().Last(s => s.contentId == "obtain_content").data;
+			Assert.Equal(2, shown.items.Single().count);
+		}
+
+		[Fact]
+		// Job 15: the store started by InitPurchaseCommand; the shop opens on pages of the server's packs, a page's
+		// pack opens its detail; an unpaid buy completes nothing, a paid one completes the pack and the shop
+		// refreshes; the server's payment refresh push brings the pack's new limit.
+		public void InAppPurchase()
+		{
+			StartGame();
+			Assert.True(PaymentProxy.Instance.isIAPInitialized());
+			Catch done = Listen("PURCHASE_COMPLETE", "purchaseUIInitialzed");
+			GKFrameManager.Instance.GKFrame.contents.AddRange(IapPrefabs());
+			Utils.ShowPaymentView(IAPViewTypeConstants.ANY);
+			Run(0.5f);
+			IAPView shop = Opened<IAPView>("iapview_dialog");
+			Assert.Equal(4, shop.pagePointsParent.childCount);
+			IAPItem page = shop.listView.GetComponentsInChildren<IAPItem>().Single(p => p.ItemIndex == 0);
+			Assert.Equal("iap.name.1001", page.nameLabels[0].text);
+			string price = page.priceLabels[0].text;
+
+			page.OnClickMore(new GameObject("0"));
+			IAPRewardView detail = Opened<IAPRewardView>("iaprewardview_dialog");
+			Assert.Equal("iap.name.1001", detail.titleLabel.text);
+			Assert.Equal("1,000", detail.goldLabel.text);
+			Assert.Equal("+300% more items", detail.extraRewardLabel.text);
+			Assert.Equal(price, detail.priceLabel.text);
+			detail.OnClickPaymentBuy();
+			Run(0.5f);
+			Assert.Empty(done.Of<IAPCompletedNotication>());
+			OasisNativeLib.Pays = true;
+			page.OnClickBuy(new GameObject("0"));
+			Until(() => done.got.Count(n => n.Name == "purchaseUIInitialzed") == 2);
+			Assert.Equal(1001, done.Of<IAPCompletedNotication>().Single().iapId);
+			Assert.Equal("Purchase of Starter Special complete.", ToasterProxy.Instance.toasts.Last().message);
+
+			// The pack's store credits the order on the server, which pushes a refresh.
+			lock (srv.Player)
+				srv.Player.Packs[0].limit_left--;
+			srv.Push(NetAPI.PUSH_PAYMENT_REFRESH, null);
+			Until(() => done.got.Count(n => n.Name == "purchaseUIInitialzed") == 3);
+			Assert.Equal(2, shop.preIDList[1001]);
+			// The pages show the store's price of the pack's product.
+			Assert.NotEqual("", price);
+		}
+
+		[Fact]
+		// Job 16: native messages to SDKTrackerCallbacks reach the platform: the sign-in answers SDK success and
+		// fills the line server's arguments; a paid pay page completes the pack and tracks revenue; language and
+		// product ids map to the SDK's.
+		public void PlatformSdkBridge()
+		{
+			new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
+			Facade.Instance.RegisterProxy(new PlayerProxy());
+			Facade.Instance.RegisterProxy(new PaymentProxy());
+			Facade.Instance.RegisterProxy(new ToasterProxy());
+			Catch c = Listen(SDKNotification.NAME, "PURCHASE_COMPLETE");
+			GKPlatform.Instance.RegisterPlatform();
+			GKPlatform.Instance.Login();
+			Until(() => c.got.Any());
+			Assert.True(((SDKNotification)c.got.Single()).result);
+			Assert.Contains((string)GKPlatform.Instance.LineSvrArgs()["pf_id"], OasisNativeLib.getUserInfo());
+			string product = GKPlatform.Instance.GetProductID("com.elvaza.rok.4.99");
+			Assert.Equal("oas.mwoken.1000.27468", product);
+			GKPlatform.Instance.BuyProductID(product, 1001);
+			Run(0.1f);
+			Assert.Single(c.got);
+			OasisNativeLib.Pays = true;
+			int events = OasisNativeLib.Events.Count;
+			GKPlatform.Instance.BuyProductID(product, 1001);
+			Until(() => c.got.Count == 2);
+			Assert.Equal(1001, ((IAPCompletedNotication)c.got[1]).iapId);
+			Assert.StartsWith("revenue_USD", OasisNativeLib.Events.Skip(events).Single());
+			GKPlatform.Instance.ChangeLanguage((int)LanguageConstants.de);
+			Assert.Equal(8, OasisNativeLib.Language);
+		}
+
+		[Fact]
+		// Job 17: the rename window in the quick window refuses a short name with a toaster, renames with the card
+		// on the server; the avatar picker marks the current avatar, moves the mark on a click and offers OK.
+		public void PlayerProfile()
+		{
+			StartGame();
+			QuickWindow.instance.Show("player_changename_content", new GetAndUseItemData(Player.RENAME, 100, "Rename"));
+			ChangePlayerNameWindow w = (ChangePlayerNameWindow)QuickWindow.instance.content;
+			Assert.Equal("1", w.countLabel.text);
+			w.input.value = " ab ";
+			w.onClickUse();
+			Assert.Equal("A name must be 3 to 16 letters long.", ToasterProxy.Instance.toasts.Last().message);
+			w.input.value = " Arthur ";
+			w.onClickUse();
+			Assert.Null(QuickWindow.instance.content);
+			Until(() => PlayerProxy.Instance.playerVO.name == "Arthur");
+			Assert.Equal("Arthur", srv.Player.Name);
+			Assert.Equal(0, ItemProxy.Instance.getPlayerItemCount(Player.RENAME));
+
+			GameObject go = new GameObject("avatars");
+			go.SetActive(false);
+			ChangePlayerAvatarListView picker = (ChangePlayerAvatarListView)GKFrame.Build(go, typeof(ChangePlayerAvatarListView));
+			picker.avatarTexture.gameObject.AddComponent<TweenAlpha>();
+			// Icons named by avatar id, each with its selection mark.
+			for (int i = 1; i <= 2; i++) {
+				GameObject ico = Kid(picker.icos, i.ToString());
+				ico.AddComponent<UITexture>();
+				Kid(ico, "select");
+			}
+			picker.show();
+			Transform one = picker.icos.transform.Find("1/select"), two = picker.icos.transform.Find("2/select");
+			Assert.True(one.gameObject.activeSelf && !two.gameObject.activeSelf);
+			picker.onClickIco(two.parent.gameObject);
+			Assert.True(two.gameObject.activeSelf && !one.gameObject.activeSelf);
+			Assert.True(picker.avatarTexture.GetComponent<TweenAlpha>().enabled);
+			// The fade-out's end, as the prefab wires it.
+			picker.endSetPlayerAvatar();
+			Assert.Equal(2, picker.avatar);
+			Assert.True(picker.okButton.activeSelf);
+			Assert.False(picker.indictor.activeSelf);
+		}
+
+		[Fact]
+		// Job 18: GKFrameManager.Show opens the content in a window of the frame with its data; Hide closes it.
+		public void FrameShowAndHide()
+		{
+			StartGame();
+			GKFrameManager frames = GKFrameManager.Instance;
+			frames.Show("rename_dialog", "player_changename_content", new GetAndUseItemData(Player.RENAME, 100, "Rename"));
+			ChangePlayerNameWindow w = Opened<ChangePlayerNameWindow>("rename_dialog");
+			Assert.Equal("Rename", w.titleLabel.text);
+			Assert.Equal("100", w.goldNumber.text);
+			Assert.True(frames.HaveOpenWindow);
+			frames.Hide("rename_dialog");
+			EngineHost.Frame();
+			Assert.Null(Opened<ChangePlayerNameWindow>("rename_dialog"));
+			Assert.False(frames.HaveOpenWindow);
+		}
+
+		[Fact]
+		// Job 19: effects over frames: the cloud closes in and calls back once; the sky starts one weather; an item
+		// flies to its target and goes; the exp/power banner shows the gains and its particles reach the chrome;
+		// a path walker heads to its next node; depth adjust forces queue and order; the circle fills radially.
+		public void Effects()
+		{
+			GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
+			Facade.Instance.RegisterProxy(new ItemProxy());
+			Catch c = Listen("collect_xp_effect", "collect_power_effect");
+			Cloud cloud = Asleep<Cloud>();
+			cloud.leftTopTween.transform.localPosition = new Vector3(-9, 9, 0);
+			SkyLayer sky = Asleep<SkyLayer>();
+			ScreenCenterFlyEffect banner = Asleep<ScreenCenterFlyEffect>();
+			ExpPowerFlyIcon bar = Asleep<ExpPowerFlyIcon>();
+			bar.gameObject.AddComponent<TweenAlpha>();
+			bar.expSprite.spriteName = "ico_xp";
+			banner.flyIcon = bar;
+			banner.collectEffectPrefab = new GameObject("particles", typeof(ParticleSystem));
+			PathMoving3D walker = Asleep<PathMoving3D>();
+			walker.path = new GameObject("path");
+			Kid(walker.path, "n0");
+			Kid(walker.path, "n1").transform.position = new Vector3(0, 0, 4);
+			walker.speed = 1;
+			walker.Init();
+			CircleProgress circle = Asleep<CircleProgress>();
+			DepthAdjust depth = new GameObject("model", typeof(SpriteRenderer)).AddComponent<DepthAdjust>();
+			depth.setorder = true;
+			depth.sortingOrder = 3;
+			foreach (Component e in new Component[] { cloud, sky, banner, walker, circle })
+				e.gameObject.SetActive(true);
+			int covered = 0;
+			cloud.Show(() => covered++);
+			sky.playParticles();
+			LevelUpCollectEffect fx = new GameObject("fx").AddComponent<LevelUpCollectEffect>();
+			fx.collectionItems(Vector3.zero, new Vector3(2, 0, 0), (Texture)null, 3, 7f);
+			FlyIcon icon = fx.GetComponentInChildren<FlyIcon>();
+			banner.expPowerFly(10, 5);
+			circle.SetPercent(0.4f);
+			Run(0.6f);
+			Assert.InRange(icon.transform.position.x, 0.1f, 1.9f);
+			Run(0.7f);
+			Assert.Equal(1, covered);
+			Assert.Equal(Vector3.zero, cloud.leftTopTween.transform.localPosition);
+			Assert.True(icon == null);
+			Run(1.1f);
+			int day = DateTime.Now.Day;
+			Assert.Equal(day, PlayerPrefs.GetInt("GKGame_Weather_Day"));
+			Assert.Equal(PlayerPrefs.GetInt("GKGame_Weather_Day" + day) == 0, sky.snow.gameObject.activeSelf);
+			ExpPowerFlyIcon shown = banner.GetComponentInChildren<ExpPowerFlyIcon>();
+			Assert.Equal(new[] { "+10", "+5" }, new[] { shown.expValue.text, shown.powerValue.text });
+			Run(2f);
+			Assert.Equal(new[] { "collect_power_effect", "collect_xp_effect" }, c.got.Select(n => n.Name).OrderBy(n => n));
+			Assert.InRange(walker.moveObject.position.z, 1f, 3.9f);
+			Renderer r = depth.GetComponent<Renderer>();
+			Assert.Equal(new[] { 4000 }, r.materials.Select(m => m.renderQueue));
+			Assert.Equal(3, r.sortingOrder);
+			Assert.Equal(UIBasicSprite.Type.Filled, circle.circle.type);
+			Assert.Equal(0.4f, circle.circle.fillAmount);
+		}
+
+		[Fact]
+		// Job 20: a one-finger drag moves the camera against the finger by the zoom's world per pixel and glides on
+		// after release; a pinch out zooms in.
+		public void TouchCameraPanAndPinch()
+		{
+			new GameObject("ui", typeof(UICamera));
+			GameObject go = new GameObject("city", typeof(BoxCollider));
+			go.tag = "MainCamera";
+			go.transform.rotation = Quaternion.Euler(90, 0, 0);
+			TouchCamera tc = go.AddComponent<TouchCamera>();
+			tc.mapWidth = 4000;
+			tc.mapHeight = 3000;
+			tc.pixelPerUnit = 0.01f;
+			Camera cam = go.GetComponent<Camera>();
+			Touches();
+			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, x = new Vector2(20, 0);
+			float size = cam.orthographicSize, start = go.transform.position.x;
+			Touches(c);
+			Touches(c + x);
+			float moved = go.transform.position.x;
+			Assert.Equal(start - 20 * size / cam.pixelHeight * 2, moved, 3);
+			Touches();
+			Run(1f);
+			Assert.True(go.transform.position.x < moved);
+			Touches(c - x, c + x);
+			Touches(c - 2 * x, c + 2 * x);
+			Assert.True(cam.orthographicSize < size);
+		}
+
+		[Fact]
+		// Job 21: a bookmark saved on the server is written with its kingdom and coordinates, its coordinate as an
+		// underlined link; a fog point pair is coloured.
+		public void CoordinateText()
+		{
+			StartGame();
+			NetProxy.Instance.SaveBookMarkInfo(new BookMarkVO { kingdomId = 1, x = 120, y = 45, name = "home" });
+			Until(() => BookmarkProxy.Instance.BookMarkList.Count == 1);
+			BookMarkVO b = BookmarkProxy.Instance.BookMarkList[0];
+			Assert.Equal("K:1 X:120 Y:45", CoordUtils.FormatBookMark(b.kingdomId, b.x, b.y));
+			Assert.Equal("[u]X:120 Y:45[/u]", CoordUtils.FormatCoord(b.x, b.y));
+			Assert.Equal("[47FDFF] 2 [FF0000]- 5", CoordUtils.FormatFogPoint(2, 5));
+		}
+
+		[Fact]
+		// Job 22: CoroutineSystem downloads text over WWW and bytes over BestHTTP from the server's HTTP; a missing
+		// file fails on both; in a dev build the ping label's colour follows the delay.
+		public void Downloads()
+		{
+			Serve();
+			CoroutineSystem cs = new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
+			string url = "http://127.0.0.1:" + srv.Port + "/gds/";
+			Dictionary<string, DownLoadResponse> got = new Dictionary<string, DownLoadResponse>();
+			Action<string, string, DownLoadType, bool> get = (tag, file, type, www) =>
+				cs.SyncDownload(url + file, r => got[r.tag] = r, new DownLoadRequest { tag = tag, Type = type }, www);
+			get("www", "gds_version.csv", DownLoadType.TXT, true);
+			get("http", "GDS_items.csv", DownLoadType.BINARY, false);
+			get("www404", "none.csv", DownLoadType.TXT, true);
+			get("http404", "none.csv", DownLoadType.BINARY, false);
+			Until(() => got.Count == 4);
+			Assert.StartsWith("Name,Version", (string)got["www"].data);
+			Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "gds", "GDS_items.csv")), (byte[])got["http"].data);
+			Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { "www", "http", "www404", "http404" }.Select(t => (int)got[t].result));
+			GKVersion.IsDev = true;
+			cs.CallBackPing(150);
+			EngineHost.Frame();
+			Assert.Equal(Color.yellow, GUI.color);
+			cs.CallBackPing(20000);
+			EngineHost.Frame();
+			Assert.Equal(Color.red, GUI.color);
+		}
+	}
+}
