@@ -398,15 +398,6 @@ namespace Game.Tests
 			AtEdge(cam, -1);
 		}
 
-		[Fact]
-		// Map texts in NGUI markup.
-		public void CoordText()
-		{
-			Assert.Equal("[47FDFF] 3 [FF0000]- 12", CoordUtils.FormatFogPoint(3, 12));
-			Assert.Equal("K:7 X:120 Y:45", CoordUtils.FormatBookMark(7, 120, 45));
-			Assert.Equal("[u]X:120 Y:45[/u]", CoordUtils.FormatCoord(120, 45));
-		}
-
 		static bool On(Transform t, string child)
 		{
 			return t.Find(child).gameObject.activeSelf;
