@@ -40,7 +40,6 @@ public class GKListView : MonoBehaviour
 				go.transform.parent = transform;
 				content = go.AddComponent<ListContent>();
 			}
-			content.listView = this;
 			return content;
 		}
 	}

@@ -6,6 +6,5 @@ using UnityEngine;
 /// </summary>
 public class ListContent : MonoBehaviour
 {
-	public GKListView listView;
 	public List<ViewListItem> items = new List<ViewListItem>();
 }

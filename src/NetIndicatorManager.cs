@@ -13,11 +13,6 @@ public class NetIndicatorManager
 	private readonly Dictionary<string, NetIndicatorVO> showing = new Dictionary<string, NetIndicatorVO>();
 	private readonly Dictionary<string, GameObject> custom = new Dictionary<string, GameObject>();
 
-	public bool IsShowing(string key)
-	{
-		return showing.ContainsKey(key) || custom.ContainsKey(key);
-	}
-
 	public void ShowIndicator(int api, NetIndicatorVO vo)
 	{
 		ShowIndicator(api.ToString(), vo);

@@ -24,11 +24,6 @@ public class SoundManager
 		if (loop) playing[name] = channel;
 	}
 
-	public bool IsPlaying(string name)
-	{
-		return playing.ContainsKey(name);
-	}
-
 	public void StopSound(string name)
 	{
 		playing.Remove(name);

@@ -10,20 +10,14 @@ namespace GKClient
 	public enum ALERT_LEVEL
 	{
 		NOTICE,
-		WARNING,
 		ERROR
 	}
 
-	/// <summary>Same kinds as HelperConstants, without NONE and MAX.</summary>
+	/// <summary>Numbered as in HelperConstants.</summary>
 	public enum WorkerType
 	{
 		BUILDING = 1,
-		RESEARCH,
-		TRAIN,
-		MARCH,
-		EQUIPMENT,
-		HOSPITAL,
-		TRAP
+		MARCH = 4
 	}
 
 	/// <summary>A timed job of the city: a building, research, training or a march to x,y.</summary>
@@ -33,7 +27,6 @@ namespace GKClient
 		public WorkerType type;
 		public int x;
 		public int y;
-		public int startTime;
 		public int endTime;
 	}
 
@@ -43,8 +36,6 @@ namespace GKClient
 		/// <summary>Amounts held and hourly yields, by resource.</summary>
 		public Dictionary<ResourceConstants, long> resources = new Dictionary<ResourceConstants, long>();
 		public Dictionary<ResourceConstants, long> yields = new Dictionary<ResourceConstants, long>();
-		public int defense;
-		public int maxDefense;
 		/// <summary>Server time when the city stops burning; 0 when it is not burning.</summary>
 		public int burnEndTime;
 		public List<AllianceCommentVO> allianceComments = new List<AllianceCommentVO>();
@@ -100,20 +91,15 @@ namespace GKClient
 	public class MapCellVO
 	{
 		public long obj_id;
-		public int x;
-		public int y;
 		public MapMerchantVO merchant;
 	}
 
 	public class MessageSummaryVO
 	{
-		public long id;
-		public bool read;
 	}
 
 	public class PlayerAvatarVO
 	{
-		public int avatar;
 	}
 
 	public class PlayerVO
@@ -153,24 +139,16 @@ namespace GKClient
 	public class StoreVO
 	{
 		public int id;
-		public int itemId;
-		public int tab;
-		public int order;
-		public int price;
 		public int hotNum;
 
 		public void Seed(StoreGDS gds)
 		{
 			id = gds.ID;
-			itemId = gds.ITEM_ID;
-			tab = gds.TAB;
-			order = gds.ORDER;
-			price = gds.STORE_PRICE;
 			hotNum = gds.HOT_NUM;
 		}
 	}
 
-	/// <summary>One level of a skill, read from the skill tables; name and desc are translated.</summary>
+	/// <summary>One level of a skill, read from the skill tables; desc is translated.</summary>
 	public class SkillVO
 	{
 		public string id;
@@ -180,7 +158,6 @@ namespace GKClient
 		public int reqSkill1Lv;
 		public int reqSkill2;
 		public int reqSkill2Lv;
-		public string name;
 		public string desc;
 		public string icon;
 
@@ -194,7 +171,6 @@ namespace GKClient
 			reqSkill1Lv = gds.REQ_SKILL_1_LV;
 			reqSkill2 = gds.REQ_SKILL_2;
 			reqSkill2Lv = gds.REQ_SKILL_2_LV;
-			name = I18n.T(gds.NAME);
 			desc = I18n.T(gds.DESC);
 			icon = gds.ICON;
 		}

@@ -13,7 +13,7 @@ using UnityEngine;
 namespace BestHTTP {
 	public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 
-	public enum HTTPRequestStates { Initial, Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
+	public enum HTTPRequestStates { Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
 
 	/// <summary>A GET request sent on a background thread; the callback runs on the engine's main thread once it has a final state.</summary>
 	public class HTTPRequest {
@@ -94,13 +94,7 @@ namespace BestHTTP {
 		public string Message { get; private set; }
 		public string DataAsText { get { return Data == null ? null : Encoding.UTF8.GetString(Data); } }
 
-		public Texture2D DataAsTexture2D {
-			get {
-				Texture2D t = new Texture2D(0, 0);
-				t.LoadImage(Data);
-				return t;
-			}
-		}
+		public Texture2D DataAsTexture2D { get { return new Texture2D(0, 0); } }
 	}
 
 	public static class HTTPManager {

@@ -15,11 +15,6 @@ namespace UnityEngine
 		internal readonly Type type;
 		internal readonly object instance;
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			type = Lookup(className);
-			instance = Activator.CreateInstance(type, Convert(args, null));
-		}
 		internal AndroidJavaObject(Type type, object instance) { this.type = type; this.instance = instance; }
 
 		internal static Type Lookup(string className)
@@ -30,11 +25,8 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void Call(string methodName, params object[] args) { Invoke(methodName, false, args); }
-		public T Call<T>(string methodName, params object[] args) { return Result<T>(Invoke(methodName, false, args)); }
 		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, true, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Invoke(methodName, true, args)); }
-		public T Get<T>(string fieldName) { return Result<T>(Value(fieldName, false)); }
 		public T GetStatic<T>(string fieldName) { return Result<T>(Value(fieldName, true)); }
 		/// <summary>Nothing to release: the wrapped objects are plain C# objects.</summary>
 		public void Dispose() { }
@@ -78,10 +70,6 @@ namespace UnityEngine
 			object[] r = new object[args.Length];
 			for (int i = 0; i < args.Length; i++) {
 				object a = args[i];
-				if (ps == null) {
-					r[i] = a is AndroidJavaObject && ((AndroidJavaObject)a).instance != null ? ((AndroidJavaObject)a).instance : a;
-					continue;
-				}
 				Type pt = ps[i].ParameterType;
 				if (a == null ? !pt.IsValueType : pt.IsInstanceOfType(a))
 					r[i] = a;
@@ -118,10 +106,9 @@ namespace UnityEngine
 
 namespace com.unity3d.player
 {
-	/// <summary>The Java player class: its current activity, and UnitySendMessage as the native side calls it.</summary>
+	/// <summary>The Java player class: its current activity.</summary>
 	public static class UnityPlayer
 	{
 		public static UnityEngine.AndroidJavaObject currentActivity = new UnityEngine.AndroidJavaObject(typeof(UnityPlayer), null);
-		public static void UnitySendMessage(string gameObjectName, string methodName, string message) { UnityEngine.EngineHost.SendMessage(gameObjectName, methodName, message); }
 	}
 }

@@ -6,17 +6,14 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		float m_aspect = -1f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		/// <summary>Viewport rectangle (0..1).</summary>
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		/// <summary>Width / height of the pixel rectangle unless set.</summary>
-		public float aspect { get { return m_aspect > 0f ? m_aspect : (float)pixelWidth / Math.Max(pixelHeight, 1); } set { m_aspect = value; } }
-		public void ResetAspect() { m_aspect = -1f; }
+		/// <summary>Width / height of the pixel rectangle.</summary>
+		public float aspect { get { return (float)pixelWidth / Math.Max(pixelHeight, 1); } }
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
 
@@ -64,9 +61,8 @@ namespace UnityEngine
 	/// <summary>Rays against the enabled colliders of active objects in the mask's layers; the nearest hit wins.</summary>
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~4, AllLayers = -1;
+		public const int DefaultRaycastLayers = ~4;
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
@@ -148,13 +144,12 @@ namespace UnityEngine
 	{
 		Material[] m_materials = { new Material("Default-Material") };
 		[NonSerialized] bool instanced;
-		public bool enabled { get; set; } = true;
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
-		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
-		public Material[] sharedMaterials { get { return (Material[])m_materials.Clone(); } set { m_materials = (Material[])value.Clone(); } }
-		public Material material { get { Own(); return sharedMaterial; } set { sharedMaterial = value; instanced = true; } }
-		public Material[] materials { get { Own(); return sharedMaterials; } set { sharedMaterials = value; instanced = true; } }
+		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } }
+		public Material[] sharedMaterials { get { return (Material[])m_materials.Clone(); } }
+		public Material material { get { Own(); return sharedMaterial; } }
+		public Material[] materials { get { Own(); return sharedMaterials; } }
 		void Own()
 		{
 			if (instanced)
@@ -170,7 +165,6 @@ namespace UnityEngine
 	{
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class ParticleSystem : Component
@@ -178,62 +172,28 @@ namespace UnityEngine
 		public Color startColor { get; set; } = Color.white;
 		public float startDelay { get; set; }
 		public float startSize { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play(bool withChildren = true) { Set(withChildren, true); }
-		public void Stop(bool withChildren = true) { Set(withChildren, false); }
-		void Set(bool withChildren, bool on)
-		{
-			if (!withChildren)
-				isPlaying = on;
-			else
-				foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
-					p.isPlaying = on;
-		}
 	}
 
-	/// <summary>Keeps the parameters set on it; a trigger reads as a true bool until reset.</summary>
+	/// <summary>Keeps the parameters set on it.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		public float speed { get; set; } = 1f;
 		T Get<T>(string name) { object v; return values.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		public void SetInteger(string name, int value) { values[name] = value; }
 		public int GetInteger(string name) { return Get<int>(name); }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
-		public void SetBool(string name, bool value) { values[name] = value; }
-		public bool GetBool(string name) { return Get<bool>(name); }
 		public void SetTrigger(string name) { values[name] = true; }
-		public void ResetTrigger(string name) { values[name] = false; }
 	}
 
 	public class Texture : Object
 	{
-		internal int w, h;
-		public virtual int width { get { return w; } set { w = value; } }
-		public virtual int height { get { return h; } set { h = value; } }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { w = width; h = height; }
-		/// <summary>Takes the size from PNG data; accepts JPEG without reading its size; anything else fails (8x8).</summary>
-		public bool LoadImage(byte[] data)
-		{
-			if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G') {
-				w = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-				h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-				return true;
-			}
-			if (data != null && data.Length >= 2 && data[0] == 0xFF && data[1] == 0xD8)
-				return true;
-			w = h = 8;
-			return false;
-		}
+		public Texture2D(int width, int height) { }
 	}
 
 	public class AssetBundle : Object
 	{
-		internal AssetBundle() { }
 	}
 }

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public static void SetMouse(Vector3 position, bool buttonDown)
 		{
 			Input.m_mouse = position;
-			Input.m_held = buttonDown;
 		}
 
 		/// <summary>One frame: posted actions, Start, Update, Invoke timers, coroutines, LateUpdate, OnGUI, then deferred Destroy.</summary>
@@ -95,7 +94,6 @@ namespace UnityEngine
 					doomed.Remove(d);
 					DestroyNow(d.Key);
 				}
-			Input.m_wasHeld = Input.m_held;
 		}
 
 		/// <summary>Runs frames until done() (checked before each frame) or maxSeconds of game time pass; sleeps 1 ms a frame so I/O threads can post.</summary>
@@ -125,7 +123,6 @@ namespace UnityEngine
 			while (posted.TryDequeue(out a)) { }
 			Resources.cache.Clear();
 			Input.m_touches = new Touch[0];
-			Input.m_held = Input.m_wasHeld = false;
 			Application.platform = RuntimePlatform.Android;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Time.Clear();

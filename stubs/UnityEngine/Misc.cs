@@ -10,47 +10,39 @@ namespace UnityEngine
 		public UnityException(string message) : base(message) { }
 	}
 
-	/// <summary>Virtual time: it grows by each frame's deltaTime (times timeScale); realtimeSinceStartup is the unscaled sum.</summary>
+	/// <summary>Virtual time: it grows by each frame's deltaTime (times timeScale).</summary>
 	public static class Time
 	{
-		internal static double now, unscaled;
-		static float delta, unscaledDelta;
+		internal static double now;
+		static float delta;
 		static int frames;
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return delta; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float unscaledTime { get { return (float)unscaled; } }
-		public static float realtimeSinceStartup { get { return (float)unscaled; } }
 		public static int frameCount { get { return frames; } }
 		public static float timeScale { get; set; } = 1f;
 		internal static void Advance(float dt)
 		{
 			frames++;
-			unscaledDelta = dt;
-			unscaled += dt;
 			delta = dt * timeScale;
 			now += delta;
 		}
 		internal static void Clear()
 		{
-			now = unscaled = 0;
-			delta = unscaledDelta = 0;
+			now = 0;
+			delta = 0;
 			frames = 0;
 			timeScale = 1f;
 		}
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 
 	/// <summary>Writes to the console (warnings and errors to stderr) and raises Application.logMessageReceived.</summary>
 	public static class Debug
 	{
 		public static void Log(object message) { Write(LogType.Log, message); }
-		public static void Log(object message, Object context) { Write(LogType.Log, message); }
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
-		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
-		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 
@@ -67,9 +59,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -105,18 +97,11 @@ namespace UnityEngine
 		static int w = 1280, h = 720;
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
-		public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	/// <summary>Touches and mouse as the host set them with EngineHost.SetTouches / SetMouse.</summary>
@@ -124,15 +109,10 @@ namespace UnityEngine
 	{
 		internal static Touch[] m_touches = new Touch[0];
 		internal static Vector3 m_mouse;
-		internal static bool m_held, m_wasHeld;
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
 		public static Touch GetTouch(int index) { return m_touches[index]; }
 		public static Vector3 mousePosition { get { return m_mouse; } }
-		/// <summary>The host sets one (left) button; other buttons are never down.</summary>
-		public static bool GetMouseButton(int button) { return button == 0 && m_held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && m_held && !m_wasHeld; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !m_held && m_wasHeld; }
 	}
 
 	/// <summary>In memory, typed like Unity's: a key read as another type gives the default.</summary>
@@ -149,26 +129,17 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, ""); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { lock (prefs) return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { lock (prefs) prefs.Remove(key); }
 		public static void DeleteAll() { lock (prefs) prefs.Clear(); }
-		public static void Save() { }
 	}
 
 	/// <summary>A fixed layer table: Unity's built-in layers and the game's "InCityUI" (8).</summary>
 	public struct LayerMask
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "InCityUI" };
-		public int value;
 		public static int NameToLayer(string layerName) { return layerName == null ? -1 : Array.IndexOf(names, layerName); }
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { LayerMask m; m.value = value; return m; }
 	}
 
 	/// <summary>Immediate-mode GUI: colours are kept; nothing is drawn and buttons are never clicked.</summary>

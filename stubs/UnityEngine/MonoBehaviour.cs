@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour with Invoke timers and coroutines (Coroutine, YieldInstruction, WaitForSeconds).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -36,13 +35,6 @@ namespace UnityEngine
 			EngineHost.routines.Add(c);
 			c.Step();
 			return c;
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineHost.routines.ToArray())
-				if (c.routine == routine)
-					c.Stop();
 		}
 		public void StopAllCoroutines()
 		{

@@ -14,7 +14,6 @@ namespace UnityEngine
 		int id = ++lastId;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return other == null ? m_destroyed : ReferenceEquals(this, other); }
 		public override int GetHashCode() { return id; }
@@ -26,7 +25,6 @@ namespace UnityEngine
 			return xn || yn ? xn && yn : ReferenceEquals(x, y);
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
-		public static implicit operator bool(Object o) { return o != null; }
 
 		/// <summary>Destroys at the end of the current (or next) frame.</summary>
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -40,11 +38,7 @@ namespace UnityEngine
 				go.m_keep = true;
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, null, true); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
@@ -185,17 +179,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_go; } }
 		public Transform transform { get { return m_go == null ? null : m_go.transform; } }
 		public override string name { get { return m_go.name; } set { m_go.name = value; } }
-		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.SendMessage(methodName, value, options); }
 		public void SendMessageUpwards(string methodName) { m_go.SendMessageUpwards(methodName); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.SendMessageUpwards(methodName, value, options); }
 	}
@@ -223,13 +211,7 @@ namespace UnityEngine
 		internal bool m_active = true, m_keep, m_asset;
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
 		/// <summary>An asset (template) object is outside the scene: it gets no messages and no frames.</summary>
 		internal GameObject(string name, bool asset)
 		{
@@ -330,17 +312,7 @@ namespace UnityEngine
 				if (includeInactive || c.m_go.m_active)
 					Collect(c.m_go, includeInactive, list);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_transform; t != null; t = t.parent) {
-				T c = t.m_go.GetComponent<T>();
-				if (c != null)
-					return c;
-			}
-			return default(T);
-		}
 
-		public void SendMessage(string methodName) { EngineHost.Message(this, methodName, false, null, false, true); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			EngineHost.Message(this, methodName, true, value, false, options == SendMessageOptions.RequireReceiver);

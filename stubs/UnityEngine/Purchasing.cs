@@ -8,8 +8,8 @@ using System.Text.RegularExpressions;
 namespace UnityEngine.Purchasing
 {
 	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum InitializationFailureReason { NoProductsAvailable }
+	public enum PurchaseFailureReason { ExistingPurchasePending, PaymentDeclined }
 	public enum PurchaseProcessingResult { Complete, Pending }
 
 	public interface IPurchasingModule { }
@@ -24,7 +24,6 @@ namespace UnityEngine.Purchasing
 	{
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
-		void InitiatePurchase(string productId);
 		void ConfirmPendingPurchase(Product product);
 	}
 	public interface IStoreListener
@@ -115,7 +114,6 @@ namespace UnityEngine.Purchasing
 	{
 		internal readonly List<Product> list = new List<Product>();
 		public Product WithID(string id) { return list.Find(p => p.definition.id == id); }
-		public Product[] all { get { return list.ToArray(); } }
 	}
 
 	public class PurchaseEventArgs
@@ -155,15 +153,6 @@ namespace UnityEngine.Purchasing
 
 			internal Store(IStoreListener listener) { this.listener = listener; }
 			public ProductCollection products { get { return collection; } }
-
-			public void InitiatePurchase(string productId)
-			{
-				Product p = collection.WithID(productId);
-				if (p == null)
-					EngineHost.Post(delegate { listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable); });
-				else
-					InitiatePurchase(p);
-			}
 
 			/// <summary>Answers at the next frame: unpaid, OnPurchaseFailed; paid, ProcessPurchase with a receipt (Pending waits for ConfirmPendingPurchase).</summary>
 			public void InitiatePurchase(Product product)

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Transform: the parent/child tree with local and world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -18,7 +17,6 @@ namespace UnityEngine
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_parent)
@@ -51,7 +49,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -76,7 +73,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_pos; } set { m_pos = value; } }
 		public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
 		public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
-		public Vector3 localEulerAngles { get { return m_rot.eulerAngles; } set { m_rot = Quaternion.Euler(value); } }
 		public Vector3 position {
 			get { return m_parent == null ? m_pos : m_parent.TransformPoint(m_pos); }
 			set { m_pos = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
@@ -85,7 +81,6 @@ namespace UnityEngine
 			get { return m_parent == null ? m_rot : m_parent.rotation * m_rot; }
 			set { m_rot = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 

@@ -150,9 +150,16 @@ namespace Game.Tests
 			return (T)GKFrame.Build(go, typeof(T));
 		}
 
+		static GameObject Obj(string name, params Type[] comps)
+		{
+			GameObject go = new GameObject(name);
+			foreach (Type t in comps) go.AddComponent(t);
+			return go;
+		}
+
 		static void Touches(params Vector2[] at)
 		{
-			EngineHost.SetTouches(at.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray());
+			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());
 			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
 			EngineHost.Frame();
 		}
@@ -160,11 +167,11 @@ namespace Game.Tests
 		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests it.
 		static void Group(Component c, params string[] kids)
 		{
-			GameObject g = new GameObject(c.name + "_group", typeof(UISprite), typeof(UIButton));
+			GameObject g = Obj(c.name + "_group", typeof(UISprite), typeof(UIButton));
 			g.transform.parent = c.transform.parent;
 			c.transform.parent = g.transform;
 			foreach (string k in kids)
-				new GameObject(k, typeof(UISprite), typeof(BoxCollider)).transform.parent = g.transform;
+				Obj(k, typeof(UISprite), typeof(BoxCollider)).transform.parent = g.transform;
 		}
 
 		// The cave monster screen's prefab: children named as its fields, the counters' groups and the chests.
@@ -212,7 +219,7 @@ namespace Game.Tests
 		static T Opened<T>(string id) where T : Component
 		{
 			Transform w = GKFrameManager.Instance.GKFrame.transform.Find(id);
-			return w == null ? null : w.GetComponentInChildren<T>();
+			return w == null ? null : w.gameObject.GetComponentInChildren<T>();
 		}
 
 		[Fact]
@@ -549,7 +556,7 @@ namespace Game.Tests
 			Run(0.5f);
 			IAPView shop = Opened<IAPView>("iapview_dialog");
 			Assert.Equal(4, shop.pagePointsParent.childCount);
-			IAPItem page = shop.listView.GetComponentsInChildren<IAPItem>().Single(p => p.ItemIndex == 0);
+			IAPItem page = shop.listView.gameObject.GetComponentsInChildren<IAPItem>().Single(p => p.ItemIndex == 0);
 			Assert.Equal("iap.name.1001", page.nameLabels[0].text);
 			string price = page.priceLabels[0].text;
 
@@ -685,7 +692,7 @@ namespace Game.Tests
 			bar.gameObject.AddComponent<TweenAlpha>();
 			bar.expSprite.spriteName = "ico_xp";
 			banner.flyIcon = bar;
-			banner.collectEffectPrefab = new GameObject("particles", typeof(ParticleSystem));
+			banner.collectEffectPrefab = Obj("particles", typeof(ParticleSystem));
 			PathMoving3D walker = Asleep<PathMoving3D>();
 			walker.path = new GameObject("path");
 			Kid(walker.path, "n0");
@@ -693,7 +700,7 @@ namespace Game.Tests
 			walker.speed = 1;
 			walker.Init();
 			CircleProgress circle = Asleep<CircleProgress>();
-			DepthAdjust depth = new GameObject("model", typeof(SpriteRenderer)).AddComponent<DepthAdjust>();
+			DepthAdjust depth = Obj("model", typeof(SpriteRenderer)).AddComponent<DepthAdjust>();
 			depth.setorder = true;
 			depth.sortingOrder = 3;
 			foreach (Component e in new Component[] { cloud, sky, banner, walker, circle })
@@ -703,7 +710,7 @@ namespace Game.Tests
 			sky.playParticles();
 			LevelUpCollectEffect fx = new GameObject("fx").AddComponent<LevelUpCollectEffect>();
 			fx.collectionItems(Vector3.zero, new Vector3(2, 0, 0), (Texture)null, 3, 7f);
-			FlyIcon icon = fx.GetComponentInChildren<FlyIcon>();
+			FlyIcon icon = fx.gameObject.GetComponentInChildren<FlyIcon>();
 			banner.expPowerFly(10, 5);
 			circle.SetPercent(0.4f);
 			Run(0.6f);
@@ -716,7 +723,7 @@ namespace Game.Tests
 			int day = DateTime.Now.Day;
 			Assert.Equal(day, PlayerPrefs.GetInt("GKGame_Weather_Day"));
 			Assert.Equal(PlayerPrefs.GetInt("GKGame_Weather_Day" + day) == 0, sky.snow.gameObject.activeSelf);
-			ExpPowerFlyIcon shown = banner.GetComponentInChildren<ExpPowerFlyIcon>();
+			ExpPowerFlyIcon shown = banner.gameObject.GetComponentInChildren<ExpPowerFlyIcon>();
 			Assert.Equal(new[] { "+10", "+5" }, new[] { shown.expValue.text, shown.powerValue.text });
 			Run(2f);
 			Assert.Equal(new[] { "collect_power_effect", "collect_xp_effect" }, c.got.Select(n => n.Name).OrderBy(n => n));
@@ -733,8 +740,8 @@ namespace Game.Tests
 		// after release; a pinch out zooms in.
 		public void TouchCameraPanAndPinch()
 		{
-			new GameObject("ui", typeof(UICamera));
-			GameObject go = new GameObject("city", typeof(BoxCollider));
+			Obj("ui", typeof(UICamera));
+			GameObject go = Obj("city", typeof(BoxCollider));
 			go.tag = "MainCamera";
 			go.transform.rotation = Quaternion.Euler(90, 0, 0);
 			TouchCamera tc = go.AddComponent<TouchCamera>();
@@ -753,7 +760,7 @@ namespace Game.Tests
 			Run(1f);
 			Assert.True(go.transform.position.x < moved);
 			Touches(c - x, c + x);
-			Touches(c - 2 * x, c + 2 * x);
+			Touches(c - x * 2, c + x * 2);
 			Assert.True(cam.orthographicSize < size);
 		}
 

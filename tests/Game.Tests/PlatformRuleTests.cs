@@ -53,7 +53,7 @@ namespace Game.Tests
 			public Server srv;
 			public bool credited;
 			public Dictionary<string, int> Pending { get { return pendingIapDic; } }
-			public void Buy(string id) { controller.InitiatePurchase(id); }
+			public void Buy(string id) { controller.InitiatePurchase(controller.products.WithID(id)); }
 			public override PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
 			{
 				processed++;

@@ -52,7 +52,7 @@ namespace Game.Tests
 
 		static GameObject Kid(Transform parent, string name, params Type[] comps)
 		{
-			GameObject go = new GameObject(name, comps);
+			GameObject go = Obj(name, comps);
 			go.transform.parent = parent;
 			return go;
 		}
@@ -82,7 +82,7 @@ namespace Game.Tests
 		{
 			v.clearData();
 			v.initData(type);
-			return v.listView.GetComponentsInChildren<IAPItem>().OrderBy(i => i.ItemIndex)
+			return v.listView.gameObject.GetComponentsInChildren<IAPItem>().OrderBy(i => i.ItemIndex)
 				.Select(i => string.Join(",", ((IAPItemData)i.Data).voList.Select(p => p.Id))).ToArray();
 		}
 
@@ -290,7 +290,7 @@ namespace Game.Tests
 			T w = Asleep<T>();
 			w.moveType = type;
 			w.path = path;
-			w.moveObject = new GameObject("walker", typeof(Animator), typeof(SpriteRenderer)).transform;
+			w.moveObject = Obj("walker", typeof(Animator), typeof(SpriteRenderer)).transform;
 			w.speed = 200;
 			PathMoving2D w2 = w as PathMoving2D;
 			if (w2 != null) {
@@ -344,9 +344,16 @@ namespace Game.Tests
 			}
 		}
 
+		static GameObject Obj(string name, params Type[] comps)
+		{
+			GameObject go = new GameObject(name);
+			foreach (Type t in comps) go.AddComponent(t);
+			return go;
+		}
+
 		static void Touches(params Vector2[] at)
 		{
-			EngineHost.SetTouches(at.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray());
+			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());
 			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
 			EngineHost.Frame();
 		}
@@ -363,10 +370,10 @@ namespace Game.Tests
 		// wide zoom eases to 85% of max; bounds follow the zoom.
 		public void TouchCameraBounds()
 		{
-			GameObject ui = new GameObject("ui", typeof(UICamera));
+			GameObject ui = Obj("ui", typeof(UICamera));
 			ui.transform.position = new Vector3(0, 500, 0);
 			ui.transform.rotation = Quaternion.Euler(-90, 0, 0);
-			GameObject go = new GameObject("city", typeof(BoxCollider));
+			GameObject go = Obj("city", typeof(BoxCollider));
 			go.tag = "MainCamera";
 			go.transform.rotation = Quaternion.Euler(90, 0, 0);
 			TouchCamera tc = go.AddComponent<TouchCamera>();
@@ -383,12 +390,12 @@ namespace Game.Tests
 			Touches(c + far);
 			AtEdge(cam, -1);
 			Touches(c - x, c + x);
-			Touches(c - 3 * x, c + 3 * x);
+			Touches(c - x * 3, c + x * 3);
 			Assert.Equal(3.75f, cam.orthographicSize, 3);
 			Touches(c);
 			Touches(c + far);
 			AtEdge(cam, -1);
-			Touches(c - 3 * x, c + 3 * x);
+			Touches(c - x * 3, c + x * 3);
 			Touches(c - x * 0.5f, c + x * 0.5f);
 			Assert.Equal(7.5f, cam.orthographicSize, 3);
 			AtEdge(cam, -1);
@@ -422,7 +429,7 @@ namespace Game.Tests
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, 0, 7f);
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, -1, 7f);
 			fx.collectionResItems(Vector3.zero, Vector3.one, "gold", 25);
-			FlyIcon[] made = fx.GetComponentsInChildren<FlyIcon>();
+			FlyIcon[] made = fx.gameObject.GetComponentsInChildren<FlyIcon>();
 			Transform t0 = made[0].texture.transform, t1 = made[1].texture.transform, s = made[2].sprite.transform;
 			Assert.Equal("x0", t0.Find("number").GetComponent<UILabel>().text);
 			Assert.True(On(t0, "number") && On(t0, "number_bg"));

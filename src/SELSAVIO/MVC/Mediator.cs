@@ -21,7 +21,6 @@ namespace SELSAVIO.MVC
 
 		public object ViewComponent {
 			get { return m_viewComponent; }
-			set { m_viewComponent = value; }
 		}
 
 		public virtual IDictionary<string, Action<INotification>> ListNotificationInterests()

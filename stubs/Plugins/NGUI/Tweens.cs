@@ -1,5 +1,4 @@
 // Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenHeight) and EventDelegate.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

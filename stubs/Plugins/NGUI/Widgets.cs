@@ -23,7 +23,7 @@ public class UIWidget : MonoBehaviour {
 
 /// <summary>Shared sprite settings: how the image is drawn and, for Filled, how much of it.</summary>
 public abstract class UIBasicSprite : UIWidget {
-	public enum Type { Simple, Sliced, Filled }
+	public enum Type { Sliced, Filled }
 	public enum FillDirection { Radial360 }
 	public enum Flip { Nothing }
 
@@ -123,7 +123,7 @@ public class UIPanel : MonoBehaviour {
 
 /// <summary>NGUI's text settings.</summary>
 public static class NGUIText {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Center }
 }
 
 /// <summary>NGUI's list: a buffer that can be indexed directly.</summary>

@@ -8,7 +8,6 @@ namespace SELSAVIO.Net.ServerPacket
 
 		public string errStr {
 			get { return error_msg; }
-			set { error_msg = value; }
 		}
 	}
 }
