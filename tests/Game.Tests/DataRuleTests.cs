@@ -7,26 +7,12 @@ using GKServer;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestKit;
 
 namespace Game.Tests
 {
 	public class DataRuleTests : IDisposable
 	{
-		// Records every notification of the given names.
-		class Catch : Mediator
-		{
-			readonly string[] names;
-			public readonly List<INotification> got = new List<INotification>();
-			public Catch(params string[] names) : base("tdataCatch") { this.names = names; }
-			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
-			{
-				Dictionary<string, Action<INotification>> d = new Dictionary<string, Action<INotification>>();
-				foreach (string n in names)
-					d[n] = got.Add;
-				return d;
-			}
-		}
-
 		class Row { public int ID; public string NAME; public float RATE; public bool ON; }
 
 		readonly string oldData = Environment.GetEnvironmentVariable("GK_DATA_PATH");
@@ -34,10 +20,7 @@ namespace Game.Tests
 
 		public DataRuleTests()
 		{
-			EngineHost.Reset();
-			Facade.Instance.RemoveAllProxy();
-			Facade.Instance.RemoveAllCommand();
-			Facade.Instance.RemoveAllMediator();
+			Clean();
 			// An empty cache: only the shipped tables load.
 			Environment.SetEnvironmentVariable("GK_DATA_PATH", dataDir);
 			VersionSystem.Instance.Clear();
@@ -49,19 +32,6 @@ namespace Game.Tests
 			VersionSystem.Instance.Clear();
 			if (Directory.Exists(dataDir))
 				Directory.Delete(dataDir, true);
-		}
-
-		static T Reg<T>(T proxy) where T : Proxy
-		{
-			Facade.Instance.RegisterProxy(proxy);
-			return proxy;
-		}
-
-		static Catch Listen(params string[] names)
-		{
-			Catch c = new Catch(names);
-			Facade.Instance.RegisterMediator(c);
-			return c;
 		}
 
 		// Loads the shipped tables the way the game does: GDSManager.Load polled on engine frames.

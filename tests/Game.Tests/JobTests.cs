@@ -13,28 +13,13 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.TestKit;
 
 namespace Game.Tests
 {
 	// One end-to-end check per job of JOBS.md, on the engine stand-in's frames and the server stand-in in-process.
 	public class JobTests : IDisposable
 	{
-		// Records every notification of the given names.
-		class Catch : Mediator
-		{
-			readonly string[] names;
-			public readonly List<INotification> got = new List<INotification>();
-			public Catch(params string[] names) : base("tjobsCatch" + string.Join(",", names)) { this.names = names; }
-			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
-			{
-				Dictionary<string, Action<INotification>> d = new Dictionary<string, Action<INotification>>();
-				foreach (string n in names)
-					d[n] = got.Add;
-				return d;
-			}
-			public IEnumerable<T> Of<T>() { return got.OfType<T>(); }
-		}
-
 		readonly string oldData = Environment.GetEnvironmentVariable("GK_DATA_PATH");
 		readonly string dataDir = Path.Combine(Path.GetTempPath(), "tjobs-" + Guid.NewGuid().ToString("N"));
 		Server srv;
@@ -42,10 +27,7 @@ namespace Game.Tests
 
 		public JobTests()
 		{
-			EngineHost.Reset();
-			Facade.Instance.RemoveAllProxy();
-			Facade.Instance.RemoveAllCommand();
-			Facade.Instance.RemoveAllMediator();
+			Clean();
 			GKNet.Instance.CloseAll();
 			VersionSystem.Instance.Clear();
 			Settings.InitDone = false;
@@ -70,15 +52,7 @@ namespace Game.Tests
 				Directory.Delete(dataDir, true);
 		}
 
-		static Catch Listen(params string[] names)
-		{
-			Catch c = new Catch(names);
-			Facade.Instance.RegisterMediator(c);
-			return c;
-		}
-
 		static void Until(Func<bool> done) { Assert.True(EngineHost.RunUntil(done, 60f)); }
-		static void Run(float seconds) { EngineHost.RunUntil(() => false, seconds); }
 
 		static GameObject Kid(GameObject parent, string name)
 		{
@@ -129,15 +103,10 @@ namespace Game.Tests
 			Run(1f);
 		}
 
-		// The alerts the game opens (GKAlert) and those sent to the loading screen.
+		// The alerts the game opens (GKAlert).
 		static IEnumerable<AlertInfo> GameAlerts(Catch c)
 		{
 			return c.Of<ShowFrameNotication>().Where(s => s.id == GKAlert.DIALOG_ID).Select(s => (AlertInfo)s.data);
-		}
-
-		static IEnumerable<AlertInfo> LoadingAlerts(Catch c)
-		{
-			return c.Of<NetErrorNotication>().Where(n => n.alertInfo != null).Select(n => n.alertInfo);
 		}
 
 		static long Gold { get { return CityProxy.Instance.City.resources[ResourceConstants.GOLD]; } }
@@ -148,20 +117,6 @@ namespace Game.Tests
 			GameObject go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
 			return (T)GKFrame.Build(go, typeof(T));
-		}
-
-		static GameObject Obj(string name, params Type[] comps)
-		{
-			GameObject go = new GameObject(name);
-			foreach (Type t in comps) go.AddComponent(t);
-			return go;
-		}
-
-		static void Touches(params Vector2[] at)
-		{
-			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());
-			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
-			EngineHost.Frame();
 		}
 
 		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests it.
@@ -275,8 +230,8 @@ namespace Game.Tests
 			Assert.Equal("That building does not exist.", GameAlerts(seen).Single().desc);
 			srv.Push(NetAPI.PUSH_MAINTANCE, null);
 			srv.Push(NetAPI.PUSH_FORBID_LOGIN, null);
-			Until(() => LoadingAlerts(seen).Count() == 2);
-			Assert.All(LoadingAlerts(seen), a => Assert.Equal("Quit Game", a.confirmLabel));
+			Until(() => seen.Loading().Count() == 2);
+			Assert.All(seen.Loading(), a => Assert.Equal("Quit Game", a.confirmLabel));
 
 			srv.Player.Token = "stale";
 			srv.DropAll();

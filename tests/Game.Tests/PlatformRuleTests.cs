@@ -10,41 +10,13 @@ using SELSAVIO.Net;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Game.Tests.TestKit;
 using Error = SELSAVIO.Net.ServerPacket.Error;
 
 namespace Game.Tests
 {
 	public class PlatformRuleTests : IDisposable
 	{
-		// Records every notification of the given names.
-		class Catch : Mediator
-		{
-			readonly string[] names;
-			public readonly List<INotification> got = new List<INotification>();
-			public Catch(params string[] names) : base("tplatCatch") { this.names = names; }
-			public override IDictionary<string, Action<INotification>> ListNotificationInterests()
-			{
-				Dictionary<string, Action<INotification>> d = new Dictionary<string, Action<INotification>>();
-				foreach (string n in names)
-					d[n] = got.Add;
-				return d;
-			}
-			// The alerts opened through GKAlert (alert_dialog / alert_content).
-			public List<AlertInfo> Alerts()
-			{
-				return got.OfType<ShowFrameNotication>().Select(s => {
-					Assert.Equal("alert_dialog", s.id);
-					Assert.Equal("alert_content", s.contentId);
-					return (AlertInfo)s.data;
-				}).ToList();
-			}
-			// The alerts sent to the loading screen.
-			public List<AlertInfo> Loading()
-			{
-				return got.OfType<NetErrorNotication>().Where(n => n.alertInfo != null).Select(n => n.alertInfo).ToList();
-			}
-		}
-
 		// The game's store listener with a handle on the store to start a purchase; records the ids sent to the server.
 		class Pay : IPayment
 		{
@@ -73,10 +45,7 @@ namespace Game.Tests
 
 		public PlatformRuleTests()
 		{
-			EngineHost.Reset();
-			Facade.Instance.RemoveAllProxy();
-			Facade.Instance.RemoveAllCommand();
-			Facade.Instance.RemoveAllMediator();
+			Clean();
 			GKNet.Instance.CloseAll();
 			GKPlatform.Instance.RegisterPlatform();
 			Settings.InitDone = false;
@@ -93,19 +62,6 @@ namespace Game.Tests
 			GKNet.Instance.CloseAll();
 			if (srv != null)
 				srv.Stop();
-		}
-
-		static T Reg<T>(T proxy) where T : Proxy
-		{
-			Facade.Instance.RegisterProxy(proxy);
-			return proxy;
-		}
-
-		static Catch Listen(params string[] names)
-		{
-			Catch c = new Catch(names);
-			Facade.Instance.RegisterMediator(c);
-			return c;
 		}
 
 		static void Send(INotification n) { Facade.Instance.SendNotification(n); }

@@ -6,6 +6,7 @@ using GKServer;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestKit;
 using IT = IAPTypeConstants;
 using MT = PathMoving3D.PathMoveType;
 
@@ -13,22 +14,12 @@ namespace Game.Tests
 {
 	public class ViewRuleTests : IDisposable
 	{
-		class Catch : Mediator
-		{
-			public readonly List<INotification> got = new List<INotification>();
-			public Catch() : base("tviewCatch") { }
-			public override IDictionary<string, Action<INotification>> ListNotificationInterests() { return new Dictionary<string, Action<INotification>> { { ShowFrameNotication.NAME, got.Add } }; }
-		}
-
 		readonly List<string> crashes = new List<string>();
 		readonly Application.LogCallback log;
 
 		public ViewRuleTests()
 		{
-			EngineHost.Reset();
-			Facade.Instance.RemoveAllProxy();
-			Facade.Instance.RemoveAllCommand();
-			Facade.Instance.RemoveAllMediator();
+			Clean();
 			GKNet.Instance.CloseAll();
 			NetIndicatorManager.Instance.Clear();
 			log = (text, stack, type) => { if (type == LogType.Exception) crashes.Add(text + stack); };
@@ -65,11 +56,6 @@ namespace Game.Tests
 			T c = go.AddComponent<T>();
 			GKFrame.Build(go, typeof(T));
 			return c;
-		}
-
-		static void Run(float s)
-		{
-			EngineHost.RunUntil(() => false, s);
 		}
 
 		static IapVO Pack(int id, IT type)
@@ -226,8 +212,7 @@ namespace Game.Tests
 		// chest closes and takes clicks again; the refusal is shown.
 		public void SmallGameChestRollback()
 		{
-			Catch alerts = new Catch();
-			Facade.Instance.RegisterMediator(alerts);
+			Catch alerts = Listen(ShowFrameNotication.NAME);
 			SmallGame sg = OpenSmallGame(Cave(0, 100, 0, 0, 101, 0, 102, 0, 103));
 			ApiCaveMonsterVO api = SmallGameProxy.Instance.CaveInfo.api;
 			sg.normalSmallGameChests[2].OnClick();
@@ -342,20 +327,6 @@ namespace Game.Tests
 				Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
 				Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
 			}
-		}
-
-		static GameObject Obj(string name, params Type[] comps)
-		{
-			GameObject go = new GameObject(name);
-			foreach (Type t in comps) go.AddComponent(t);
-			return go;
-		}
-
-		static void Touches(params Vector2[] at)
-		{
-			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());
-			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
-			EngineHost.Frame();
 		}
 
 		// At the 40 x 30 map's +/- corner less the half view.
