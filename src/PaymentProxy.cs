@@ -23,6 +23,11 @@ public class PaymentProxy : Proxy
 
 	public PaymentProxy() : base(NAME) {}
 
+	/// <summary>The GDS_iap_random rows, none before the tables load.</summary>
+	private static List<IapRandomGDS> Rows {
+		get { return GDSManager.Instance.iapRandomGDS ?? new List<IapRandomGDS>(); }
+	}
+
 	public static PaymentProxy Instance {
 		get { return Facade.Instance.RetrieveProxy(NAME) as PaymentProxy; }
 	}
@@ -42,7 +47,7 @@ public class PaymentProxy : Proxy
 	/// <summary>Each server pack with a GDS row becomes an IapVO; packs without one are skipped.</summary>
 	public void SeedIapList(List<ApiIap> list)
 	{
-		List<IapRandomGDS> rows = GDSManager.Instance.iapRandomGDS ?? new List<IapRandomGDS>();
+		List<IapRandomGDS> rows = Rows;
 		List<IapVO> packs = new List<IapVO>();
 		foreach (ApiIap api in list ?? new List<ApiIap>()) {
 			IapRandomGDS row = rows.Find(r => r.iap_id == api.iap_id);
@@ -120,15 +125,13 @@ public class PaymentProxy : Proxy
 	/// <summary>True when no GDS pack's product has a started purchase recorded.</summary>
 	public bool isIapSavingNotExisting()
 	{
-		List<IapRandomGDS> rows = GDSManager.Instance.iapRandomGDS ?? new List<IapRandomGDS>();
-		return rows.All(r => getIapIDFromPlayerPrefs(getPrefabProductID(r.product_id)) == 0);
+		return Rows.All(r => getIapIDFromPlayerPrefs(getPrefabProductID(r.product_id)) == 0);
 	}
 
 	/// <summary>The iap_id of the ADVANCE pack sold as this store product, else 0.</summary>
 	public int getAdvanceIDFromGDS(string productID)
 	{
-		List<IapRandomGDS> rows = GDSManager.Instance.iapRandomGDS ?? new List<IapRandomGDS>();
-		IapRandomGDS row = rows.Find(r => r.iap_type == (int)IAPTypeConstants.ADVANCE && getPrefabProductID(r.product_id) == productID);
+		IapRandomGDS row = Rows.Find(r => r.iap_type == (int)IAPTypeConstants.ADVANCE && getPrefabProductID(r.product_id) == productID);
 		return row == null ? 0 : row.iap_id;
 	}
 
