@@ -40,11 +40,7 @@ public static class Program
 
 	public static int Main()
 	{
-		EngineHost.RegisterScene("Loading", delegate() {
-			new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
-			new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
-			new GameObject("StartUp").AddComponent<StartUp>();
-		});
+		EngineHost.RegisterScene("Loading", BuildLoading);
 		EngineHost.RegisterScene("Main", BuildMain);
 		LoadingScreen screen = new LoadingScreen();
 		Facade.Instance.RegisterMediator(screen);
@@ -70,8 +66,16 @@ public static class Program
 		return 0;
 	}
 
+	/// <summary>The Loading scene: the coroutine system, the SDK's callback object and StartUp.</summary>
+	public static void BuildLoading()
+	{
+		new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
+		new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
+		new GameObject("StartUp").AddComponent<StartUp>();
+	}
+
 	/// <summary>The Main scene: MainGame with its city, map (hidden), chrome and window layer.</summary>
-	private static void BuildMain()
+	public static void BuildMain()
 	{
 		GameObject root = new GameObject("MainGame");
 		MainGame game = root.AddComponent<MainGame>();

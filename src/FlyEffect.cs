@@ -1,11 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the collect effects: makes fly icons from the flyIcon template and sends them from a
-/// point to another.
+/// Base of the collect effects: makes fly icons from the flyIcon template (or its prefab) and
+/// sends them from a point to another.
 /// </summary>
 public class FlyEffect : MonoBehaviour
 {
+	/// <summary>The icon template's prefab, used when flyIcon is not set.</summary>
+	public const string FLY_ICON_PATH = "UI/fly_icon";
+
 	public FlyIcon flyIcon;
 
 	/// <summary>Flight time for a world distance: half a second plus a quarter per unit, at most 1 s.</summary>
@@ -21,15 +24,11 @@ public class FlyEffect : MonoBehaviour
 	/// </summary>
 	public FlyIcon collectResTween(Vector3 resPos, Vector3 desPos, float duration, string spriteName, Texture texture, float orthographicSize, int index, bool rotate, bool fadeOut, bool scaleDown, float interval)
 	{
-		FlyIcon icon;
-		if (flyIcon != null)
+		if (flyIcon == null)
 		{
-			icon = Instantiate(flyIcon) as FlyIcon;
+			flyIcon = Resources.Load<GameObject>(FLY_ICON_PATH).GetComponent<FlyIcon>();
 		}
-		else
-		{
-			icon = (FlyIcon)GKFrame.Build(new GameObject("fly_icon"), typeof(FlyIcon));
-		}
+		FlyIcon icon = Instantiate(flyIcon) as FlyIcon;
 		icon.transform.parent = transform;
 		icon.transform.localScale = Vector3.one * (orthographicSize / 10f);
 		icon.gameObject.SetActive(true);

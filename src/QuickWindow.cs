@@ -30,7 +30,7 @@ public class QuickWindow : MonoBehaviour
 	public void Show(string contentId, object data)
 	{
 		Hide();
-		content = GKFrame.CreateContent(contentId, transform, null, null);
+		content = GKFrame.CreateContent(contentId, transform, null);
 		if (content != null)
 		{
 			content.Open(data);

@@ -166,7 +166,7 @@ namespace UnityEngine
 			object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 			for (Type t = v.GetType(); t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					f.SetValue(c, f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType) ? CopyValue(f.GetValue(v), map, depth + 1) : null);
+					f.SetValue(c, (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType) ? CopyValue(f.GetValue(v), map, depth + 1) : null);
 			return c;
 		}
 	}

@@ -11,9 +11,17 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Looks in &lt;base&gt;/Resources/ for a file named path plus any extension. A .prefab text file lists one
-	/// component type name per line and becomes a template GameObject (outside the scene, for Instantiate);
-	/// other files become a blank Texture2D when a texture is asked for. Missing gives null. Results are cached by path.
+	/// Looks in &lt;base&gt;/Resources/ for a file named path plus any extension. A .prefab text file becomes a
+	/// template GameObject tree (outside the scene, for Instantiate), one entry a line ('#' starts a comment):
+	///   Name            a component of that type on the current object (at first the root)
+	///   [a/b]           the object at path a/b below the root (made with its parents) becomes current; "[a/b] off" leaves it
+	///                   inactive; "[a/b] @res" makes it a copy of another prefab's tree (a nested prefab)
+	///   	field = ref   (indented) a field (or property) of the last component: ref is a path from the root ("." the root) giving that object,
+	///                   its transform or its component of the field's type; for an array "a, b" those objects' or "path/*"
+	///                   the children of path;
+	///                   "path#Method" an event delegate on path's component that has Method, added to a list; "@res" another
+	///                   resource; a number, true/false or "text" a plain value.
+	/// Other files become a blank Texture2D when a texture is asked for. Missing gives null. Results are cached by path.
 	/// </summary>
 	public static class Resources
 	{
@@ -26,6 +34,17 @@ namespace UnityEngine
 			Object o;
 			if (cache.TryGetValue(key, out o) && o != null)
 				return o;
+			string file = FileOf(path);
+			if (file == null)
+				return null;
+			o = Build(file, Path.GetFileName(path), systemTypeInstance);
+			cache[key] = o;
+			return o;
+		}
+
+		/// <summary>The file for a resource path (a .prefab first), or null.</summary>
+		static string FileOf(string path)
+		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
 			string name = Path.GetFileName(path);
 			if (!Directory.Exists(dir))
@@ -34,11 +53,7 @@ namespace UnityEngine
 			foreach (string f in Directory.GetFiles(dir))
 				if (Path.GetFileNameWithoutExtension(f) == name && (file == null || f.EndsWith(".prefab")))
 					file = f;
-			if (file == null)
-				return null;
-			o = Build(file, name, systemTypeInstance);
-			cache[key] = o;
-			return o;
+			return file;
 		}
 
 		static Object Build(string file, string name, Type type)
@@ -54,18 +69,105 @@ namespace UnityEngine
 
 		static GameObject Prefab(string file, string name)
 		{
-			GameObject go = new GameObject(name, true);
+			GameObject root = new GameObject(name, true), current = root;
+			Component last = null;
+			List<KeyValuePair<Component, string>> refs = new List<KeyValuePair<Component, string>>();
 			foreach (string line in File.ReadAllLines(file)) {
 				string n = line.Trim();
-				if (n.Length == 0)
+				if (n.Length == 0 || n.StartsWith("#"))
 					continue;
-				Type t = Types.Find(n, typeof(Component));
-				if (t == null)
-					Debug.LogWarning("Resources: no component type '" + n + "' for " + file);
-				else if (t != typeof(Transform))
-					go.AddComponent(t);
+				if (n.StartsWith("[")) {
+					int end = n.IndexOf(']');
+					string path = n.Substring(1, end - 1), rest = n.Substring(end + 1);
+					int at = rest.IndexOf('@'), slash = path.LastIndexOf('/');
+					if (at < 0) {
+						current = Node(root, path);
+					} else {
+						current = Prefab(FileOf(rest.Substring(at + 1).Split(' ')[0]), path.Substring(slash + 1));
+						current.transform.SetParent(slash < 0 ? root.transform : Node(root, path.Substring(0, slash)).transform, false);
+					}
+					current.m_active = !rest.Contains("off");
+				} else if (n.Contains("=")) {
+					refs.Add(new KeyValuePair<Component, string>(last, n));
+				} else {
+					Type t = Types.Find(n, typeof(Component));
+					if (t == null)
+						Debug.LogWarning("Resources: no component type '" + n + "' for " + file);
+					else
+						last = t == typeof(Transform) ? current.transform : current.GetComponent(t) ?? current.AddComponent(t);
+				}
 			}
-			return go;
+			foreach (KeyValuePair<Component, string> r in refs) {
+				string[] kv = r.Value.Split(new[] { '=' }, 2);
+				string field = kv[0].Trim(), value = kv[1].Trim();
+				FieldInfo f = r.Key.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				PropertyInfo p = f == null ? r.Key.GetType().GetProperty(field) : null;
+				if (f == null && p == null)
+					throw new MissingFieldException(file + ": " + r.Key.GetType().Name + " has no field " + field);
+				if (f != null)
+					f.SetValue(r.Key, Value(root, f.FieldType, value, f.GetValue(r.Key)));
+				else
+					p.SetValue(r.Key, Value(root, p.PropertyType, value, null));
+			}
+			return root;
+		}
+
+		/// <summary>The object at path below root, made (as a template object) with its parents when missing.</summary>
+		static GameObject Node(GameObject root, string path)
+		{
+			Transform t = root.transform;
+			foreach (string part in path.Split('/')) {
+				Transform child = t.Find(part);
+				if (child == null) {
+					child = new GameObject(part, true).transform;
+					child.SetParent(t, false);
+				}
+				t = child;
+			}
+			return t.gameObject;
+		}
+
+		static object Value(GameObject root, Type type, string value, object old)
+		{
+			if (value.StartsWith("\""))
+				return value.Trim('"');
+			if (value.StartsWith("@"))
+				return Of(Load(value.Substring(1), typeof(GameObject)) as GameObject, type);
+			if (type.IsValueType)
+				return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+			if (type.IsArray) {
+				List<GameObject> items = new List<GameObject>();
+				if (value.EndsWith("/*"))
+					foreach (Transform c in At(root, value.Substring(0, value.Length - 2)).transform)
+						items.Add(c.gameObject);
+				else
+					foreach (string path in value.Split(','))
+						items.Add(At(root, path.Trim()));
+				Array a = Array.CreateInstance(type.GetElementType(), items.Count);
+				for (int i = 0; i < a.Length; i++)
+					a.SetValue(Of(items[i], type.GetElementType()), i);
+				return a;
+			}
+			int hash = value.IndexOf('#');
+			if (hash < 0)
+				return Of(At(root, value), type);
+			// An event delegate (target, method) added to the list the field holds.
+			string method = value.Substring(hash + 1);
+			Component target = Array.Find(At(root, value.Substring(0, hash)).GetComponents<MonoBehaviour>(), c => c.GetType().GetMethod(method) != null);
+			((System.Collections.IList)old).Add(Activator.CreateInstance(type.GetGenericArguments()[0], target, method));
+			return old;
+		}
+
+		static GameObject At(GameObject root, string path)
+		{
+			return path == "." ? root : root.transform.Find(path).gameObject;
+		}
+
+		static object Of(GameObject go, Type type)
+		{
+			if (type == typeof(GameObject))
+				return go;
+			return go.GetComponent(type);
 		}
 	}
 

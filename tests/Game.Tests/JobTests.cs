@@ -54,13 +54,6 @@ namespace Game.Tests
 
 		static void Until(Func<bool> done) { Assert.True(EngineHost.RunUntil(done, 60f)); }
 
-		static GameObject Kid(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
-		}
-
 		// The server stand-in on a free port serving files (the shipped Resources by default); the line server's
 		// address is the setting NetAPI reads (once per process, so it is pointed again here).
 		void Serve(string newer = null, string files = null)
@@ -75,17 +68,8 @@ namespace Game.Tests
 		void StartGame(string newer = null, string files = null)
 		{
 			Serve(newer, files);
-			EngineHost.RegisterScene("Loading", delegate {
-				new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
-				new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
-				new GameObject("StartUp").AddComponent<StartUp>();
-			});
-			EngineHost.RegisterScene("Main", delegate {
-				MainGame game = (MainGame)GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
-				game.map.gameObject.SetActive(false);
-				Kid(game.chrome.bottomRight, "Store");
-				GKFrame.Build(new GameObject("GKFrame"), typeof(GKFrame));
-			});
+			EngineHost.RegisterScene("Loading", global::Program.BuildLoading);
+			EngineHost.RegisterScene("Main", global::Program.BuildMain);
 			seen = Listen(LoadingNotication.NAME, NetErrorNotication.NAME, ShowFrameNotication.NAME);
 			SceneManager.LoadScene("Loading");
 			AwaitStarted();
@@ -110,65 +94,6 @@ namespace Game.Tests
 		}
 
 		static long Gold { get { return CityProxy.Instance.City.resources[ResourceConstants.GOLD]; } }
-
-		// An inactive object carrying T with a child for each of its fields, to be woken by the test.
-		static T Asleep<T>() where T : Component
-		{
-			GameObject go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			return (T)GKFrame.Build(go, typeof(T));
-		}
-
-		// Moves c under a new button group (sprite, button) holding the named sprite children, as the prefab nests it.
-		static void Group(Component c, params string[] kids)
-		{
-			GameObject g = Obj(c.name + "_group", typeof(UISprite), typeof(UIButton));
-			g.transform.parent = c.transform.parent;
-			c.transform.parent = g.transform;
-			foreach (string k in kids)
-				Obj(k, typeof(UISprite), typeof(BoxCollider)).transform.parent = g.transform;
-		}
-
-		// The cave monster screen's prefab: children named as its fields, the counters' groups and the chests.
-		static SmallGame SmallGamePrefab()
-		{
-			GameObject go = new GameObject("small_game");
-			go.SetActive(false);
-			SmallGame sg = (SmallGame)GKFrame.Build(go, typeof(SmallGame));
-			sg.contentGroup.AddComponent<UIPanel>();
-			sg.lblFreeAttack.gameObject.AddComponent<TweenAlpha>();
-			Group(sg.lblSwordCount, "button", "ico");
-			Group(sg.lblCostVale, "button", "Sprite");
-			Group(sg.lblAdvanceAccept);
-			Group(sg.lblNormalAccept);
-			Group(sg.listView);
-			sg.normalSmallGameChests = Enumerable.Range(0, 3).Select(i => (SmallGameChest)GKFrame.Build(Kid(sg.goNormalRewards, "chest" + i), typeof(SmallGameChest))).ToArray();
-			sg.advanceSmallGameChests = Enumerable.Range(0, 5).Select(i => (SmallGameChest)GKFrame.Build(Kid(sg.goAdvanceRewards, "chest" + i), typeof(SmallGameChest))).ToArray();
-			return sg;
-		}
-
-		// The shop's prefab: a page template with one slot's labels, the page points; and the pack detail's.
-		static GKContent[] IapPrefabs()
-		{
-			GameObject go = new GameObject("iapview"), detail = new GameObject("iapreward");
-			go.SetActive(false);
-			detail.SetActive(false);
-			IAPView v = go.AddComponent<IAPView>();
-			GameObject slot = Kid(Kid(go, "page"), "0");
-			IAPItem page = slot.transform.parent.gameObject.AddComponent<IAPItem>();
-			page.nameLabels = new[] { Kid(slot, "name").AddComponent<UILabel>() };
-			page.priceLabels = new[] { Kid(slot, "price").AddComponent<UILabel>() };
-			v.tempItem = page;
-			GKFrame.Build(go, typeof(IAPView));
-			v.pagePointsParent.gameObject.AddComponent<UIPanel>();
-			Kid(v.pagePointTemp.gameObject, "off");
-			IAPRewardView r = detail.AddComponent<IAPRewardView>();
-			r.tempItem = Kid(detail, "row").AddComponent<IAPRewardItem>();
-			GKFrame.Build(detail, typeof(IAPRewardView));
-			Group(r.buyLabel, "black_line");
-			Group(r.timeLabel);
-			return new GKContent[] { v, r };
-		}
 
 		// The content open in the frame's window id.
 		static T Opened<T>(string id) where T : Component
@@ -326,7 +251,6 @@ namespace Game.Tests
 		public void CaveMonsterGame()
 		{
 			StartGame();
-			GKFrameManager.Instance.GKFrame.contents.Add(SmallGamePrefab());
 			GKFrameManager.Instance.Show("smallgame_dialog", "small_game_content");
 			EngineHost.Frame();
 			SmallGame sg = Opened<SmallGame>("smallgame_dialog");
@@ -506,7 +430,6 @@ namespace Game.Tests
 			StartGame();
 			Assert.True(PaymentProxy.Instance.isIAPInitialized());
 			Catch done = Listen("PURCHASE_COMPLETE", "purchaseUIInitialzed");
-			GKFrameManager.Instance.GKFrame.contents.AddRange(IapPrefabs());
 			Utils.ShowPaymentView(IAPViewTypeConstants.ANY);
 			Run(0.5f);
 			IAPView shop = Opened<IAPView>("iapview_dialog");
@@ -590,24 +513,14 @@ namespace Game.Tests
 			Assert.Equal("Arthur", srv.Player.Name);
 			Assert.Equal(0, ItemProxy.Instance.getPlayerItemCount(Player.RENAME));
 
-			GameObject go = new GameObject("avatars");
-			go.SetActive(false);
-			ChangePlayerAvatarListView picker = (ChangePlayerAvatarListView)GKFrame.Build(go, typeof(ChangePlayerAvatarListView));
-			picker.avatarTexture.gameObject.AddComponent<TweenAlpha>();
-			// Icons named by avatar id, each with its selection mark.
-			for (int i = 1; i <= 2; i++) {
-				GameObject ico = Kid(picker.icos, i.ToString());
-				ico.AddComponent<UITexture>();
-				Kid(ico, "select");
-			}
+			// The picker from its prefab; the fade-out's end loads the chosen avatar.
+			ChangePlayerAvatarListView picker = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/player_avatar_list")).GetComponent<ChangePlayerAvatarListView>();
 			picker.show();
 			Transform one = picker.icos.transform.Find("1/select"), two = picker.icos.transform.Find("2/select");
 			Assert.True(one.gameObject.activeSelf && !two.gameObject.activeSelf);
 			picker.onClickIco(two.parent.gameObject);
 			Assert.True(two.gameObject.activeSelf && !one.gameObject.activeSelf);
-			Assert.True(picker.avatarTexture.GetComponent<TweenAlpha>().enabled);
-			// The fade-out's end, as the prefab wires it.
-			picker.endSetPlayerAvatar();
+			Run(1.5f);
 			Assert.Equal(2, picker.avatar);
 			Assert.True(picker.okButton.activeSelf);
 			Assert.False(picker.indictor.activeSelf);
@@ -636,29 +549,26 @@ namespace Game.Tests
 		// a path walker heads to its next node; depth adjust forces queue and order; the circle fills radially.
 		public void Effects()
 		{
-			GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
+			global::Program.BuildMain();
 			Facade.Instance.RegisterProxy(new ItemProxy());
 			Catch c = Listen("collect_xp_effect", "collect_power_effect");
-			Cloud cloud = Asleep<Cloud>();
+			Cloud cloud = NewCloud();
 			cloud.leftTopTween.transform.localPosition = new Vector3(-9, 9, 0);
-			SkyLayer sky = Asleep<SkyLayer>();
-			ScreenCenterFlyEffect banner = Asleep<ScreenCenterFlyEffect>();
-			ExpPowerFlyIcon bar = Asleep<ExpPowerFlyIcon>();
-			bar.gameObject.AddComponent<TweenAlpha>();
-			bar.expSprite.spriteName = "ico_xp";
-			banner.flyIcon = bar;
-			banner.collectEffectPrefab = Obj("particles", typeof(ParticleSystem));
+			SkyLayer sky = NewSky();
+			ScreenCenterFlyEffect banner = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/screen_center_fly_effect")).GetComponent<ScreenCenterFlyEffect>();
 			PathMoving3D walker = Asleep<PathMoving3D>();
+			walker.moveObject = Kid(walker.gameObject, "walker").transform;
 			walker.path = new GameObject("path");
 			Kid(walker.path, "n0");
 			Kid(walker.path, "n1").transform.position = new Vector3(0, 0, 4);
 			walker.speed = 1;
 			walker.Init();
 			CircleProgress circle = Asleep<CircleProgress>();
+			circle.circle = Kid(circle.gameObject, "circle", typeof(UISprite)).GetComponent<UISprite>();
 			DepthAdjust depth = Obj("model", typeof(SpriteRenderer)).AddComponent<DepthAdjust>();
 			depth.setorder = true;
 			depth.sortingOrder = 3;
-			foreach (Component e in new Component[] { cloud, sky, banner, walker, circle })
+			foreach (Component e in new Component[] { cloud, sky, walker, circle })
 				e.gameObject.SetActive(true);
 			int covered = 0;
 			cloud.Show(() => covered++);
@@ -666,6 +576,7 @@ namespace Game.Tests
 			LevelUpCollectEffect fx = new GameObject("fx").AddComponent<LevelUpCollectEffect>();
 			fx.collectionItems(Vector3.zero, new Vector3(2, 0, 0), (Texture)null, 3, 7f);
 			FlyIcon icon = fx.gameObject.GetComponentInChildren<FlyIcon>();
+			Assert.Equal("x3", icon.texture.transform.Find("number").GetComponent<UILabel>().text);
 			banner.expPowerFly(10, 5);
 			circle.SetPercent(0.4f);
 			Run(0.6f);
@@ -680,7 +591,7 @@ namespace Game.Tests
 			Assert.Equal(PlayerPrefs.GetInt("GKGame_Weather_Day" + day) == 0, sky.snow.gameObject.activeSelf);
 			ExpPowerFlyIcon shown = banner.gameObject.GetComponentInChildren<ExpPowerFlyIcon>();
 			Assert.Equal(new[] { "+10", "+5" }, new[] { shown.expValue.text, shown.powerValue.text });
-			Run(2f);
+			Until(() => c.got.Count == 2);
 			Assert.Equal(new[] { "collect_power_effect", "collect_xp_effect" }, c.got.Select(n => n.Name).OrderBy(n => n));
 			Assert.InRange(walker.moveObject.position.z, 1f, 3.9f);
 			Renderer r = depth.GetComponent<Renderer>();

@@ -71,6 +71,45 @@ namespace Game.Tests
 			return go;
 		}
 
+		// A child of parent carrying the components.
+		public static GameObject Kid(GameObject parent, string name, params Type[] comps)
+		{
+			GameObject go = Obj(name, comps);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		// An inactive object carrying T, for the test to fill before waking it.
+		public static T Asleep<T>() where T : Component
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			return go.AddComponent<T>();
+		}
+
+		// A cloud (asleep) with its four pieces.
+		public static Cloud NewCloud()
+		{
+			Cloud cloud = Asleep<Cloud>();
+			cloud.leftTopTween = Kid(cloud.gameObject, "lt");
+			cloud.leftBottomTween = Kid(cloud.gameObject, "lb");
+			cloud.rightTopTween = Kid(cloud.gameObject, "rt");
+			cloud.rightBottomTween = Kid(cloud.gameObject, "rb");
+			return cloud;
+		}
+
+		// A sky (asleep) with its weather particles and lightning groups.
+		public static SkyLayer NewSky()
+		{
+			SkyLayer sky = Asleep<SkyLayer>();
+			sky.snow = Kid(sky.gameObject, "snow", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			sky.rain = Kid(sky.gameObject, "rain", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			sky.tree = Kid(sky.gameObject, "tree", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			sky.electricityBoltGroup = Kid(sky.gameObject, "bolts");
+			sky.electricityMeshGroup = Kid(sky.gameObject, "meshes");
+			return sky;
+		}
+
 		public static void Touches(params Vector2[] at)
 		{
 			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());

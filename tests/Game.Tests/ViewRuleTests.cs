@@ -41,23 +41,6 @@ namespace Game.Tests
 				Facade.Instance.RegisterProxy(p);
 		}
 
-		static GameObject Kid(Transform parent, string name, params Type[] comps)
-		{
-			GameObject go = Obj(name, comps);
-			go.transform.parent = parent;
-			return go;
-		}
-
-		// Fields get their children (as in the prefab) before Awake.
-		static T Asleep<T>() where T : Component
-		{
-			GameObject go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			T c = go.AddComponent<T>();
-			GKFrame.Build(go, typeof(T));
-			return c;
-		}
-
 		static IapVO Pack(int id, IT type)
 		{
 			return new IapVO { Id = id, Name = "p" + id, IapGDS = new IapGDS { iap_id = id, iap_type = (int)type } };
@@ -91,21 +74,16 @@ namespace Game.Tests
 				Pack(3, IT.ADVANCE), Pack(4, IT.ADVANCE), Pack(q, IT.ADVANCE) });
 			for (int i = 10; i < 17; i++)
 				pay.iapList.Add(Pack(i, IT.NORMAL));
-			IAPView view = Asleep<IAPView>();
-			view.window = new GameObject("iapview_dialog").AddComponent<GKWindow>();
-			view.transform.parent = view.window.transform;
-			view.tempItem = Kid(view.transform, "item", typeof(IAPItem)).GetComponent<IAPItem>();
-			view.pagePointsParent.gameObject.AddComponent<UIPanel>();
-			view.pagePointTemp.localPosition = new Vector3(100, -300, 0);
-			Kid(view.pagePointTemp, "off");
-			view.gameObject.SetActive(true);
+			GKPlatform.Instance.RegisterPlatform();
+			GKWindow window = new GameObject("iapview_dialog").AddComponent<GKWindow>();
+			IAPView view = (IAPView)GKFrame.CreateContent("iapview", window.transform, window);
 			EngineHost.Frame();
 
 			view.SetJumpPage(q);
 			Assert.Equal(new[] { "1", "2", "3,4", q.ToString(), "10,11,12,13,14,15", "16" }, Open(view, IAPViewTypeConstants.ANY));
 			Assert.Equal(6, view.pagePointsParent.childCount);
 			for (int i = 0; i < 6; i++)
-				Assert.Equal(100 + (i - 2.5f) * 38, view.pagePointsParent.Find(i.ToString()).localPosition.x, 3);
+				Assert.Equal((i - 2.5f) * 38, view.pagePointsParent.Find(i.ToString()).localPosition.x, 3);
 			AtPage(view, 3, "p" + q);
 			Assert.True(view.pagePointsParent.Find("0/off").gameObject.activeSelf);
 
@@ -138,36 +116,13 @@ namespace Game.Tests
 			Facade.Instance.SendNotification(new DefaultNotication("update_cave_monster_info"));
 		}
 
-		// Nests c in a button with sprite children, as the prefab does.
-		static void Group(Component c, params string[] kids)
-		{
-			GameObject g = Kid(c.transform.parent, "group", typeof(UISprite), typeof(UIButton));
-			c.transform.parent = g.transform;
-			foreach (string k in kids)
-				Kid(g.transform, k, typeof(UISprite), typeof(BoxCollider));
-		}
-
-		static SmallGameChest[] Chests(GameObject parent, int n)
-		{
-			return Enumerable.Range(0, n).Select(i => (SmallGameChest)GKFrame.Build(Kid(parent.transform, "c" + i), typeof(SmallGameChest))).ToArray();
-		}
-
 		static SmallGame OpenSmallGame(ApiCaveMonsterVO vo)
 		{
 			GDSManager gds = new GDSManager();
 			gds.monsterGameGDS = new List<MonsterGameGDS> { new MonsterGameGDS { ID = 1, HP = 1000, CONSUME = 5 } };
 			gds.itemGDS = new Dictionary<int, ItemGDS>();
 			Reg(gds, new SmallGameProxy(), new MonsterProxy(), new NetProxy(), new ItemProxy(), new GKFrameManager());
-			SmallGame sg = Asleep<SmallGame>();
-			sg.contentGroup.AddComponent<UIPanel>();
-			Group(sg.lblSwordCount, "button", "ico");
-			Group(sg.lblCostVale, "button", "Sprite");
-			Group(sg.lblAdvanceAccept);
-			Group(sg.lblNormalAccept);
-			Group(sg.listView);
-			sg.normalSmallGameChests = Chests(sg.goNormalRewards, 3);
-			sg.advanceSmallGameChests = Chests(sg.goAdvanceRewards, 5);
-			sg.gameObject.SetActive(true);
+			SmallGame sg = (SmallGame)GKFrame.CreateContent("small_game_content", null, null);
 			SmallGameProxy.Instance.SeedMonsterInfo(vo);
 			sg.Open(null);
 			EngineHost.Frame();
@@ -235,7 +190,7 @@ namespace Game.Tests
 		// its callback and plays after it.
 		public void CloudQueuesShowAndHide()
 		{
-			Cloud cloud = Asleep<Cloud>();
+			Cloud cloud = NewCloud();
 			Transform piece = cloud.rightBottomTween.transform;
 			Vector3 start = new Vector3(9, -9, 0);
 			piece.localPosition = start;
@@ -271,7 +226,7 @@ namespace Game.Tests
 		{
 			GameObject path = new GameObject("path");
 			for (int i = 0; i < nodes.Length; i++)
-				Kid(path.transform, i == hide ? "n_hide" : "n").transform.position = nodes[i];
+				Kid(path, i == hide ? "n_hide" : "n").transform.position = nodes[i];
 			T w = Asleep<T>();
 			w.moveType = type;
 			w.path = path;
@@ -313,7 +268,7 @@ namespace Game.Tests
 		{
 			const string key = "GKGame_Weather_Day";
 			int day = DateTime.Now.Day;
-			SkyLayer sky = Asleep<SkyLayer>();
+			SkyLayer sky = NewSky();
 			sky.gameObject.SetActive(true);
 			PlayerPrefs.SetInt(key, day + 40);
 			foreach (int stored in new[] { -1, 5, 0 }) {
@@ -386,17 +341,7 @@ namespace Game.Tests
 		// item frames hidden.
 		public void CollectEffectCountBadge()
 		{
-			GameObject tpl = new GameObject("fly_icon");
-			tpl.SetActive(false);
-			FlyIcon icon = (FlyIcon)GKFrame.Build(tpl, typeof(FlyIcon));
-			foreach (Transform t in new[] { icon.sprite.transform, icon.texture.transform }) {
-				Kid(t, "number", typeof(UILabel)).SetActive(false);
-				Kid(t, "number_bg", typeof(UISprite)).SetActive(false);
-				Kid(t, "item_bg");
-				Kid(t, "outside");
-			}
 			LevelUpCollectEffect fx = new GameObject("fx").AddComponent<LevelUpCollectEffect>();
-			fx.flyIcon = icon;
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, 0, 7f);
 			Utils.collectionItems(Vector3.zero, Vector3.one, null, -1, 7f);
 			fx.collectionResItems(Vector3.zero, Vector3.one, "gold", 25);

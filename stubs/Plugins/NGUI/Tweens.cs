@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>A method on a target component, called by name with bound parameters.</summary>
+/// <summary>A method on a target component, called by name with bound parameters; copies keep it, pointed at the copied target.</summary>
+[System.Serializable]
 public class EventDelegate {
 	/// <summary>A bound argument: obj's field or property named field, or obj itself when it has none.</summary>
+	[System.Serializable]
 	public class Parameter {
 		public UnityEngine.Object obj;
 		public string field;
@@ -24,26 +26,35 @@ public class EventDelegate {
 		}
 	}
 
-	readonly MonoBehaviour mTarget;
-	readonly MethodInfo mMethod;
-	readonly Parameter[] mParameters;
+	[SerializeField]
+	MonoBehaviour mTarget;
+	[SerializeField]
+	string mMethodName;
+	[SerializeField]
+	Parameter[] mParameters;
 
 	public EventDelegate(MonoBehaviour target, string methodName) {
 		mTarget = target;
-		mMethod = target == null ? null : target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		mParameters = new Parameter[mMethod == null ? 0 : mMethod.GetParameters().Length];
+		mMethodName = methodName;
+		MethodInfo method = Method;
+		mParameters = new Parameter[method == null ? 0 : method.GetParameters().Length];
+	}
+
+	MethodInfo Method {
+		get { return mTarget == null ? null : mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
 	}
 
 	/// <summary>One slot per parameter of the method.</summary>
 	public Parameter[] parameters { get { return mParameters; } }
 
 	internal void Execute() {
-		if (mMethod == null || mTarget == null)
+		MethodInfo method = Method;
+		if (method == null)
 			return;
 		object[] args = new object[mParameters.Length];
 		for (int i = 0; i < args.Length; i++)
 			args[i] = mParameters[i] == null ? null : mParameters[i].value;
-		mMethod.Invoke(mTarget, args);
+		method.Invoke(mTarget, args);
 	}
 
 	internal static void Execute(List<EventDelegate> list) {
@@ -65,9 +76,11 @@ public abstract class UITweener : MonoBehaviour {
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
 
+	/// <summary>A stopped tween already at the end it is played towards stays as it is.</summary>
 	void Play(bool forward) {
 		mForward = forward;
-		enabled = true;
+		if (enabled || mFactor != (forward ? 1f : 0f))
+			enabled = true;
 	}
 
 	/// <summary>Puts the tween back at its start for the current direction.</summary>
