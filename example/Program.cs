@@ -70,7 +70,7 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>The Main scene: MainGame with its city, map (hidden), chrome and window layer.</summary>
+	/// <summary>The Main scene: MainGame with its city, map (hidden), chrome, cloud and window layer.</summary>
 	private static void BuildMain()
 	{
 		GameObject root = new GameObject("MainGame");
@@ -89,6 +89,15 @@ public static class Program
 		game.chrome.sceneSwitch.btnGpsList = Child(game.chrome.sceneSwitch.gameObject, "BtnGpsList").AddComponent<UIButton>();
 		game.chrome.bottomRight = Child(chrome, "BottomRight");
 		Child(game.chrome.bottomRight, "Store");
+		// The cloud wakes once its four pieces are set, as a scene's references are.
+		GameObject cloud = Child(root, "Cloud");
+		cloud.SetActive(false);
+		game.cloud = cloud.AddComponent<Cloud>();
+		game.cloud.leftTopTween = Child(cloud, "LeftTop");
+		game.cloud.leftBottomTween = Child(cloud, "LeftBottom");
+		game.cloud.rightTopTween = Child(cloud, "RightTop");
+		game.cloud.rightBottomTween = Child(cloud, "RightBottom");
+		cloud.SetActive(true);
 	}
 
 	private static GameObject Child(GameObject parent, string name)

@@ -6,9 +6,12 @@ using GKClient;
 using GKServer;
 
 /// <summary>
-/// The Main scene's root: the city, the world map and the screen chrome. Once the scene is up it
-/// sends main_scene_loaded; MainSceneLoadedCommand then invokes the post-load steps below by name.
+/// The Main scene's root: the city, the world map, the screen chrome and the cloud that covers a switch
+/// between city and map (MainGameMediator). Once the scene is up it sends main_scene_loaded;
+/// MainSceneLoadedCommand then invokes the post-load steps below by name.
 /// </summary>
+[Register(typeof(MainGameMediator))]
+[RequireComponent(typeof(__RegisterMediator))]
 public class MainGame : MonoBehaviour
 {
 	// API ids of the post-load requests that no NetProxy method makes.
@@ -32,6 +35,7 @@ public class MainGame : MonoBehaviour
 	public MainGameCity city;
 	public MainGameMap map;
 	public MainGameChrome chrome;
+	public Cloud cloud;
 
 	void Awake()
 	{

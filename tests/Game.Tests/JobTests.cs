@@ -81,7 +81,16 @@ namespace Game.Tests
 				new GameObject("StartUp").AddComponent<StartUp>();
 			});
 			EngineHost.RegisterScene("Main", delegate {
-				MainGame game = (MainGame)GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
+				MainGame game = new GameObject("MainGame").AddComponent<MainGame>();
+				GameObject cloud = new GameObject("Cloud");
+				cloud.SetActive(false);
+				game.cloud = cloud.AddComponent<Cloud>();
+				game.cloud.leftTopTween = new GameObject("LeftTop");
+				game.cloud.leftBottomTween = new GameObject("LeftBottom");
+				game.cloud.rightTopTween = new GameObject("RightTop");
+				game.cloud.rightBottomTween = new GameObject("RightBottom");
+				cloud.SetActive(true);
+				GKFrame.Build(game.gameObject, typeof(MainGame));
 				game.map.gameObject.SetActive(false);
 				Kid(game.chrome.bottomRight, "Store");
 				GKFrame.Build(new GameObject("GKFrame"), typeof(GKFrame));
@@ -404,7 +413,7 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 11: bookmarks saved, renamed and deleted with the server's ids, the king flag, a found cell, the
-		// GPS list's view points, and mapCommand's switch from the city to the map.
+		// GPS list's view points, mapCommand's and cityCommand's switches between city and map.
 		public void WorldMap()
 		{
 			StartGame();
@@ -429,14 +438,25 @@ namespace Game.Tests
 			Assert.Equal(new[] { 122, 83 }, cell);
 			Assert.Contains(MapFogProxy.Instance.points, p => p.x == 120 && p.y == 80);
 
-			Catch shown = Listen("showMapNotification");
-			Catch city = Listen("hideCityNotification");
-			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 30, 40, false, true, null));
-			// The city view (an engine asset) covers itself with the cloud, then calls back.
-			((CloudNotication)city.got.Single()).callback();
-			Assert.Equal(30, ((SearchMapNotification)shown.got.Single()).localX);
-			Assert.True(MainGame.Instance.map.gameObject.activeSelf);
-			Assert.False(MainGame.Instance.city.gameObject.activeSelf);
+			// From the city the cloud covers the switch (0.7 s) and opens again; from the map the switch is at once.
+			MainGame game = MainGame.Instance;
+			Transform piece = game.cloud.leftTopTween.transform;
+			piece.localPosition = new Vector3(-9, 9, 0);
+			int back = 0;
+			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 30, 40, false, true, () => back++));
+			Run(0.6f);
+			Assert.True(game.city.gameObject.activeSelf && back == 0 && piece.localPosition.x > -9);
+			Run(0.2f);
+			Assert.Equal(1, back);
+			Assert.True(game.map.gameObject.activeSelf && !game.city.gameObject.activeSelf);
+			Run(1f);
+			Assert.Equal(new Vector3(-9, 9, 0), piece.localPosition);
+			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 1, 2, false, true, () => back++));
+			Assert.Equal(2, back);
+			Facade.Instance.SendNotification(new DefaultNotication("cityCommand"));
+			Assert.True(game.map.gameObject.activeSelf);
+			Run(1f);
+			Assert.True(game.city.gameObject.activeSelf && !game.map.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -636,7 +656,7 @@ namespace Game.Tests
 		// a path walker heads to its next node; depth adjust forces queue and order; the circle fills radially.
 		public void Effects()
 		{
-			GKFrame.Build(new GameObject("MainGame"), typeof(MainGame));
+			Asleep<MainGame>().gameObject.SetActive(true);
 			Facade.Instance.RegisterProxy(new ItemProxy());
 			Catch c = Listen("collect_xp_effect", "collect_power_effect");
 			Cloud cloud = Asleep<Cloud>();
