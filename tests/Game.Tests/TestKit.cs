@@ -87,17 +87,6 @@ namespace Game.Tests
 			return go.AddComponent<T>();
 		}
 
-		// A cloud (asleep) with its four pieces.
-		public static Cloud NewCloud()
-		{
-			Cloud cloud = Asleep<Cloud>();
-			cloud.leftTopTween = Kid(cloud.gameObject, "lt");
-			cloud.leftBottomTween = Kid(cloud.gameObject, "lb");
-			cloud.rightTopTween = Kid(cloud.gameObject, "rt");
-			cloud.rightBottomTween = Kid(cloud.gameObject, "rb");
-			return cloud;
-		}
-
 		// A sky (asleep) with its weather particles and lightning groups.
 		public static SkyLayer NewSky()
 		{

@@ -190,11 +190,11 @@ namespace Game.Tests
 		// its callback and plays after it.
 		public void CloudQueuesShowAndHide()
 		{
-			Cloud cloud = NewCloud();
+			global::Program.BuildMain();
+			Cloud cloud = MainGame.Instance.cloud;
 			Transform piece = cloud.rightBottomTween.transform;
 			Vector3 start = new Vector3(9, -9, 0);
 			piece.localPosition = start;
-			cloud.gameObject.SetActive(true);
 			List<string> calls = new List<string>();
 			cloud.Hide();
 			Run(1f);
