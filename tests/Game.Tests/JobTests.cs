@@ -152,7 +152,16 @@ namespace Game.Tests
 			StartGame();
 			NetProxy.Instance.InvokeAllianceBuilding(1, 999, null);
 			Until(() => GameAlerts(seen).Any());
-			Assert.Equal("That building does not exist.", GameAlerts(seen).Single().desc);
+			Assert.Equal("That building does not exist.", Opened<AlertContent>(GKAlert.DIALOG_ID).descLabel.text);
+			Assert.False(Opened<AlertContent>(GKAlert.DIALOG_ID).cancelButton.activeSelf);
+			// 13053 asks to hire the second builder: cancel closes, OK opens the shop.
+			NetRTS.HandleSvrCode(13053, "");
+			Opened<AlertContent>(GKAlert.DIALOG_ID).OnClickCancel();
+			EngineHost.Frame();
+			Assert.Null(Opened<AlertContent>(GKAlert.DIALOG_ID));
+			NetRTS.HandleSvrCode(13053, "");
+			Opened<AlertContent>(GKAlert.DIALOG_ID).OnClickConfirm();
+			Assert.NotNull(Opened<IAPView>("iapview_dialog"));
 			srv.Push(NetAPI.PUSH_MAINTANCE, null);
 			srv.Push(NetAPI.PUSH_FORBID_LOGIN, null);
 			Until(() => seen.Loading().Count() == 2);
@@ -160,10 +169,10 @@ namespace Game.Tests
 
 			srv.Player.Token = "stale";
 			srv.DropAll();
-			Until(() => GameAlerts(seen).Count() == 2);
-			AlertInfo stale = GameAlerts(seen).Last();
-			Assert.Equal("Could not reach the server. Check your connection.", stale.desc);
-			stale.confirmCallback();
+			Until(() => GameAlerts(seen).Count() == 4);
+			AlertContent stale = Opened<AlertContent>(GKAlert.DIALOG_ID);
+			Assert.Equal("Could not reach the server. Check your connection.", stale.descLabel.text);
+			stale.OnClickConfirm();
 			AwaitStarted();
 			Assert.NotEqual("stale", srv.Player.Token);
 
@@ -268,8 +277,13 @@ namespace Game.Tests
 			Assert.Equal(5 + 4 + 5, srv.Player.Count(10001));
 			Assert.Empty(srv.Player.Chests);
 			Assert.Equal(1000, SmallGameProxy.Instance.CaveInfo.api.mon_hp);
-			Assert.Equal("7", sg.lblSwordCount.text);
+			Assert.Equal(new[] { "7", "1", "100%" }, new[] { sg.lblSwordCount.text, sg.lblCostVale.text, sg.lblPercent.text });
 			Assert.False(sg.goNormalRewards.activeSelf);
+			// No swords to spare: the buy-and-use window offers the sword at its store price.
+			sg.OnOpenBuySword();
+			Run(0.2f);
+			GetAndUseItemWindow buy = (GetAndUseItemWindow)QuickWindow.instance.content;
+			Assert.Equal(new[] { ItemProxy.Instance.getPlayerItemCount(Player.SWORD).ToString(), "50" }, new[] { buy.countLabel.text, buy.goldNumber.text });
 		}
 
 		[Fact]
@@ -428,8 +442,11 @@ namespace Game.Tests
 			Assert.Equal(new[] { 2, 0 }, claimed.Select(a => a.status));
 			Assert.Equal(srv.Player.Count(10001), ItemProxy.Instance.getPlayerItemCount(10001));
 			GameRewardsProxy.Instance.NotifyChestObtainView(new ApiReceiveRewardsVO { inventory = new Dictionary<string, int> { { "10002", 10 } } });
-			ObtainViewVO shown = (ObtainViewVO)seen.Of<ShowFrameNotication>().Last(s => s.contentId == "obtain_content").data;
-			Assert.Equal(2, shown.items.Single().count);
+			ObtainContent obtained = Opened<ObtainContent>("obtain_dialog");
+			Assert.Equal(new[] { "x2" }, obtained.listView.gameObject.GetComponentsInChildren<IAPRewardItem>().Select(r => r.countLabel.text));
+			obtained.OnClickClose();
+			EngineHost.Frame();
+			Assert.Null(Opened<ObtainContent>("obtain_dialog"));
 		}
 
 		[Fact]
@@ -444,6 +461,7 @@ namespace Game.Tests
 			Utils.ShowPaymentView(IAPViewTypeConstants.ANY);
 			Run(0.5f);
 			IAPView shop = Opened<IAPView>("iapview_dialog");
+			Assert.Equal("Get Gold", shop.window.titleLabel.text);
 			Assert.Equal(4, shop.pagePointsParent.childCount);
 			IAPItem page = shop.listView.gameObject.GetComponentsInChildren<IAPItem>().Single(p => p.ItemIndex == 0);
 			Assert.Equal("iap.name.1001", page.nameLabels[0].text);
