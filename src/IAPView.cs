@@ -43,10 +43,13 @@ public class IAPView : BaseListView
 	public Dictionary<int,int> preIDList = new Dictionary<int, int>();
 
 	int jumpPageID = -1;
+	/// <summary>The jump page of a shop that wakes now (Utils.ShowSecondBuildingJob sets it around the opening).</summary>
+	public static int nextJumpPageID = -1;
 
 	public void Awake()
 	{
 		base.Awake();
+		jumpPageID = nextJumpPageID;
 		
 		isFocusItem = true;
 		

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SELSAVIO.MVC;
 
 /// <summary>
 /// Small UI and formatting helpers shared by the screens.
@@ -75,19 +74,13 @@ public static class Utils
 		GKFrameManager.Instance.Show("iapview_dialog", "iapview", type, "bigtransformwindow");
 	}
 
-	/// <summary>Opens the shop on the page of the second building queue pack.</summary>
+	/// <summary>Opens the shop on the page of the second building queue pack: the page is set before the shop
+	/// wakes, so its mediator builds it once and keeps its refresh.</summary>
 	public static void ShowSecondBuildingJob()
 	{
+		IAPView.nextJumpPageID = (int)IAPIDConstants.QUEUE;
 		ShowPaymentView(IAPViewTypeConstants.ANY);
-		Mediator mediator = Facade.Instance.RetrieveMediator(IAPViewMediator.NAME);
-		IAPView view = mediator == null ? null : mediator.ViewComponent as IAPView;
-		if (view == null) return;
-		view.SetJumpPage((int)IAPIDConstants.QUEUE);
-		if (PaymentProxy.Instance.iapList.Count > 0)
-		{
-			view.clearData();
-			view.initData(IAPViewTypeConstants.ANY);
-		}
+		IAPView.nextJumpPageID = -1;
 	}
 
 	/// <summary>The value rounded to digits decimals.</summary>
