@@ -27,6 +27,7 @@ public static class NetAPI
 	public const int RECONNECT = 10003;
 	public const int CHANGE_PLAYER_NAME = 12010;
 	public const int JOB_INFO = 13001;
+	public const int PLAYER_ITEMS = 13008;
 	public const int PAYMENT = 18001;
 	public const int IAP_LIST = 18002;
 	// pushes from the server

@@ -124,9 +124,18 @@ public partial class NetProxy : Proxy
 		}, failure);
 	}
 
-	/// <summary>Fetches the packs again (limits change after a purchase) and tells an open shop.</summary>
+	/// <summary>
+	/// The server has credited a payment: fetches the player's resources (the game login's reply), items and the
+	/// packs again (limits change after a purchase), and tells an open shop.
+	/// </summary>
 	public void OnReceivePaymentRefresh()
 	{
+		GKNet.Instance.Send<GameLoginVO>(NetAPI.GAME_SERVER, NetAPI.GAME_LOGIN, new Dictionary<string, object> { { "token", token } }, delegate(GameLoginVO receive) {
+			PlayerProxy.Instance.SeedResource(receive.player_resource);
+		});
+		GKNet.Instance.Send<ReceiveInitItemVO>(NetAPI.GAME_SERVER, NetAPI.PLAYER_ITEMS, new Dictionary<string, object>(), delegate(ReceiveInitItemVO receive) {
+			ItemProxy.Instance.SeedPlayerItems(receive.inventory);
+		});
 		PaymentProxy.Instance.RequestIapList(delegate() {
 			SendNotification(new DefaultNotication("purchaseUIInitialzed"));
 		});

@@ -56,7 +56,7 @@ public class OASISPayment : IPayment {
 	override public string localizedPriceString(string productID)
 	{
 		Product x = getProduct (productID);
-		if (x != null) {
+		if (x != null && x.metadata.localizedPriceString != string.Empty) {
 			return x.metadata.localizedPriceString;
 		} else {
 			return Utils.getCurrency("HKD") + IapMapAmount(productID).ToString("F");
@@ -68,7 +68,7 @@ public class OASISPayment : IPayment {
 		Product x = getProduct (productID);
 		float price = 0.99f;
 		string currency = string.Empty;
-		if (x != null) {
+		if (x != null && x.metadata.localizedPriceString != string.Empty) {
 			currency = Utils.getCurrency(x.metadata.isoCurrencyCode);
 			price = (float)x.metadata.localizedPrice;
 		} else {

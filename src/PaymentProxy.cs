@@ -44,7 +44,7 @@ public class PaymentProxy : Proxy
 		});
 	}
 
-	/// <summary>Each server pack with a GDS row becomes an IapVO; packs without one are skipped.</summary>
+	/// <summary>Each server pack with a GDS row becomes an IapVO (its name translated, the server's gift rows); packs without one are skipped.</summary>
 	public void SeedIapList(List<ApiIap> list)
 	{
 		List<IapRandomGDS> rows = Rows;
@@ -55,8 +55,8 @@ public class PaymentProxy : Proxy
 				continue;
 			}
 			packs.Add(new IapVO {
-				Id = api.iap_id, Name = row.iap_name, Gold = row.gold, LimitLeft = api.limit_left,
-				isShowComplete = api.limit_left <= 0,
+				Id = api.iap_id, Name = SELSAVIO.I18N.I18n.T(row.iap_name), Gold = row.gold, LimitLeft = api.limit_left,
+				isShowComplete = api.limit_left <= 0, gifts = api.gifts ?? new List<int[]>(),
 				IapGDS = new IapGDS { iap_id = row.iap_id, iap_type = row.iap_type, iap_value = row.iap_value,
 					iap_name = row.iap_name, product_id = row.product_id, end_time = api.end_time }
 			});

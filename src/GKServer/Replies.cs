@@ -22,7 +22,7 @@ namespace GKServer
 	public class ReceiveInitTaskVO { public List<object> mission_list; }
 	public class GetAllianceTaskListVO { public int refresh; public List<object> list; public List<object> gds_list; }
 	public class PaymentVO { public ApiReceiveRewardsVO rewards; }
-	public class ApiIap { public int iap_id; public int limit_left; public int end_time; }
+	public class ApiIap { public int iap_id; public int limit_left; public int end_time; public List<int[]> gifts; }
 	public class IapListVO { public List<ApiIap> iap_list; }
 
 	// cave monster

@@ -11,7 +11,7 @@ namespace GameServer
 	public class Building { public long building_objid; public int building_typeid; public int x; public int y; public int building_value; public int status; }
 	public class MerchantItem { public int id; public int item_id; public int count; public int price; public int coin_type; public int saled; }
 	public class Chest { public int no; public int item_id; public int item_num; public int slot_id; }
-	public class Pack { public int iap_id; public int limit_left; public int end_time; public int gold; }
+	public class Pack { public int iap_id; public int limit_left; public int end_time; public int gold; public List<int[]> gifts = new List<int[]>(); }
 
 	/// <summary>One player's data. Handle answers a request by api id, or throws Refused.</summary>
 	public class Player
@@ -59,8 +59,10 @@ namespace GameServer
 		{
 			foreach (Dictionary<string, string> r in Csv(files, "GDS_monster_game.csv"))
 				MonsterGds[Int(r, "ID")] = new[] { Int(r, "HP"), Int(r, "CONSUME") };
+			// Gold packs (type 3) hold gold only; the others also gift items ({type 1, id, count}), more with their bonus.
 			foreach (Dictionary<string, string> r in Csv(files, "GDS_iap_random.csv"))
-				Packs.Add(new Pack { iap_id = Int(r, "iap_id"), gold = Int(r, "gold"), limit_left = 3 });
+				Packs.Add(new Pack { iap_id = Int(r, "iap_id"), gold = Int(r, "gold"), limit_left = 3,
+					gifts = Int(r, "iap_type") == 3 ? new List<int[]>() : new List<int[]> { new[] { 1, 10001, Int(r, "iap_value") / 10 }, new[] { 1, 10201, 1 } } });
 			if (Packs.Count == 0) Packs.Add(new Pack { iap_id = 9901, gold = 500, limit_left = 3 });
 			MonHp = MonsterGds[MonType][0];
 
@@ -244,18 +246,42 @@ namespace GameServer
 			return new { inventory = inventory, player_config = Config(), player_resource = Resource };
 		}
 
-		/// <summary>A store receipt credits its pack's gold once per order.</summary>
+		/// <summary>A store receipt credits its pack once per order.</summary>
 		private object Payment(JsonData d)
 		{
-			Pack p = Packs.Find(x => x.iap_id == Int(d, "iap_id"));
-			if (p == null) throw new Refused(10001, "server.error.payment.pack");
+			Pack p = FindPack(Int(d, "iap_id"));
 			if (Str(d, "receipt") == "") throw new Refused(10002, "server.error.payment.receipt");
-			if (Orders.Contains(Str(d, "transaction_id"))) throw new Refused(10003, "server.error.payment.duplicate");
+			return new { rewards = new { inventory = Credit(p, Str(d, "transaction_id")), player_resource = Resource } };
+		}
+
+		/// <summary>The platform's payment server tells of a paid order ({iap_id, order_id}): its pack is credited once.</summary>
+		public void Paid(JsonData d)
+		{
+			Credit(FindPack(Int(d, "iap_id")), Str(d, "order_id"));
+		}
+
+		private Pack FindPack(int iapId)
+		{
+			Pack p = Packs.Find(x => x.iap_id == iapId);
+			if (p == null) throw new Refused(10001, "server.error.payment.pack");
+			return p;
+		}
+
+		/// <summary>An order's credit: the pack's gold and gifts, one of its limit. Answers the gifts' new counts.</summary>
+		private Dictionary<string, int> Credit(Pack p, string order)
+		{
+			if (Orders.Contains(order)) throw new Refused(10003, "server.error.payment.duplicate");
 			if (p.limit_left <= 0) throw new Refused(10005, "server.error.payment.soldout");
-			Orders.Add(Str(d, "transaction_id"));
+			Orders.Add(order);
 			p.limit_left--;
 			Resource["gold"] += p.gold;
-			return new { rewards = new { inventory = new Dictionary<string, int>(), player_resource = Resource } };
+			Dictionary<string, int> got = new Dictionary<string, int>();
+			foreach (int[] gift in p.gifts)
+			{
+				Give(gift[1], gift[2]);
+				got[gift[1].ToString()] = Count(gift[1]);
+			}
+			return got;
 		}
 
 		private object Exchange(JsonData d)

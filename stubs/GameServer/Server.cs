@@ -1,4 +1,4 @@
-// Stand-in for the game's line and game servers: WebSocket JSON and plain HTTP GET of files, on 127.0.0.1 only.
+// Stand-in for the game's line and game servers: WebSocket JSON, plain HTTP GET of files and the payment server's order notices, on 127.0.0.1 only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +15,7 @@ namespace GameServer
 	/// <summary>
 	/// One loopback port: a WebSocket request gets the JSON protocol (request {api,seq,data}, reply
 	/// {seq,error_no,error_msg,data}, push {api,data}); any other GET gets a file under the files folder.
-	/// GET /push/N pushes api N to every socket.
+	/// GET /push/N pushes api N to every socket; POST /payment is the platform's payment server telling of a paid order.
 	/// </summary>
 	public sealed class Server : IDisposable
 	{
@@ -24,6 +24,8 @@ namespace GameServer
 			public WebSocket ws;
 			public SemaphoreSlim sending = new SemaphoreSlim(1, 1);
 		}
+
+		public const int PUSH_PAYMENT_REFRESH = 90003;
 
 		private readonly HttpListener http = new HttpListener();
 		private readonly List<Client> clients = new List<Client>();
@@ -124,6 +126,10 @@ namespace GameServer
 					Push(int.Parse(path.Substring(5)), null);
 					body = new byte[0];
 				}
+				else if (path == "payment")
+				{
+					body = Pay(ctx.Request);
+				}
 				else
 				{
 					body = ReadFile(path);
@@ -133,6 +139,22 @@ namespace GameServer
 				ctx.Response.Close();
 			}
 			catch (Exception) { }
+		}
+
+		/// <summary>Credits the order in the body ({iap_id, order_id}) to the player and pushes them a payment refresh;
+		/// answers "ok" or the refusal's reason.</summary>
+		private byte[] Pay(HttpListenerRequest request)
+		{
+			string answer = "ok";
+			try
+			{
+				using (StreamReader body = new StreamReader(request.InputStream))
+					lock (Player) Player.Paid(JsonMapper.ToObject(body.ReadToEnd()));
+				Push(PUSH_PAYMENT_REFRESH, null);
+			}
+			catch (Refused e) { answer = e.Message; }
+			if (Log != null) Log("server: payment " + answer);
+			return Encoding.UTF8.GetBytes(answer);
 		}
 
 		/// <summary>A file under the files folder; the version list with newerTable's version raised by one.</summary>

@@ -1,13 +1,16 @@
 // Stand-in for the native Android sign-in/billing SDK library that OASISPlatformCaller reaches through AndroidJavaClass.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 
 namespace com.gkg.mwoken.android {
 	/// <summary>
 	/// Signs in a made-up account (a stable id per account, a token derived from it) and answers by native messages
-	/// to the SDKTrackerCallbacks object. Billing answers unpaid unless a test sets Pays.
+	/// to the SDKTrackerCallbacks object. Billing answers unpaid unless a test sets Pays; a paid order goes on to the
+	/// game server, as the platform's payment server would tell it.
 	/// </summary>
 	public static class OasisNativeLib {
 		/// <summary>Test switch: true makes toGoogleBillPayPage answer paid.</summary>
@@ -22,6 +25,7 @@ namespace com.gkg.mwoken.android {
 		static readonly Dictionary<string, string> gameInfo = new Dictionary<string, string>();
 
 		const string Receiver = "SDKTrackerCallbacks";
+		static readonly HttpClient http = new HttpClient();
 
 		static void Log(string text) {
 			Debug.Log("[OasisNativeLib] " + text);
@@ -78,12 +82,24 @@ namespace com.gkg.mwoken.android {
 			Log("setUserInfo " + serverID + " " + username);
 		}
 
-		/// <summary>Answers oasPayResponse: status "fail" (unpaid) unless Pays.</summary>
+		/// <summary>Answers oasPayResponse: status "fail" (unpaid) unless Pays; a paid order (ext: the pack's iap_id) is also
+		/// posted to the game server's /payment, on the line server's setting (GK_SERVER_URL, as the game reads it).</summary>
 		public static void toGoogleBillPayPage(object activity, string productID, double revenue, string ext) {
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			result["status"] = Pays ? "ok" : "fail";
 			result["error"] = Pays ? "" : "not paid";
 			Log("pay " + productID + " " + revenue + " (" + ext + "): " + result["status"]);
+			if (Pays) {
+				string url = Environment.GetEnvironmentVariable("GK_SERVER_URL");
+				UriBuilder server = new UriBuilder(string.IsNullOrEmpty(url) ? "ws://127.0.0.1:9100/" : url) { Scheme = "http", Path = "payment" };
+				string order = JsonMapper.ToJson(new Dictionary<string, string> { { "order_id", Guid.NewGuid().ToString("N") }, { "iap_id", ext }, { "product_id", productID } });
+				Task.Run(async delegate {
+					string answer;
+					try { answer = await (await http.PostAsync(server.Uri, new StringContent(order))).Content.ReadAsStringAsync(); }
+					catch (Exception e) { answer = "not delivered, " + e.Message; }
+					EngineHost.Post(delegate { Log("order " + ext + " to the game server: " + answer); });
+				});
+			}
 			EngineHost.SendMessage(Receiver, "oasPayResponse", JsonMapper.ToJson(result));
 		}
 

@@ -79,17 +79,18 @@ namespace UnityEngine.Purchasing
 		public ProductType type { get; private set; }
 	}
 
-	/// <summary>Made-up store metadata: a product id ending in a price such as "0.99" costs that many US dollars; other ids cost 0.99.</summary>
+	/// <summary>Made-up store metadata: a product id ending in a price such as "0.99" costs that many US dollars; other ids have no price.</summary>
 	public class ProductMetadata
 	{
 		internal ProductMetadata(string id)
 		{
 			localizedTitle = id;
-			localizedDescription = "";
+			localizedDescription = localizedPriceString = isoCurrencyCode = "";
 			Match m = Regex.Match(id, @"(?<!\d)\d+\.\d\d$");
-			string price = m.Success ? m.Value : "0.99";
-			localizedPrice = decimal.Parse(price, CultureInfo.InvariantCulture);
-			localizedPriceString = "$" + price;
+			if (!m.Success)
+				return;
+			localizedPrice = decimal.Parse(m.Value, CultureInfo.InvariantCulture);
+			localizedPriceString = "$" + m.Value;
 			isoCurrencyCode = "USD";
 		}
 		public string localizedPriceString { get; private set; }

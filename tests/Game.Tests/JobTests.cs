@@ -163,7 +163,7 @@ namespace Game.Tests
 			v.pagePointsParent.gameObject.AddComponent<UIPanel>();
 			Kid(v.pagePointTemp.gameObject, "off");
 			IAPRewardView r = detail.AddComponent<IAPRewardView>();
-			r.tempItem = Kid(detail, "row").AddComponent<IAPRewardItem>();
+			r.tempItem = (IAPRewardItem)GKFrame.Build(Kid(detail, "row"), typeof(IAPRewardItem));
 			GKFrame.Build(detail, typeof(IAPRewardView));
 			Group(r.buyLabel, "black_line");
 			Group(r.timeLabel);
@@ -498,9 +498,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 15: the store started by InitPurchaseCommand; the shop opens on pages of the server's packs, a page's
-		// pack opens its detail; an unpaid buy completes nothing, a paid one completes the pack and the shop
-		// refreshes; the server's payment refresh push brings the pack's new limit.
+		// Job 15: the store started by InitPurchaseCommand; the shop opens on pages of the server's packs (names and
+		// prices of the game's table), a page's pack opens its detail with its gifts; an unpaid buy changes nothing; a
+		// paid one completes the pack, the server credits it and pushes a refresh: gold and the pack's limit move.
 		public void InAppPurchase()
 		{
 			StartGame();
@@ -512,32 +512,27 @@ namespace Game.Tests
 			IAPView shop = Opened<IAPView>("iapview_dialog");
 			Assert.Equal(4, shop.pagePointsParent.childCount);
 			IAPItem page = shop.listView.gameObject.GetComponentsInChildren<IAPItem>().Single(p => p.ItemIndex == 0);
-			Assert.Equal("iap.name.1001", page.nameLabels[0].text);
+			Assert.Equal("Starter Special", page.nameLabels[0].text);
 			string price = page.priceLabels[0].text;
+			Assert.Equal("HK$40.00", price);
 
 			page.OnClickMore(new GameObject("0"));
 			IAPRewardView detail = Opened<IAPRewardView>("iaprewardview_dialog");
-			Assert.Equal("iap.name.1001", detail.titleLabel.text);
+			Assert.Equal("Starter Special", detail.titleLabel.text);
 			Assert.Equal("1,000", detail.goldLabel.text);
 			Assert.Equal("+300% more items", detail.extraRewardLabel.text);
 			Assert.Equal(price, detail.priceLabel.text);
+			Assert.Equal(new[] { "x30", "x1" }, detail.listView.gameObject.GetComponentsInChildren<IAPRewardItem>().Select(i => i.countLabel.text));
 			detail.OnClickPaymentBuy();
 			Run(0.5f);
 			Assert.Empty(done.Of<IAPCompletedNotication>());
+			Assert.Equal(new long[] { 1000, 1000, 3 }, new long[] { Gold, srv.Player.Resource["gold"], srv.Player.Packs[0].limit_left });
 			OasisNativeLib.Pays = true;
 			page.OnClickBuy(new GameObject("0"));
-			Until(() => done.got.Count(n => n.Name == "purchaseUIInitialzed") == 2);
+			Until(() => Gold == 2000 && ItemProxy.Instance.getPlayerItemCount(10001) == 35 && shop.preIDList.GetValueOrDefault(1001) == 2);
 			Assert.Equal(1001, done.Of<IAPCompletedNotication>().Single().iapId);
 			Assert.Equal("Purchase of Starter Special complete.", ToasterProxy.Instance.toasts.Last().message);
-
-			// The pack's store credits the order on the server, which pushes a refresh.
-			lock (srv.Player)
-				srv.Player.Packs[0].limit_left--;
-			srv.Push(NetAPI.PUSH_PAYMENT_REFRESH, null);
-			Until(() => done.got.Count(n => n.Name == "purchaseUIInitialzed") == 3);
-			Assert.Equal(2, shop.preIDList[1001]);
-			// The pages show the store's price of the pack's product.
-			Assert.NotEqual("", price);
+			Assert.Equal(new long[] { 2000, 2, 35 }, new long[] { srv.Player.Resource["gold"], srv.Player.Packs[0].limit_left, srv.Player.Count(10001) });
 		}
 
 		[Fact]
