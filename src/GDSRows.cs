@@ -14,7 +14,7 @@ public class HeroGDS { }
 public class MonsterGDS { public int ID; public string NAME; public string DESC; public int TYPE; }
 public class SkillGDS { public int ID; public int TYPE; }
 public class SkillLevelGDS {
-	public int ID; public int LEVEL; public int MAX_LEVEL; public string NAME; public string DESC; public string ICON;
+	public int ID; public int LEVEL; public int MAX_LEVEL; public string DESC; public string ICON;
 	public int REQ_SKILL_1; public int REQ_SKILL_1_LV; public int REQ_SKILL_2; public int REQ_SKILL_2_LV;
 	public int PROPERTY; public int VALUE;
 }

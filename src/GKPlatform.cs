@@ -37,8 +37,6 @@ public class GKPlatform
 
 	public void RestartGameHandler() { m_platform.IRestartGameHandler(); }
 
-	public void ChangeLanguage(int lang) { m_platform.IChangeLanguage(lang); }
-
 	public void TrackEvent(string eventName, Dictionary<string, string> parameters) { m_platform.ITrackEvent(eventName, parameters); }
 
 	public void TrackPaymentSuccessEvent() { m_platform.ITrackPaymentSuccessEvent(); }

@@ -10,11 +10,7 @@ public static class Utils
 {
 	static LevelUpCollectEffect collectEffect;
 
-	static readonly Dictionary<string, string> currencySymbols = new Dictionary<string, string> {
-		{ "USD", "$" }, { "HKD", "HK$" }, { "TWD", "NT$" }, { "CNY", "¥" }, { "JPY", "¥" }, { "EUR", "€" },
-		{ "GBP", "£" }, { "KRW", "₩" }, { "RUB", "₽" }, { "INR", "₹" }, { "THB", "฿" }, { "VND", "₫" },
-		{ "SGD", "S$" }, { "AUD", "A$" }, { "CAD", "C$" }, { "BRL", "R$" }, { "TRY", "₺" }, { "PHP", "₱" }
-	};
+	static readonly Dictionary<string, string> currencySymbols = new Dictionary<string, string> { { "USD", "$" }, { "HKD", "HK$" } };
 
 	/// <summary>The button stops taking clicks.</summary>
 	public static void disabledButton(UIButton button)

@@ -1,6 +1,5 @@
 // Stand-in for Unity's built-in components and assets: Camera, Physics and colliders, renderers, materials, particles, Animator, textures.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -54,8 +53,6 @@ namespace UnityEngine
 		internal Collider m_collider;
 		public Collider collider { get { return m_collider; } }
 		public Transform transform { get { return m_collider == null ? null : m_collider.transform; } }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	/// <summary>Rays against the enabled colliders of active objects in the mask's layers; the nearest hit wins.</summary>
@@ -77,8 +74,6 @@ namespace UnityEngine
 						best = d;
 						hit = true;
 						hitInfo.m_collider = c;
-						hitInfo.distance = d;
-						hitInfo.point = ray.GetPoint(d);
 					}
 				}
 			}
@@ -174,14 +169,11 @@ namespace UnityEngine
 		public float startSize { get; set; } = 1f;
 	}
 
-	/// <summary>Keeps the parameters set on it.</summary>
+	/// <summary>Nothing is animated, so the parameters set on it are not kept.</summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		T Get<T>(string name) { object v; return values.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
-		public void SetInteger(string name, int value) { values[name] = value; }
-		public int GetInteger(string name) { return Get<int>(name); }
-		public void SetTrigger(string name) { values[name] = true; }
+		public void SetInteger(string name, int value) { }
+		public void SetTrigger(string name) { }
 	}
 
 	public class Texture : Object

@@ -48,10 +48,7 @@ namespace UnityEngine
 		}
 
 		public static void SetTouches(params Touch[] touches) { Input.m_touches = touches ?? new Touch[0]; }
-		public static void SetMouse(Vector3 position, bool buttonDown)
-		{
-			Input.m_mouse = position;
-		}
+		public static void SetMouse(Vector3 position) { Input.m_mouse = position; }
 
 		/// <summary>One frame: posted actions, Start, Update, Invoke timers, coroutines, LateUpdate, OnGUI, then deferred Destroy.</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
@@ -109,7 +106,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Destroys every object (OnDisable/OnDestroy run), clears posted actions, timers, coroutines and input, restores Application's platform and reachability, and sets time to 0.</summary>
+		/// <summary>Destroys every object (OnDisable/OnDestroy run), clears posted actions, timers, coroutines and input, restores Application's platform and reachability, sets time to 0 and empties PlayerPrefs.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -126,6 +123,7 @@ namespace UnityEngine
 			Application.platform = RuntimePlatform.Android;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Time.Clear();
+			PlayerPrefs.Clear();
 		}
 
 		internal static void LoadScene(string name, LoadSceneMode mode)

@@ -212,17 +212,15 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { m_origin = origin; m_direction = direction.normalized; }
 		public Vector3 origin { get { return m_origin; } }
 		public Vector3 direction { get { return m_direction; } }
-		public Vector3 GetPoint(float distance) { return m_origin + m_direction * distance; }
 	}
 
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0; outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
-	/// <summary>A curve of keys, evaluated by linear interpolation between them (tangents are kept but not used).</summary>
+	/// <summary>A curve of keys, evaluated by linear interpolation between them (so it has no tangents).</summary>
 	public class AnimationCurve
 	{
 		readonly List<Keyframe> list = new List<Keyframe>();
@@ -239,17 +237,8 @@ namespace UnityEngine
 			list.Insert(i, key);
 			return i;
 		}
-		/// <summary>Sets the key's tangents to the slope between its neighbours (weight 0 = that slope).</summary>
-		public void SmoothTangents(int index, float weight)
-		{
-			if (index < 0 || index >= list.Count)
-				return;
-			Keyframe k = list[index];
-			Keyframe p = list[Math.Max(index - 1, 0)], n = list[Math.Min(index + 1, list.Count - 1)];
-			float slope = n.time > p.time ? (n.value - p.value) / (n.time - p.time) : 0f;
-			k.inTangent = k.outTangent = slope * (1f - weight);
-			list[index] = k;
-		}
+		/// <summary>A linear curve has no tangents to smooth.</summary>
+		public void SmoothTangents(int index, float weight) { }
 		public float Evaluate(float time)
 		{
 			if (list.Count == 0)

@@ -37,7 +37,7 @@ namespace UnityEngine
 
 	public enum LogType { Error, Warning, Log, Exception }
 
-	/// <summary>Writes to the console (warnings and errors to stderr) and raises Application.logMessageReceived.</summary>
+	/// <summary>Writes to the console (warnings and errors to stderr).</summary>
 	public static class Debug
 	{
 		public static void Log(object message) { Write(LogType.Log, message); }
@@ -53,9 +53,6 @@ namespace UnityEngine
 				Console.WriteLine(text);
 			else
 				Console.Error.WriteLine((type == LogType.Warning ? "Warning: " : type == LogType.Error ? "Error: " : "Exception: ") + text);
-			Application.LogCallback cb = Application.logMessageReceived;
-			if (cb != null)
-				cb(text, message is Exception ? ((Exception)message).StackTrace ?? "" : "", type);
 		}
 	}
 
@@ -65,11 +62,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-		public static LogCallback logMessageReceived;
-		/// <summary>Raised by Quit(); the stand-in does not end the process.</summary>
-		public static event Action quitting;
-
 		/// <summary>Android by default; settable by the host (not in Unity).</summary>
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		/// <summary>Reachable by default; settable by the host to simulate a lost network (not in Unity).</summary>
@@ -84,12 +76,8 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static void Quit()
-		{
-			Action q = quitting;
-			if (q != null)
-				q();
-		}
+		/// <summary>The stand-in does not end the process.</summary>
+		public static void Quit() { }
 	}
 
 	public static class Screen
@@ -132,7 +120,7 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static void DeleteKey(string key) { lock (prefs) prefs.Remove(key); }
-		public static void DeleteAll() { lock (prefs) prefs.Clear(); }
+		internal static void Clear() { lock (prefs) prefs.Clear(); }
 	}
 
 	/// <summary>A fixed layer table: Unity's built-in layers and the game's "InCityUI" (8).</summary>

@@ -85,7 +85,6 @@ namespace UnityEngine.Purchasing
 		internal ProductMetadata(string id)
 		{
 			localizedTitle = id;
-			localizedDescription = "";
 			Match m = Regex.Match(id, @"(?<!\d)\d+\.\d\d$");
 			string price = m.Success ? m.Value : "0.99";
 			localizedPrice = decimal.Parse(price, CultureInfo.InvariantCulture);
@@ -94,7 +93,6 @@ namespace UnityEngine.Purchasing
 		}
 		public string localizedPriceString { get; private set; }
 		public string localizedTitle { get; private set; }
-		public string localizedDescription { get; private set; }
 		public string isoCurrencyCode { get; private set; }
 		public decimal localizedPrice { get; private set; }
 	}

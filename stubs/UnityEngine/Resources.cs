@@ -127,7 +127,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Task.Run(async delegate {
 				try {
 					if (url.StartsWith("file://")) {
@@ -153,7 +152,6 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		/// <summary>Null until done, and when the download succeeded.</summary>
 		public string error { get { return done ? err : null; } }

@@ -46,7 +46,6 @@ namespace Game.Tests
 			EngineHost.Reset();
 			VersionSystem.Instance.Clear();
 			Settings.InitDone = false;
-			PlayerPrefs.DeleteAll();
 			Environment.SetEnvironmentVariable("GK_DATA_PATH", oldData);
 			if (Directory.Exists(dataDir))
 				Directory.Delete(dataDir, true);
@@ -186,6 +185,7 @@ namespace Game.Tests
 			List<LoadingNotication> steps = seen.Of<LoadingNotication>().ToList();
 			Assert.Equal(Enum.GetValues(typeof(LoadingStep)).Length, steps.Count);
 			Assert.Equal(Enum.GetNames(typeof(LoadingStep)).Select(s => s.ToLower()), steps.Select(s => s.step));
+			Assert.True(steps[0].percent > 0 && steps.Zip(steps.Skip(1), (a, b) => a.percent < b.percent).All(up => up), "progress must rise");
 			Assert.Equal(100, steps.Last().percent);
 			Assert.Empty(seen.Of<NetErrorNotication>());
 			Assert.False(Facade.Instance.HasCommand("mainGameNotification") || Facade.Instance.HasCommand("gdsItemNotification"));
@@ -270,10 +270,12 @@ namespace Game.Tests
 		{
 			StartGame();
 			StoreProxy store = StoreProxy.Instance;
-			Assert.Equal(new[] { 0, 1, 2 }, store.storeMap.Keys.OrderBy(k => k));
+			Assert.Equal(new[] { StoreProxy.HOT_TAB, 1, 2 }, store.storeMap.Keys);
 			Assert.Equal(new[] { 4, 1 }, store.storeMap[StoreProxy.HOT_TAB].Select(s => s.id));
 			Assert.Equal(new[] { 3, 4, 5 }, store.storeMap[2].Select(s => s.id));
+			Assert.NotSame(store.storeMap[StoreProxy.HOT_TAB][0], store.storeMap[2][1]);
 			Assert.Equal(200, store.getStorePrice(3));
+			Assert.Equal(0, store.getStorePrice(999));
 			Assert.Equal(new[] { "Hot", "Resources", "War" }, new[] { 0, 1, 2 }.Select(store.getTabName));
 		}
 
@@ -287,14 +289,22 @@ namespace Game.Tests
 			Assert.Equal(1, s.getPlayerNormalSkillLevel("1001"));
 			Assert.True(s.isPlayerMonsterSkill("2001"));
 			Assert.True(s.isSkillLock("1002", 0));
+			Assert.False(s.isSkillLock("1002", 1));
 			Assert.False(s.isSkillLock("2002", 0));
-			Assert.Equal(2, s.getGrade(GDSManager.Instance.skillLevelGDS["1002"][1].NAME));
+			Assert.Equal(new[] { 5, 4, 3, 3, 2, 2, 1, 0 }, new[] { "a.v", "a.IV", "fire.iii", "x.advance.iii", "x.advance.i", "a.ii", "a.i", "plain" }.Select(s.getGrade));
 			Assert.Equal("skill_ico_2001", s.loadIcoTexture(s.getSkillVO("2001", 1)).name);
 			Assert.Equal("skill_ico_1001", s.loadIcoTexture(s.getSkillVO("2002", 1)).name);
+			Assert.Equal(1, s.getSkillVO("1001", 0).level);
+			Assert.Null(s.getSkillVO("999", 1));
+			Assert.Equal(3, s.getSkillMaxLevel("1001"));
 			s.ResetPlayerSkills(new Dictionary<string, int> { { "1001", 2 } });
 			Assert.False(s.isSkillLock("1002", 0));
+			Assert.True(s.isSkillLock("2002", 0));
 			Assert.False(s.isPlayerMonsterSkill("2001"));
+			Assert.Equal(100f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, 100));
 			Assert.Equal(2, s.normalSkillPoints);
+			s.SeedPlayerSkills(new Dictionary<string, int> { { "1001", 0 }, { "2001", 1 } });
+			Assert.True(s.isSkillLock("2002", 0));
 		}
 
 		[Fact]
@@ -309,15 +319,29 @@ namespace Game.Tests
 			mp.loadMonsterFromPool(3, holder, m => made = m);
 			Assert.Same(holder, made.transform.parent);
 			mp.addMonsterToPool(3, made);
-			Assert.False(made.gameObject.activeSelf);
+			Assert.True(made.transform.parent == null && !made.gameObject.activeSelf);
 			mp.loadMonsterFromPool(3, holder, m => again = m);
 			Assert.Same(made, again);
 			Assert.True(again.gameObject.activeSelf);
+			// Unlisted avatars share the default model's pool, which keeps at most 6, reused newest first.
+			List<Monster> pooled = Enumerable.Range(0, 7).Select(i => Obj("m" + i, typeof(Monster)).GetComponent<Monster>()).ToList();
+			pooled.ForEach(m => mp.addMonsterToPool(5, m));
+			EngineHost.Frame();
+			Assert.True(pooled[6] == null, "the 7th model of one avatar must be destroyed");
+			mp.loadMonsterFromPool(99, holder, m => again = m);
+			Assert.Same(pooled[5], again);
+			Assert.Equal(0, mp.getHeroAttackStreakLeftTime(0));
+			Assert.InRange(mp.getHeroAttackStreakLeftTime(Settings.ServerTime - 1000), 2599, 2600);
+			Assert.Equal(0, mp.getHeroAttackStreakLeftTime(Settings.ServerTime - 5000));
+			Assert.Equal(0, mp.getHeroAttackStreakValue(0));
 			Assert.Equal(11, mp.getHeroAttackStreakValue(2));
+			Assert.Equal(33, mp.getHeroAttackStreakValue(99));
 			Assert.Equal(10, mp.getStaminaCost(10));
 			Assert.True(mp.isFogTower(201) && mp.isMapMerchant(401) && mp.isMapMerchantStation(501) && !mp.isFogTower(101));
 			Assert.Equal("Goblin", mp.getMonster(0, 101).name);
 			Assert.Equal("Goblin", mp.GetMonsterNameByResourceLevel(4, 1, 2));
+			GDSManager.Instance.heroAttackStreakGDS.Clear();
+			Assert.Equal(0, mp.getHeroAttackStreakValue(2));
 		}
 
 		[Fact]
@@ -542,33 +566,49 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 16: native messages to SDKTrackerCallbacks reach the platform: the sign-in answers SDK success and
-		// fills the line server's arguments; a paid pay page completes the pack and tracks revenue; language and
-		// product ids map to the SDK's.
+		// fills the line server's arguments; an unpaid pay page completes nothing, a paid one (status in any case)
+		// completes the pack, toasts it and tracks revenue; castle events below 20 then every 5th, hero ones from 2;
+		// language (French is 15, not the game's index) and product ids map to the SDK's.
 		public void PlatformSdkBridge()
 		{
 			new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
 			Facade.Instance.RegisterProxy(new PlayerProxy());
-			Facade.Instance.RegisterProxy(new PaymentProxy());
+			Reg(new PaymentProxy()).iapRandomList.Add(new IapVO { Id = 1001, Name = "pack", IapGDS = new IapGDS { iap_id = 1001 } });
 			Facade.Instance.RegisterProxy(new ToasterProxy());
-			Catch c = Listen(SDKNotification.NAME, "PURCHASE_COMPLETE");
+			Catch c = Listen(SDKNotification.NAME, "PURCHASE_COMPLETE", "show_toaster");
 			GKPlatform.Instance.RegisterPlatform();
 			GKPlatform.Instance.Login();
 			Until(() => c.got.Any());
 			Assert.True(((SDKNotification)c.got.Single()).result);
-			Assert.Contains((string)GKPlatform.Instance.LineSvrArgs()["pf_id"], OasisNativeLib.getUserInfo());
+			LitJson.JsonData user = LitJson.JsonMapper.ToObject(OasisNativeLib.getUserInfo());
+			Dictionary<string, object> args = GKPlatform.Instance.LineSvrArgs();
+			Assert.Equal(new object[] { (string)user["userID"], (string)user["token"] }, new[] { args["pf_id"], args["pf_token"] });
 			string product = GKPlatform.Instance.GetProductID("com.elvaza.rok.4.99");
 			Assert.Equal("oas.mwoken.1000.27468", product);
 			GKPlatform.Instance.BuyProductID(product, 1001);
 			Run(0.1f);
 			Assert.Single(c.got);
 			OasisNativeLib.Pays = true;
-			int events = OasisNativeLib.Events.Count;
+			OasisNativeLib.Events.Clear();
 			GKPlatform.Instance.BuyProductID(product, 1001);
-			Until(() => c.got.Count == 2);
+			Until(() => c.got.Count == 3);
 			Assert.Equal(1001, ((IAPCompletedNotication)c.got[1]).iapId);
-			Assert.StartsWith("revenue_USD", OasisNativeLib.Events.Skip(events).Single());
-			GKPlatform.Instance.ChangeLanguage((int)LanguageConstants.de);
-			Assert.Equal(8, OasisNativeLib.Language);
+			Assert.Equal("show_toaster", c.got[2].Name);
+			Assert.StartsWith("revenue_USD", OasisNativeLib.Events.Single());
+			GKPlatform.Instance.PaymentCallBack("{\"status\":\"OK\",\"error\":\"\"}");
+			Assert.Equal(5, c.got.Count);
+			OasisNativeLib.Events.Clear();
+			IPlatForm p = GKPlatform.Instance.Platform;
+			foreach (int lv in new[] { 1, 2, 19, 20, 21, 25 }) {
+				p.ITrackCastleLevelEvent(lv);
+				p.ITrackHeroLevelEvent(lv);
+			}
+			Assert.Equal(new[] { "castle1", "castle2", "hero2", "castle19", "hero19", "castle20", "hero20", "castle25", "hero25" },
+				OasisNativeLib.Events.Select(e => e.Split(':')[0]));
+			Assert.Equal(new[] { 8, 15, 0 }, new[] { LanguageConstants.de, LanguageConstants.fr, LanguageConstants.zh_tw }.Select(l => {
+				p.IChangeLanguage((int)l);
+				return OasisNativeLib.Language;
+			}));
 		}
 
 		[Fact]
@@ -690,9 +730,17 @@ namespace Game.Tests
 			Assert.Equal(0.4f, circle.circle.fillAmount);
 		}
 
+		// At the 40 x 30 map's +/- corner less the half view.
+		static void AtEdge(Camera cam, float sign)
+		{
+			Assert.Equal(sign * (20 - cam.orthographicSize * cam.aspect), cam.transform.position.x, 3);
+			Assert.Equal(sign * (15 - cam.orthographicSize), cam.transform.position.z, 3);
+		}
+
 		[Fact]
 		// Job 20: a one-finger drag moves the camera against the finger by the zoom's world per pixel and glides on
-		// after release; a pinch out zooms in.
+		// after release; drags stop at the map edge less the half view; pinches clamp zoom to [normal, min(2 normal,
+		// fit)]; released, a wide zoom eases to 85% of max; bounds follow the zoom.
 		public void TouchCameraPanAndPinch()
 		{
 			Obj("ui", typeof(UICamera));
@@ -705,18 +753,35 @@ namespace Game.Tests
 			tc.pixelPerUnit = 0.01f;
 			Camera cam = go.GetComponent<Camera>();
 			Touches();
-			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, x = new Vector2(20, 0);
-			float size = cam.orthographicSize, start = go.transform.position.x;
+			Assert.Equal(5.625f, cam.orthographicSize, 3);
+			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, x = new Vector2(100, 0), far = new Vector2(9000, 9000);
+			float start = go.transform.position.x;
 			Touches(c);
 			Touches(c + x);
 			float moved = go.transform.position.x;
-			Assert.Equal(start - 20 * size / cam.pixelHeight * 2, moved, 3);
+			Assert.Equal(start - 100 * 5.625f / cam.pixelHeight * 2, moved, 3);
 			Touches();
 			Run(1f);
 			Assert.True(go.transform.position.x < moved);
+			Touches(c);
+			Touches(c - far);
+			AtEdge(cam, 1);
+			Touches(c + far);
+			AtEdge(cam, -1);
 			Touches(c - x, c + x);
-			Touches(c - x * 2, c + x * 2);
-			Assert.True(cam.orthographicSize < size);
+			Touches(c - x * 3, c + x * 3);
+			Assert.Equal(3.75f, cam.orthographicSize, 3);
+			Touches(c);
+			Touches(c + far);
+			AtEdge(cam, -1);
+			Touches(c - x * 3, c + x * 3);
+			Touches(c - x * 0.5f, c + x * 0.5f);
+			Assert.Equal(7.5f, cam.orthographicSize, 3);
+			AtEdge(cam, -1);
+			Touches();
+			Run(1f);
+			Assert.Equal(7.5f * 0.85f, cam.orthographicSize, 3);
+			AtEdge(cam, -1);
 		}
 
 		[Fact]

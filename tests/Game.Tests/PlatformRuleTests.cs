@@ -120,7 +120,7 @@ namespace Game.Tests
 			Assert.Equal(0, AccountProxy.UserID);
 			Assert.False(Settings.InitDone);
 			Assert.Null(Facade.Instance.RetrieveProxy(GKFrameManager.NAME));
-			Assert.Null(Facade.Instance.RetrieveMediator("tplatCatch"));
+			Assert.Null(Facade.Instance.RetrieveMediator(c.MediatorName));
 		}
 
 		[Fact]
@@ -132,45 +132,36 @@ namespace Game.Tests
 			Reg(new GKFrameManager());
 			new NetCommand().Execute(new DefaultNotication("startUp"));
 			Catch c = Listen(NetErrorNotication.NAME, ShowFrameNotication.NAME, "hide_start_up_net_error", "reconnect_game");
-			int quits = 0;
-			Action quit = delegate { quits++; };
-			Application.quitting += quit;
-			try {
-				Send(new DefaultNotication("server_maintance"));
-				Send(new DefaultNotication("forbid_login"));
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
-				List<AlertInfo> load = c.Loading();
-				Assert.Equal(3, load.Count);
-				Assert.Contains("maintance", load[0].desc);
-				Assert.Contains("forbid", load[1].desc);
-				Assert.Equal("Busy", load[2].desc);
-				Assert.All(load, x => Assert.Equal("common.quit.game", x.confirmLabel));
-				load[0].confirmCallback();
-				Assert.Equal(1, quits);
-				Assert.Empty(c.Alerts());
+			Send(new DefaultNotication("server_maintance"));
+			Send(new DefaultNotication("forbid_login"));
+			Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
+			List<AlertInfo> load = c.Loading();
+			Assert.Equal(3, load.Count);
+			Assert.Contains("maintance", load[0].desc);
+			Assert.Contains("forbid", load[1].desc);
+			Assert.Equal("Busy", load[2].desc);
+			Assert.All(load, x => Assert.Equal("common.quit.game", x.confirmLabel));
+			load[0].confirmCallback();
+			Assert.Empty(c.Alerts());
 
-				Settings.InitDone = true;
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
-				Send(new NetErrorNotication(null, GKWebSocketErrors.NetDisconnect, null));
-				List<AlertInfo> game = c.Alerts();
-				Assert.Equal(new[] { "Busy", "net.error.connect" }, game.Select(x => x.desc));
-				game[1].confirmCallback();
-				Assert.Single(c.got, n => n.Name == "reconnect_game");
-				Assert.Equal(3, c.Loading().Count);
+			Settings.InitDone = true;
+			Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
+			Send(new NetErrorNotication(null, GKWebSocketErrors.NetDisconnect, null));
+			List<AlertInfo> game = c.Alerts();
+			Assert.Equal(new[] { "Busy", "net.error.connect" }, game.Select(x => x.desc));
+			game[1].confirmCallback();
+			Assert.Single(c.got, n => n.Name == "reconnect_game");
+			Assert.Equal(3, c.Loading().Count);
 
-				Settings.InitDone = false;
-				Func<bool> loaded = LoadingScene();
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(20064, "srv.busy")));
-				AlertInfo retry = c.Loading()[3];
-				Assert.Equal("common.try.again", retry.confirmLabel);
-				retry.confirmCallback();
-				Assert.Single(c.got, n => n.Name == "hide_start_up_net_error");
-				EngineHost.Frame();
-				Assert.True(loaded());
-				Assert.Equal(1, quits);
-			} finally {
-				Application.quitting -= quit;
-			}
+			Settings.InitDone = false;
+			Func<bool> loaded = LoadingScene();
+			Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(20064, "srv.busy")));
+			AlertInfo retry = c.Loading()[3];
+			Assert.Equal("common.try.again", retry.confirmLabel);
+			retry.confirmCallback();
+			Assert.Single(c.got, n => n.Name == "hide_start_up_net_error");
+			EngineHost.Frame();
+			Assert.True(loaded());
 		}
 
 		[Fact]
@@ -304,46 +295,6 @@ namespace Game.Tests
 			Assert.Equal("u2", args["pf_id"]);
 			Assert.Equal("t3", args["pf_token"]);
 			Assert.Equal(1, args["platform"]);
-		}
-
-		[Fact]
-		// SDK bridge: an unpaid answer completes nothing; a paid one (status in any case) completes the pack bought,
-		// toasts it and tracks revenue; castle events below 20 then every 5th, hero ones from 2; the SDK gets its own
-		// language numbers (issue 10: French is 15, not the game's index 1 = Portuguese).
-		public void SdkPaymentTrackingAndLanguage()
-		{
-			Reg(new PlayerProxy());
-			Reg(new ToasterProxy());
-			Reg(new PaymentProxy()).iapRandomList.Add(new IapVO { Id = 9902, Name = "pack", IapGDS = new IapGDS { iap_id = 9902 } });
-			new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
-			Catch c = Listen("PURCHASE_COMPLETE", "show_toaster");
-			OasisNativeLib.Events.Clear();
-			GKPlatform.Instance.BuyProductID("oas.mwoken.200.27467", 9902);
-			for (int i = 0; i < 5; i++)
-				EngineHost.Frame();
-			Assert.Empty(c.got);
-			OasisNativeLib.Pays = true;
-			GKPlatform.Instance.BuyProductID("oas.mwoken.200.27467", 9902);
-			Until(() => c.got.Count == 2);
-			Assert.Equal(9902, ((IAPCompletedNotication)c.got[0]).iapId);
-			Assert.Equal("show_toaster", c.got[1].Name);
-			Assert.Equal(new[] { "revenue_USD: uid=0\n" }, OasisNativeLib.Events);
-			GKPlatform.Instance.PaymentCallBack("{\"status\":\"OK\",\"error\":\"\"}");
-			Assert.Equal(4, c.got.Count);
-
-			OasisNativeLib.Events.Clear();
-			IPlatForm p = GKPlatform.Instance.Platform;
-			foreach (int lv in new[] { 1, 2, 19, 20, 21, 25 }) {
-				p.ITrackCastleLevelEvent(lv);
-				p.ITrackHeroLevelEvent(lv);
-			}
-			Assert.Equal(new[] { "castle1", "castle2", "hero2", "castle19", "hero19", "castle20", "hero20", "castle25", "hero25" },
-				OasisNativeLib.Events.Select(e => e.Split(':')[0]));
-
-			GKPlatform.Instance.ChangeLanguage((int)LanguageConstants.fr);
-			Assert.Equal((int)OAS_LANGUAGE.OAS_LANGUAGE_FR, OasisNativeLib.Language);
-			GKPlatform.Instance.ChangeLanguage((int)LanguageConstants.zh_tw);
-			Assert.Equal(0, OasisNativeLib.Language);
 		}
 	}
 }

@@ -56,9 +56,11 @@ namespace Game.Tests
 			Facade.Instance.RemoveAllMediator();
 		}
 
-		public static T Reg<T>(T proxy) where T : Proxy
+		// Registers the proxies; returns the first.
+		public static T Reg<T>(T proxy, params Proxy[] more) where T : Proxy
 		{
-			Facade.Instance.RegisterProxy(proxy);
+			foreach (Proxy p in more.Prepend(proxy))
+				Facade.Instance.RegisterProxy(p);
 			return proxy;
 		}
 
@@ -74,7 +76,7 @@ namespace Game.Tests
 		public static void Touches(params Vector2[] at)
 		{
 			EngineHost.SetTouches(at.Select(p => new Touch { position = p }).ToArray());
-			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero, at.Length > 0);
+			EngineHost.SetMouse(at.Length > 0 ? (Vector3)at[0] : Vector3.zero);
 			EngineHost.Frame();
 		}
 	}

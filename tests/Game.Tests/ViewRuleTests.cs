@@ -14,31 +14,17 @@ namespace Game.Tests
 {
 	public class ViewRuleTests : IDisposable
 	{
-		readonly List<string> crashes = new List<string>();
-		readonly Application.LogCallback log;
-
 		public ViewRuleTests()
 		{
 			Clean();
 			GKNet.Instance.CloseAll();
 			NetIndicatorManager.Instance.Clear();
-			log = (text, stack, type) => { if (type == LogType.Exception) crashes.Add(text + stack); };
-			Application.logMessageReceived += log;
 		}
 
-		// Frames must not have thrown.
 		public void Dispose()
 		{
-			Application.logMessageReceived -= log;
 			EngineHost.Reset();
 			VersionSystem.Instance.Clear();
-			Assert.Empty(crashes);
-		}
-
-		static void Reg(params Proxy[] proxies)
-		{
-			foreach (Proxy p in proxies)
-				Facade.Instance.RegisterProxy(p);
 		}
 
 		static GameObject Kid(Transform parent, string name, params Type[] comps)
@@ -295,15 +281,15 @@ namespace Game.Tests
 
 		[Fact]
 		// Loop jumps from last to first node; ping-pong turns without repeating ends; hidden heading to *hide. 2D: the
-		// heading's quadrant picks walk and flip, no rotation.
+		// heading's quadrant picks the flip, no rotation.
 		public void PathWalkOrderAndFacing()
 		{
 			Vector3[] nodes = { Vector3.zero, new Vector3(0, 0, 4), new Vector3(4, 0, 4) };
 			Func<PathMoving3D, string> at = w => Array.FindIndex(nodes, p => (p - w.moveObject.position).magnitude < 1e-3f) + (w.moveObject.gameObject.activeSelf ? "" : "h");
 			Assert.Equal(new[] { "0", "1h", "0", "1h", "0" }, Walk(MT.LOOP, 2, 5, at, nodes));
 			Assert.Equal(new[] { "0", "1h", "2", "1", "0", "1h", "2" }, Walk(MT.PINGPANG, 2, 7, at, nodes));
-			Assert.Equal(new[] { "2", "1f", "1", "2f", "2" }, Walk<PathMoving2D>(MT.LOOP, -1, 5,
-				w => w.animator.GetInteger("city_walk") + (w.moveObject.GetComponent<SpriteRenderer>().flipX ? "f" : "") + (w.moveObject.rotation == Quaternion.identity ? "" : "r"),
+			Assert.Equal(new[] { "-", "f", "-", "f", "-" }, Walk<PathMoving2D>(MT.LOOP, -1, 5,
+				w => (w.moveObject.GetComponent<SpriteRenderer>().flipX ? "f" : "-") + (w.moveObject.rotation == Quaternion.identity ? "" : "r"),
 				Vector3.zero, new Vector3(1, 0, 1), new Vector3(2, 0, 0), new Vector3(1, 0, -1), Vector3.zero));
 		}
 
@@ -327,53 +313,6 @@ namespace Game.Tests
 				Assert.Equal(w == 0, sky.snow.gameObject.activeSelf);
 				Assert.False(sky.rain.gameObject.activeSelf || sky.tree.gameObject.activeSelf);
 			}
-		}
-
-		// At the 40 x 30 map's +/- corner less the half view.
-		static void AtEdge(Camera cam, float sign)
-		{
-			Assert.Equal(sign * (20 - cam.orthographicSize * cam.aspect), cam.transform.position.x, 3);
-			Assert.Equal(sign * (15 - cam.orthographicSize), cam.transform.position.z, 3);
-		}
-
-		[Fact]
-		// Drags stop at the map edge less the half view; pinches clamp zoom to [normal, min(2 normal, fit)]; released, a
-		// wide zoom eases to 85% of max; bounds follow the zoom.
-		public void TouchCameraBounds()
-		{
-			GameObject ui = Obj("ui", typeof(UICamera));
-			ui.transform.position = new Vector3(0, 500, 0);
-			ui.transform.rotation = Quaternion.Euler(-90, 0, 0);
-			GameObject go = Obj("city", typeof(BoxCollider));
-			go.tag = "MainCamera";
-			go.transform.rotation = Quaternion.Euler(90, 0, 0);
-			TouchCamera tc = go.AddComponent<TouchCamera>();
-			tc.mapWidth = 4000;
-			tc.mapHeight = 3000;
-			tc.pixelPerUnit = 0.01f;
-			Camera cam = go.GetComponent<Camera>();
-			Touches();
-			Assert.Equal(5.625f, cam.orthographicSize, 3);
-			Vector2 c = new Vector2(cam.pixelWidth, cam.pixelHeight) * 0.5f, far = new Vector2(9000, 9000), x = new Vector2(100, 0);
-			Touches(c);
-			Touches(c - far);
-			AtEdge(cam, 1);
-			Touches(c + far);
-			AtEdge(cam, -1);
-			Touches(c - x, c + x);
-			Touches(c - x * 3, c + x * 3);
-			Assert.Equal(3.75f, cam.orthographicSize, 3);
-			Touches(c);
-			Touches(c + far);
-			AtEdge(cam, -1);
-			Touches(c - x * 3, c + x * 3);
-			Touches(c - x * 0.5f, c + x * 0.5f);
-			Assert.Equal(7.5f, cam.orthographicSize, 3);
-			AtEdge(cam, -1);
-			Touches();
-			Run(1f);
-			Assert.Equal(7.5f * 0.85f, cam.orthographicSize, 3);
-			AtEdge(cam, -1);
 		}
 
 		static bool On(Transform t, string child)

@@ -1,6 +1,6 @@
 namespace SELSAVIO.MVC
 {
-	/// <summary>Holds a piece of the game's data under a name (by default its class name).</summary>
+	/// <summary>Holds a piece of the game's data under a name.</summary>
 	public class Proxy : Notifier
 	{
 		protected string m_proxyName;
@@ -8,11 +8,9 @@ namespace SELSAVIO.MVC
 		/// <summary>The data the proxy holds where it has no member of its own for it.</summary>
 		public object Data;
 
-		public Proxy() : this(null) { }
-
 		public Proxy(string proxyName)
 		{
-			m_proxyName = proxyName ?? GetType().Name;
+			m_proxyName = proxyName;
 		}
 
 		public string ProxyName {

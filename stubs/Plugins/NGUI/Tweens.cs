@@ -54,7 +54,7 @@ public class EventDelegate {
 
 /// <summary>Plays a value from 0 to 1 (or back) over duration seconds of engine time, shaped by animationCurve; when it ends it disables itself and calls onFinished.</summary>
 public abstract class UITweener : MonoBehaviour {
-	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
+	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
