@@ -85,7 +85,7 @@ namespace UnityEngine.Purchasing
 		internal ProductMetadata(string id)
 		{
 			localizedTitle = id;
-			localizedDescription = localizedPriceString = isoCurrencyCode = "";
+			localizedPriceString = isoCurrencyCode = "";
 			Match m = Regex.Match(id, @"(?<!\d)\d+\.\d\d$");
 			if (!m.Success)
 				return;
@@ -95,7 +95,6 @@ namespace UnityEngine.Purchasing
 		}
 		public string localizedPriceString { get; private set; }
 		public string localizedTitle { get; private set; }
-		public string localizedDescription { get; private set; }
 		public string isoCurrencyCode { get; private set; }
 		public decimal localizedPrice { get; private set; }
 	}

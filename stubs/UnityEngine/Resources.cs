@@ -229,7 +229,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Task.Run(async delegate {
 				try {
 					if (url.StartsWith("file://")) {
@@ -255,7 +254,6 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		/// <summary>Null until done, and when the download succeeded.</summary>
 		public string error { get { return done ? err : null; } }
