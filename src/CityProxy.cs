@@ -72,6 +72,16 @@ public class CityProxy : Proxy
 		}
 	}
 
+	/// <summary>The city information of the sign-in: hourly yields by resource id, and when a burning ends.</summary>
+	public void SeedCityInfo(ApiCityInfo info)
+	{
+		if (info == null)
+			return;
+		foreach (KeyValuePair<string, long> kv in info.yields ?? new Dictionary<string, long>())
+			_city.yields[(ResourceConstants)int.Parse(kv.Key)] = kv.Value;
+		_city.burnEndTime = info.burn_end_time;
+	}
+
 	public void SeedAllianceCommentList(ApiAllianceCommentVo list)
 	{
 		_city.allianceComments = list == null || list.comment_list == null ? new List<AllianceCommentVO>() : list.comment_list;

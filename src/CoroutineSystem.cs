@@ -49,6 +49,7 @@ public class CoroutineSystem : MonoBehaviour
 		{
 			m_CoroutineSystem = this;
 			DontDestroyOnLoad(this);
+			GKNet.onRoundTrip = CallBackPing;
 		}
 		else
 		{

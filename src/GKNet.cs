@@ -8,12 +8,12 @@ using System.Threading.Tasks;
 using LitJson;
 using SELSAVIO.MVC;
 using SELSAVIO.Net;
-using UnityEngine;
 using Error = GK.Net.ServerPacket.Error;
 
 /// <summary>
 /// JSON over one WebSocket per server key. Requests carry a seq; the reply with that seq is mapped
-/// onto the caller's type and handed to its callback on the engine's main thread.
+/// onto the caller's type and handed to its callback on the engine's main thread, through the
+/// SynchronizationContext that the engine gives the main thread (where GKNet is first used).
 /// </summary>
 public class GKNet
 {
@@ -30,6 +30,7 @@ public class GKNet
 		public int api;
 		public Action<string> ok;
 		public Action<int, string> fail;
+		public DateTime sent = DateTime.UtcNow;
 	}
 
 	private static GKNet instance;
@@ -40,6 +41,10 @@ public class GKNet
 	private readonly Dictionary<string, Action<int, string>> pushHandlers = new Dictionary<string, Action<int, string>>();
 	private readonly Dictionary<string, Action> reconnectHandlers = new Dictionary<string, Action>();
 	private int seq;
+	private readonly SynchronizationContext main = SynchronizationContext.Current;
+
+	/// <summary>Gets the milliseconds each request took to its reply (the dev ping label).</summary>
+	public static Action<double> onRoundTrip;
 
 	/// <summary>Connects to the server behind the key; callback gets {"server","url"} once it is open.</summary>
 	public void Open<T>(string server, Action<T> callback)
@@ -137,14 +142,14 @@ public class GKNet
 	{
 		try
 		{
-			await link.ws.ConnectAsync(new Uri(link.url), CancellationToken.None);
+			await link.ws.ConnectAsync(new Uri(link.url), CancellationToken.None).ConfigureAwait(false);
 		}
 		catch (Exception)
 		{
 			Lost(server, link, GKWebSocketErrors.NetDisconnect);
 			return;
 		}
-		EngineHost.Post(opened);
+		main.Post(delegate { opened(); }, null);
 		_ = Receive(server, link);
 	}
 
@@ -156,13 +161,13 @@ public class GKNet
 		{
 			while (link.ws.State == WebSocketState.Open)
 			{
-				WebSocketReceiveResult r = await link.ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+				WebSocketReceiveResult r = await link.ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None).ConfigureAwait(false);
 				if (r.MessageType == WebSocketMessageType.Close) break;
 				text.Write(buffer, 0, r.Count);
 				if (!r.EndOfMessage) continue;
 				string json = Encoding.UTF8.GetString(text.ToArray());
 				text.SetLength(0);
-				EngineHost.Post(delegate { Dispatch(server, json); });
+				main.Post(delegate { Dispatch(server, json); }, null);
 			}
 		}
 		catch (Exception) { }
@@ -205,6 +210,7 @@ public class GKNet
 		if (!calls.TryGetValue(s, out call)) return;
 		calls.Remove(s);
 		NetIndicatorManager.Instance.HideIndicator(call.api.ToString());
+		if (onRoundTrip != null) onRoundTrip((DateTime.UtcNow - call.sent).TotalMilliseconds);
 		int no = msg.ContainsKey("error_no") ? (int)msg["error_no"] : 0;
 		if (no != 0) call.fail(no, msg.ContainsKey("error_msg") ? (string)msg["error_msg"] : "");
 		else call.ok(data);
@@ -216,7 +222,7 @@ public class GKNet
 	/// </summary>
 	private void Lost(string server, Link link, GKWebSocketErrors error)
 	{
-		EngineHost.Post(delegate {
+		main.Post(delegate {
 			if (link.closing) return;
 			link.closing = true;
 			if (links.ContainsKey(server) && links[server] == link) links.Remove(server);
@@ -229,6 +235,6 @@ public class GKNet
 				return;
 			}
 			Facade.Instance.SendNotification(new NetErrorNotication(null, error, null));
-		});
+		}, null);
 	}
 }

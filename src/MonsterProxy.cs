@@ -213,6 +213,7 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
             }
             if (added)
             {
+                monsterPoolCount++;
                 monster.transform.parent = null;
                 monster.gameObject.SetActive(false);
             }
@@ -275,6 +276,7 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
             if (sp != null && sp.Count > 0)
             {
                 monster = sp.Pop();
+                monsterPoolCount--;
                 
                 // Pooled models are stored inactive, so they must be shown again before use.
                 monster.gameObject.SetActive(true);

@@ -45,6 +45,7 @@ public partial class NetProxy : Proxy
 			StartUpProxy.Instance.LoadingStep = LoadingStep.INIT_ALLIANCE_INFO;
 			PlayerProxy.Instance.SeedResource(receive.player_resource);
 			StartUpProxy.Instance.LoadingStep = LoadingStep.INIT_CITY_INFO;
+			CityProxy.Instance.SeedCityInfo(receive.city_info);
 			StartUpProxy.Instance.LoadingStep = LoadingStep.INIT_TROOPS_INFO;
 			SendNotification(new DefaultNotication("loadGDSNotification"));
 		}, LoginFailed);
@@ -59,10 +60,14 @@ public partial class NetProxy : Proxy
 	/// <summary>When a lost game socket is opened again, binds it to the session, then runs callback.</summary>
 	public void ReconnectGameServer(Action callback)
 	{
-		GKNet.Instance.SetReconnectHandler(NetAPI.GAME_SERVER, delegate {
-			GKNet.Instance.Send<ServerResponseVO>(NetAPI.GAME_SERVER, NetAPI.RECONNECT, new Dictionary<string, object> { { "token", token } }, delegate(ServerResponseVO receive) {
-				if (callback != null) callback();
-			});
+		GKNet.Instance.SetReconnectHandler(NetAPI.GAME_SERVER, delegate { Reconnect(callback); });
+	}
+
+	/// <summary>Binds the game socket, opened again, to the session (RECONNECT with the token), then runs callback.</summary>
+	public void Reconnect(Action callback)
+	{
+		GKNet.Instance.Send<ServerResponseVO>(NetAPI.GAME_SERVER, NetAPI.RECONNECT, new Dictionary<string, object> { { "token", token } }, delegate(ServerResponseVO receive) {
+			if (callback != null) callback();
 		});
 	}
 

@@ -2,7 +2,7 @@ using SELSAVIO.MVC;
 
 /// <summary>
 /// "restart_game" starts the game over from the loading scene; "reconnect_game" opens the game
-/// server's socket again, with its push and reconnect handlers, as at start.
+/// server's socket again, with its push and reconnect handlers, as at start, and binds it to the session.
 /// </summary>
 public class RecoveryCommand : SimpleCommand
 {
@@ -14,7 +14,7 @@ public class RecoveryCommand : SimpleCommand
 			return;
 		}
 		NetRTS.ActiveSocket(delegate() {
-			NetIndicatorManager.Instance.Clear();
+			NetProxy.Instance.Reconnect(NetIndicatorManager.Instance.Clear);
 		});
 	}
 }

@@ -13,7 +13,8 @@ namespace GKServer
 
 	// sign-in and start-up
 	public class LineServerVO { public string game_server; public string token; public long user_id; public int kid; }
-	public class GameLoginVO { public ApiPlayerConfig player_config; public ApiPlayerResource player_resource; public int server_time; }
+	public class GameLoginVO { public ApiPlayerConfig player_config; public ApiPlayerResource player_resource; public ApiCityInfo city_info; public int server_time; }
+	public class ApiCityInfo { public Dictionary<string, long> yields; public int burn_end_time; }	// yields: hourly, by resource id
 	public class JobInfoVO { public List<Worker> workers; }
 	public class ReceiveInitItemVO { public List<object> inventory; }	// rows {item_id, count}
 	public class ReceiveInitBuffVO { public List<object> buff_list; }	// rows {buff_id, type, end_time}

@@ -24,6 +24,9 @@ namespace GameServer
 		public int Avatar = 1;
 		public int Level = 5;
 		public List<int> States = new List<int>();
+		// city: hourly yields by resource id (GDS_resources), and burning until a second after the server starts, as if just attacked
+		public Dictionary<string, long> Yields = new Dictionary<string, long> { { "1", 3600 }, { "2", 1800 } };
+		public int BurnEnd = Now + 1;
 		public Dictionary<string, long> Resource = new Dictionary<string, long> { { "food", 10000 }, { "wood", 10000 }, { "stone", 5000 }, { "ore", 5000 }, { "silver", 2000 }, { "gold", 1000 } };
 		public Dictionary<int, int> Inventory = new Dictionary<int, int> { { 10001, 5 }, { 10002, 5 }, { SWORD, 10 }, { RENAME, 1 } };
 		public List<Bookmark> Bookmarks = new List<Bookmark>();
@@ -66,7 +69,7 @@ namespace GameServer
 
 			// sign-in and start-up
 			apis[10001] = LineLogin;
-			apis[10002] = d => { CheckToken(d); return new { player_config = Config(), player_resource = Resource, server_time = Now }; };
+			apis[10002] = d => { CheckToken(d); return new { player_config = Config(), player_resource = Resource, city_info = new { yields = Yields, burn_end_time = BurnEnd }, server_time = Now }; };
 			apis[10003] = d => { CheckToken(d); return new { result = 1 }; };
 			apis[13001] = d => new { workers = new object[0] };
 			apis[13008] = d => { List<object> rows = new List<object>(); foreach (var kv in Inventory) rows.Add(new { item_id = kv.Key, count = kv.Value }); return new { inventory = rows }; };
@@ -267,17 +270,17 @@ namespace GameServer
 			return new { rewards = new { inventory = Give(m.item_id, m.count), player_config = Config(), player_resource = Resource }, merchant_saled_list = Merchant };
 		}
 
-		/// <summary>Costs the mode's swords unless the free attack is ready; the monster's fall deals the chests.</summary>
+		/// <summary>Costs the mode's swords (premium: ten times CONSUME) unless the free attack is ready (again at the next UTC day); the monster's fall deals the chests.</summary>
 		private object Attack(JsonData d)
 		{
 			if (Chests.Count > 0) throw new Refused(35002, "server.error.cavemonster.dead");
 			if (FreeAt > Now)
 			{
-				int cost = MonsterGds[MonType][1];
+				int cost = MonsterGds[MonType][1] * (AttackMode == 1 ? 10 : 1);
 				if (Count(SWORD) < cost) throw new Refused(35001, "server.error.cavemonster.swords");
 				Give(SWORD, -cost);
 			}
-			else FreeAt = Now + 3600;
+			else FreeAt = (Now / 86400 + 1) * 86400;
 			MonHp = Math.Max(0, MonHp - MonsterGds[MonType][0] / 4);
 			int item = AttackMode == 1 ? 10002 : 10001;
 			Give(item, 1);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity player loop: the host drives frames, scenes and native messages (EngineHost, SceneManager).
+// Stand-in for the Unity player loop: the host drives frames, scenes and native messages (EngineHost, SceneManager);
+// the main thread's SynchronizationContext runs its posts in the frames.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -28,6 +29,21 @@ namespace UnityEngine
 		static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly MainThread mainThread = new MainThread();
+
+		/// <summary>The main thread's SynchronizationContext, as the engine sets it: a post runs at the start of the next frame.</summary>
+		class MainThread : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback d, object state) { EngineHost.Post(delegate { d(state); }); }
+			public override SynchronizationContext CreateCopy() { return this; }
+		}
+
+		/// <summary>Makes the engine's context the calling thread's, the host's main thread (Frame and Reset do).</summary>
+		static void OnMainThread()
+		{
+			if (SynchronizationContext.Current != mainThread)
+				SynchronizationContext.SetSynchronizationContext(mainThread);
+		}
 
 		/// <summary>SceneManager.LoadScene(name) runs build, which makes the scene's objects.</summary>
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -53,9 +69,10 @@ namespace UnityEngine
 			Input.m_mouse = position;
 		}
 
-		/// <summary>One frame: posted actions, Start, Update, Invoke timers, coroutines, LateUpdate, OnGUI, then deferred Destroy.</summary>
+		/// <summary>One frame: posted actions (EngineHost.Post and the main thread's SynchronizationContext), Start, Update, Invoke timers, coroutines, LateUpdate, OnGUI, then deferred Destroy.</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
 		{
+			OnMainThread();
 			Time.Advance(deltaTime);
 			for (int n = posted.Count; n > 0; n--) {
 				Action a;
@@ -112,6 +129,7 @@ namespace UnityEngine
 		/// <summary>Destroys every object (OnDisable/OnDestroy run), clears posted actions, timers, coroutines and input, restores Application's platform and reachability, and sets time to 0.</summary>
 		public static void Reset()
 		{
+			OnMainThread();
 			foreach (GameObject go in objects.ToArray())
 				if (go.transform.parent == null)
 					DestroyNow(go);

@@ -221,7 +221,8 @@ namespace Game.Tests
 		[Fact]
 		// Job 3: in game a refused request shows the server's reason; pushed maintenance and bans end the session
 		// with a quit-only alert; a lost socket whose session is stale gets 20064, whose confirm restarts from
-		// scratch; with the server gone the heartbeat's check reports the dead socket once.
+		// scratch; with the server gone the heartbeat's check reports the dead socket once, and Try Again binds
+		// the socket to the session (a restarted server refuses it with 20064).
 		public void ServerErrorsAndLostConnection()
 		{
 			StartGame();
@@ -232,6 +233,7 @@ namespace Game.Tests
 			srv.Push(NetAPI.PUSH_FORBID_LOGIN, null);
 			Until(() => seen.Loading().Count() == 2);
 			Assert.All(seen.Loading(), a => Assert.Equal("Quit Game", a.confirmLabel));
+			Assert.Equal(new[] { "The server is under maintenance. Please come back later.", "This account has been banned from the game." }, seen.Loading().Select(a => a.desc));
 
 			srv.Player.Token = "stale";
 			srv.DropAll();
@@ -242,17 +244,22 @@ namespace Game.Tests
 			AwaitStarted();
 			Assert.NotEqual("stale", srv.Player.Token);
 
-			Catch lost = Listen(NetErrorNotication.NAME);
+			Catch lost = Listen(NetErrorNotication.NAME, ShowFrameNotication.NAME);
 			srv.Stop();
 			Run(5f);
 			Assert.Single(lost.Of<NetErrorNotication>(), n => n.error == GKWebSocketErrors.CLOSE);
+			int alerts = GameAlerts(lost).Count();
+			srv = Server.Start(srv.Port);
+			GameAlerts(lost).Last().confirmCallback();
+			Until(() => GameAlerts(lost).Count() > alerts);
 		}
 
 		[Fact]
-		// Job 4: the heartbeat's checks run about once a second, not every frame: the map monsters update and an
-		// ended buff is dropped.
+		// Job 4: the heartbeat's checks run about once a second, not every frame: the map monsters update, an
+		// ended buff is dropped; the city's yields and burning from the sign-in: resources grow, the fire ends.
 		public void HeartbeatChecksOncePerSecond()
 		{
+			Catch fire = Listen("update_city_defense");
 			StartGame();
 			Catch c = Listen("update_map_monster", "buff_change");
 			MainGame.Instance.map.gameObject.SetActive(true);
@@ -261,6 +268,8 @@ namespace Game.Tests
 			Assert.InRange(c.got.Count(n => n.Name == "update_map_monster"), 3, 4);
 			Assert.Single(c.got, n => n.Name == "buff_change");
 			Assert.Equal(new[] { 1 }, BuffProxy.Instance.buffs.Select(b => b.id));
+			// The fire's end is told once by the check, once by the main scene's by-name step.
+			Until(() => fire.got.Count == 2 && CityProxy.Instance.City.resources[ResourceConstants.FOOD] > srv.Player.Resource["food"]);
 		}
 
 		[Fact]
@@ -313,6 +322,11 @@ namespace Game.Tests
 			mp.loadMonsterFromPool(3, holder, m => again = m);
 			Assert.Same(made, again);
 			Assert.True(again.gameObject.activeSelf);
+			foreach (int a in mp.avatars.Concat(mp.avatars))
+				mp.addMonsterToPool(a, Obj("m", typeof(Monster)).GetComponent<Monster>());
+			Assert.True(mp.isInitMonsterPoolFull());
+			mp.loadMonsterFromPool(2, holder, m => { });
+			Assert.False(mp.isInitMonsterPoolFull());
 			Assert.Equal(11, mp.getHeroAttackStreakValue(2));
 			Assert.Equal(10, mp.getStaminaCost(10));
 			Assert.True(mp.isFogTower(201) && mp.isMapMerchant(401) && mp.isMapMerchantStation(501) && !mp.isFogTower(101));
@@ -322,7 +336,8 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 8: the cave monster screen opened by the frame: four attacks (the first free, then a sword each) fell
-		// the monster, a chest is opened and claimed; the server's inventory and the screen follow.
+		// the monster, a chest is opened and claimed; the server's inventory and the screen follow; the free attack
+		// returns at the next UTC day, as the screen counts down.
 		public void CaveMonsterGame()
 		{
 			StartGame();
@@ -344,13 +359,14 @@ namespace Game.Tests
 			Assert.Equal(5 + 4 + 5, srv.Player.Count(10001));
 			Assert.Empty(srv.Player.Chests);
 			Assert.Equal(1000, SmallGameProxy.Instance.CaveInfo.api.mon_hp);
+			Assert.InRange(SmallGameProxy.Instance.CaveInfo.api.free_left_seconds, Utils.getToNextDaySeconds() - 2, Utils.getToNextDaySeconds());
 			Assert.Equal("7", sg.lblSwordCount.text);
 			Assert.False(sg.goNormalRewards.activeSelf);
 		}
 
 		[Fact]
-		// Job 9: wheel info, a free spin (items at once, resources 3 s later) and the second jackpot reach the
-		// player's items and resources as the server holds them.
+		// Job 9: wheel info, a free and a paid spin (items at once, resources 3 s later) and the second jackpot
+		// reach the player's items and resources as the server holds them.
 		public void WheelOfFortune()
 		{
 			StartGame();
@@ -358,16 +374,18 @@ namespace Game.Tests
 			PlayWheelGameVO spin = null;
 			ActiveWheelGame2ndJackpotVO jackpot = null;
 			NetProxy.Instance.getWheelGameInfo(r => info = r);
+			NetProxy.Instance.playWheelGame(null, null);
 			NetProxy.Instance.playWheelGame(r => spin = r, null);
 			Until(() => spin != null);
 			Assert.Equal(1, info.free_count);
 			Assert.Equal(srv.Player.Count(10001), ItemProxy.Instance.getPlayerItemCount(10001));
+			Assert.Equal(1000, Gold);
 			Run(3.2f);
 			Assert.Equal(srv.Player.Resource["gold"], Gold);
 			NetProxy.Instance.activeWheelGame2ndJackpot(r => jackpot = r);
 			Until(() => jackpot != null);
 			Assert.Equal(1, ItemProxy.Instance.getPlayerItemCount(10201));
-			Assert.Equal(500, Gold);
+			Assert.Equal(400, Gold);
 		}
 
 		[Fact]
@@ -609,6 +627,7 @@ namespace Game.Tests
 			// The fade-out's end, as the prefab wires it.
 			picker.endSetPlayerAvatar();
 			Assert.Equal(2, picker.avatar);
+			Assert.Equal(new[] { "hero_ico_2", "hero_avatar_2" }, new[] { two.parent.GetComponent<UITexture>(), picker.avatarTexture }.Select(t => t.mainTexture.name));
 			Assert.True(picker.okButton.activeSelf);
 			Assert.False(picker.indictor.activeSelf);
 		}
@@ -735,11 +754,11 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 22: CoroutineSystem downloads text over WWW and bytes over BestHTTP from the server's HTTP; a missing
-		// file fails on both; in a dev build the ping label's colour follows the delay.
+		// file fails on both; in a dev build the ping label's colour follows the delay, which each reply gives.
 		public void Downloads()
 		{
-			Serve();
-			CoroutineSystem cs = new GameObject("CoroutineSystem").AddComponent<CoroutineSystem>();
+			StartGame();
+			CoroutineSystem cs = CoroutineSystem.Instance;
 			string url = "http://127.0.0.1:" + srv.Port + "/gds/";
 			Dictionary<string, DownLoadResponse> got = new Dictionary<string, DownLoadResponse>();
 			Action<string, string, DownLoadType, bool> get = (tag, file, type, www) =>
@@ -759,6 +778,10 @@ namespace Game.Tests
 			cs.CallBackPing(20000);
 			EngineHost.Frame();
 			Assert.Equal(Color.red, GUI.color);
+			bool back = false;
+			NetProxy.Instance.InitJobInfo(() => back = true);
+			Until(() => back);
+			Assert.NotEqual(Color.red, GUI.color);
 		}
 	}
 }

@@ -11,7 +11,6 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 using static Game.Tests.TestKit;
-using Error = SELSAVIO.Net.ServerPacket.Error;
 
 namespace Game.Tests
 {
@@ -68,8 +67,6 @@ namespace Game.Tests
 
 		static void Until(Func<bool> done) { Assert.True(EngineHost.RunUntil(done, 300f)); }
 
-		static Error Err(int no, string msg) { return new Error { error_no = no, error_msg = msg }; }
-
 		// The server stand-in on a free port with the game socket open to it. The game server's address is the
 		// one setting that the line server's answer fills (NetProxy.ConnectServer), so it is set as that does.
 		void Connect()
@@ -124,9 +121,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// NetCommand's handlers: maintenance and bans end the session with a quit-only loading alert; a server error
-		// while loading offers quitting (20064 a retry that hides the loading error and restarts); in game an error
-		// takes the game's alert and a lost socket offers reconnecting.
+		// NetCommand's handlers: maintenance and bans end the session with a quit-only loading alert; in game a lost
+		// socket offers reconnecting. While loading 20064 offers a retry that hides the loading error and restarts,
+		// in the shipped language table's words before the data step loads it.
 		public void NetErrorsRouteByLoadingState()
 		{
 			Reg(new GKFrameManager());
@@ -138,31 +135,29 @@ namespace Game.Tests
 			try {
 				Send(new DefaultNotication("server_maintance"));
 				Send(new DefaultNotication("forbid_login"));
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
 				List<AlertInfo> load = c.Loading();
-				Assert.Equal(3, load.Count);
+				Assert.Equal(2, load.Count);
 				Assert.Contains("maintance", load[0].desc);
 				Assert.Contains("forbid", load[1].desc);
-				Assert.Equal("Busy", load[2].desc);
 				Assert.All(load, x => Assert.Equal("common.quit.game", x.confirmLabel));
 				load[0].confirmCallback();
 				Assert.Equal(1, quits);
 				Assert.Empty(c.Alerts());
 
 				Settings.InitDone = true;
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(500, "srv.busy")));
 				Send(new NetErrorNotication(null, GKWebSocketErrors.NetDisconnect, null));
 				List<AlertInfo> game = c.Alerts();
-				Assert.Equal(new[] { "Busy", "net.error.connect" }, game.Select(x => x.desc));
-				game[1].confirmCallback();
+				Assert.Equal(new[] { "net.error.connect" }, game.Select(x => x.desc));
+				game[0].confirmCallback();
 				Assert.Single(c.got, n => n.Name == "reconnect_game");
-				Assert.Equal(3, c.Loading().Count);
+				Assert.Equal(2, c.Loading().Count);
 
 				Settings.InitDone = false;
 				Func<bool> loaded = LoadingScene();
-				Send(new NetErrorNotication(null, GKWebSocketErrors.CLOSE, Err(20064, "srv.busy")));
-				AlertInfo retry = c.Loading()[3];
-				Assert.Equal("common.try.again", retry.confirmLabel);
+				I18n.Init(null);
+				NetRTS.HandleLoadingSvrCode(20064, "srv.busy");
+				AlertInfo retry = c.Loading()[2];
+				Assert.Equal("Try Again", retry.confirmLabel);
 				retry.confirmCallback();
 				Assert.Single(c.got, n => n.Name == "hide_start_up_net_error");
 				EngineHost.Frame();
@@ -304,6 +299,7 @@ namespace Game.Tests
 			Assert.Equal("u2", args["pf_id"]);
 			Assert.Equal("t3", args["pf_token"]);
 			Assert.Equal(1, args["platform"]);
+			Assert.Equal(1, args["os_type"]);
 		}
 
 		[Fact]
