@@ -1,0 +1,8 @@
+namespace GKClient
+{
+	public enum ALERT_LEVEL
+	{
+		NOTICE,
+		ERROR
+	}
+}

@@ -1,0 +1,8 @@
+namespace GKClient
+{
+	public class CastleAchievementVO
+	{
+		public int aid;
+		public int status;
+	}
+}

@@ -1,0 +1,6 @@
+namespace GKClient
+{
+	public class MessageSummaryVO
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace GKClient
+{
+	/// <summary>Numbered as in HelperConstants.</summary>
+	public enum WorkerType
+	{
+		BUILDING = 1,
+		MARCH = 4
+	}
+}

@@ -1,0 +1,8 @@
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class AllianceBuildingDetailsResponeVO
+	{
+		public AllianceBuildingResultVO detail;
+	}
+}

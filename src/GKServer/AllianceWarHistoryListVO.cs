@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class AllianceWarHistoryListVO
+	{
+		public List<ApiWarHistory> history_list;
+	}
+}

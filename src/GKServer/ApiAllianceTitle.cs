@@ -1,0 +1,10 @@
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class ApiAllianceTitle
+	{
+		public int title;
+		public long pid;
+		public string name;
+	}
+}

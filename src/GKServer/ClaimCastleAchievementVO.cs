@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using GKClient;
+
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class ClaimCastleAchievementVO
+	{
+		public List<CastleAchievementVO> achievement_list;
+		public ApiReceiveRewardsVO rewards;
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class EvaGiftRewardVO
+	{
+		public ApiServerGift server_gift;
+		public Dictionary<string, int> inventory;
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using GKClient;
+
+// Server reply types: LitJson maps a reply's data onto them by field name (List<object> rows come as JsonData, see GKNet).
+namespace GKServer
+{
+	public class ReceiveBookmarkListVO
+	{
+		public List<BookMarkVO> bookmark_list;
+	}
+}

@@ -1,0 +1,8 @@
+// Rows of the game data tables (src/Resources/gds/*.csv); CSVMap fills each public field from the column of the same name.
+public class MonsterGameGDS
+{
+	public int ID;
+	public string NAME;
+	public int HP;
+	public int CONSUME;
+}

@@ -1,0 +1,6 @@
+// Rows of the game data tables (src/Resources/gds/*.csv); CSVMap fills each public field from the column of the same name.
+public class SkillGDS
+{
+	public int ID;
+	public int TYPE;
+}

@@ -1,0 +1,6 @@
+using SELSAVIO.MVC;
+
+public class UpdateMapNotication : Notification
+{
+	public UpdateMapNotication(string name) : base(name) { }
+}
