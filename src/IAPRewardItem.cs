@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A gift row of a pack: the item's icon and count ({type, id, count}); odd rows are striped.
+/// A reward row, a pack's gift or an obtained item: the item's icon and count ({type, id, count});
+/// odd rows are striped.
 /// </summary>
 public class IAPRewardItem : ViewListItem
 {
