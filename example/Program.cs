@@ -101,6 +101,12 @@ public static class Program
 		game.cloud.leftBottomTween = Child(cloud, "LeftBottom");
 		game.cloud.rightTopTween = Child(cloud, "RightTop");
 		game.cloud.rightBottomTween = Child(cloud, "RightBottom");
+		// Each piece rests off the screen toward its corner, so the cloud is open until Show plays them in.
+		float w = Screen.width, h = Screen.height;
+		game.cloud.leftTopTween.transform.localPosition = new Vector3(-w, h, 0);
+		game.cloud.leftBottomTween.transform.localPosition = new Vector3(-w, -h, 0);
+		game.cloud.rightTopTween.transform.localPosition = new Vector3(w, h, 0);
+		game.cloud.rightBottomTween.transform.localPosition = new Vector3(w, -h, 0);
 		cloud.SetActive(true);
 	}
 

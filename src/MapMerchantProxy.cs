@@ -4,12 +4,14 @@ using GKServer;
 using SELSAVIO.MVC;
 
 /// <summary>
-/// The travelling merchant being traded with and its goods.
+/// The travelling merchants: the state of the one in the player's city, the merchant being
+/// traded with and its goods.
 /// </summary>
 public class MapMerchantProxy : Proxy
 {
 	public new const string NAME = "MapMerchantProxy";
 
+	public ApiMerchantStatus cityMerchant;
 	public MapMerchantVO merchant;
 	public List<ApiMerchantSaledItem> items = new List<ApiMerchantSaledItem>();
 
@@ -19,8 +21,10 @@ public class MapMerchantProxy : Proxy
 		get { return Facade.Instance.RetrieveProxy(NAME) as MapMerchantProxy; }
 	}
 
-	/// <summary>Nothing in the project shows the merchant in the city, so its state is not kept.</summary>
-	public void SeedMerchantVOInCity(ApiMerchantStatus status) { }
+	public void SeedMerchantVOInCity(ApiMerchantStatus status)
+	{
+		cityMerchant = status;
+	}
 
 	public void SeedMerchant(MapMerchantVO merchant, List<ApiMerchantSaledItem> items)
 	{

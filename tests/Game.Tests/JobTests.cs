@@ -414,16 +414,17 @@ namespace Game.Tests
 			// From the city the cloud covers the switch (0.7 s) and opens again; from the map the switch is at once.
 			MainGame game = MainGame.Instance;
 			Transform piece = game.cloud.leftTopTween.transform;
-			piece.localPosition = new Vector3(-9, 9, 0);
+			Vector3 open = piece.localPosition;
+			Assert.True(open.x < 0 && open.y > 0);
 			int back = 0;
 			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 30, 40, false, true, () => back++));
 			Run(0.6f);
-			Assert.True(game.city.gameObject.activeSelf && back == 0 && piece.localPosition.x > -9);
+			Assert.True(game.city.gameObject.activeSelf && back == 0 && piece.localPosition == Vector3.zero);
 			Run(0.2f);
 			Assert.Equal(1, back);
 			Assert.True(game.map.gameObject.activeSelf && !game.city.gameObject.activeSelf);
 			Run(1f);
-			Assert.Equal(new Vector3(-9, 9, 0), piece.localPosition);
+			Assert.Equal(open, piece.localPosition);
 			Facade.Instance.SendNotification(new SearchMapNotification("mapCommand", 1, 2, false, true, () => back++));
 			Assert.Equal(2, back);
 			Facade.Instance.SendNotification(new DefaultNotication("cityCommand"));
@@ -638,7 +639,6 @@ namespace Game.Tests
 			Facade.Instance.RegisterProxy(new ItemProxy());
 			Catch c = Listen("collect_xp_effect", "collect_power_effect");
 			Cloud cloud = MainGame.Instance.cloud;
-			cloud.leftTopTween.transform.localPosition = new Vector3(-9, 9, 0);
 			SkyLayer sky = NewSky();
 			ScreenCenterFlyEffect banner = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/screen_center_fly_effect")).GetComponent<ScreenCenterFlyEffect>();
 			PathMoving3D walker = Asleep<PathMoving3D>();

@@ -179,8 +179,7 @@ namespace Game.Tests
 			global::Program.BuildMain();
 			Cloud cloud = MainGame.Instance.cloud;
 			Transform piece = cloud.rightBottomTween.transform;
-			Vector3 start = new Vector3(9, -9, 0);
-			piece.localPosition = start;
+			Vector3 start = piece.localPosition;
 			List<string> calls = new List<string>();
 			cloud.Hide();
 			Run(1f);
