@@ -120,8 +120,8 @@ public class CoroutineSystem : MonoBehaviour
 				       break;
 				 // The request aborted, initiated by the user.
 				 case BestHTTP.HTTPRequestStates.Aborted:
-				        // An abort also reports result 1, with data left null.
-				        param.result=1;
+				        // An abort reports result 0 with no data, like the other failures.
+				        param.result=0;
 				        GKLog.PrintfError("Request Aborted!");
 				        break;
 				// Ceonnecting to the server is timed out.

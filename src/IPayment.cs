@@ -87,7 +87,7 @@ public class IPayment : IStoreListener {
 		} else {
 			// Used when the store has no product data. It swaps the prefix for "$", so with an
 			// empty prefix "com.elvaza.rok.0.99" becomes "$com.elvaza.rok.0.99".
-			return productID.Replace(ProductPrefix, "$");
+			return ProductPrefix.Length == 0 ? "$" + productID : productID.Replace(ProductPrefix, "$");
 		}
 	}
 
@@ -105,7 +105,7 @@ public class IPayment : IStoreListener {
 			price = (float)x.metadata.localizedPrice;
 		} else {
 			currency = "$";
-			string tmpStr = productID.Replace(ProductPrefix, string.Empty);
+			string tmpStr = ProductPrefix.Length == 0 ? productID : productID.Replace(ProductPrefix, string.Empty);
 			// float.Parse throws if the id without its prefix is not a plain number.
 			price = float.Parse(tmpStr);
 		}

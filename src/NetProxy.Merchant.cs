@@ -12,14 +12,14 @@ public partial class NetProxy : Proxy {
 	/**  获取商人商店的商品数据 */
 	public void OnGetMerchantItemList(MapCellVO vo, Action callBack, Action errorCallback, bool init = false, NetIndicatorVO VO = null) {
 
-		// The success handler dereferences vo.merchant unconditionally, so a null vo gets past the
-		// request but fails once the reply arrives.
 		Dictionary<string, object> postData = new Dictionary<string, object>();
 
 		//请求别人主城时，传别人主城的obj_id, 请求自己主城时，不传或传空
 		if (vo != null) {
-			// With no vo, monster_id is left out of the request altogether.
 			postData ["monster_id"] = vo.obj_id;
+		} else {
+			// With no vo, monster_id is left out and the reply goes to the own city's merchant.
+			vo = new MapCellVO { merchant = new MapMerchantVO() };
 		}
 		// The indicator is shown before the send so it is up while the request is in flight.
 		NetIndicatorManager.Instance.ShowIndicator(NetAPI.GET_MERCHANT_ITEM_LIST, VO);

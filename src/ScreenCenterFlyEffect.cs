@@ -120,8 +120,8 @@ public class ScreenCenterFlyEffect : FlyEffect
 	{
 		yield return new WaitForSeconds(1f + i*0.1f);
 		GameObject effect = Instantiate( collectEffectPrefab ) as GameObject;
-		effect.transform.Reset();
 		effect.transform.parent = MainGame.Instance.chrome.transform;
+		effect.transform.Reset();
 		ParticleSystem ps = effect.GetComponent<ParticleSystem>();
 		ParticleSystem[] childPS = effect.GetComponentsInChildren<ParticleSystem>();
 		TweenPosition tp = effect.gameObject.AddComponent<TweenPosition>();

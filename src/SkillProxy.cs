@@ -46,12 +46,18 @@ public class SkillProxy : Proxy {
 	}
 
 	/// <summary>
-	/// Null or empty input clears both maps; otherwise entries are merged into what is already
-	/// held, not replaced. The point totals are always recomputed from both maps, e.g. normal
-	/// skills {a:2, b:1} give normalSkillPoints 3.
+	/// Null or empty input removes every skill and its effect; otherwise entries are merged into
+	/// what is already held, not replaced. The point totals are always recomputed from both maps,
+	/// e.g. normal skills {a:2, b:1} give normalSkillPoints 3.
 	/// </summary>
 	public void SeedPlayerSkills(Dictionary<string,int> skills){
 		if(skills==null || skills.Count==0){
+			foreach(string id in new List<string>(_playerNormalSkills.Keys)){
+				SeedPlayerSkill(id,0);
+			}
+			foreach(string id in new List<string>(_playerMonsterSkills.Keys)){
+				SeedPlayerSkill(id,0);
+			}
 			_playerNormalSkills.Clear();
 			_playerMonsterSkills.Clear();
 		}else{
@@ -139,6 +145,12 @@ public class SkillProxy : Proxy {
 		//去掉的玩家技能
 		foreach(string id in removed){
 			SeedPlayerSkill(id,0);
+		}
+		// Skills the player did not hold before are added.
+		foreach(KeyValuePair<string,int> pair in skills){
+			if(!_playerNormalSkills.ContainsKey(pair.Key) && !_playerMonsterSkills.ContainsKey(pair.Key)){
+				SeedPlayerSkill(pair.Key,pair.Value);
+			}
 		}
 		normalSkillPoints = 0;
 		monsterSkillPoints = 0;

@@ -1025,9 +1025,9 @@ public class SmallGame : GKContent
         int index = 0;
         foreach (KeyValuePair<string, int> dic in receive) {
             int itemId = Convert.ToInt32(dic.Key);
-            // When the rewards come from an attack, resPos holds a single Vector3.zero, so each
-            // fly effect reads one start position by index.
-            StartCoroutine(AddSmallGameItemtoListview(itemId, dic.Value, totalCount - index, resPos[index], orthographicSize));
+            // When the rewards come from an attack, resPos holds a single Vector3.zero that every
+            // fly effect starts from.
+            StartCoroutine(AddSmallGameItemtoListview(itemId, dic.Value, totalCount - index, resPos[isClaim ? index : 0], orthographicSize));
             index++;
         }
         

@@ -296,7 +296,7 @@ namespace GameServer
 			return new { rewards = new { inventory = Give(m.item_id, m.count), player_config = Config(), player_resource = Resource }, merchant_saled_list = Merchant };
 		}
 
-		/// <summary>Costs the mode's swords (premium: ten times CONSUME) unless the free attack is ready (again at the next UTC day); the monster's fall deals the chests.</summary>
+		/// <summary>Costs the mode's swords (premium: ten times CONSUME) unless the free attack is ready (again at the next UTC day) and gives an item, two in premium; the monster's fall deals the chests.</summary>
 		private object Attack(JsonData d)
 		{
 			if (Chests.Count > 0) throw new Refused(35002, "server.error.cavemonster.dead");
@@ -308,8 +308,12 @@ namespace GameServer
 			}
 			else FreeAt = (Now / 86400 + 1) * 86400;
 			MonHp = Math.Max(0, MonHp - MonsterGds[MonType][0] / 4);
-			int item = AttackMode == 1 ? 10002 : 10001;
-			Give(item, 1);
+			Dictionary<string, int> got = new Dictionary<string, int>();
+			foreach (int item in AttackMode == 1 ? new[] { 10002, 10201 } : new[] { 10001 })
+			{
+				Give(item, 1);
+				got[item.ToString()] = 1;
+			}
 			if (MonHp == 0)
 			{
 				if (AttackMode == 0) Chests.Add(new Chest { no = 1, item_id = 10001, item_num = 5 });
@@ -320,7 +324,7 @@ namespace GameServer
 					Chests.Add(new Chest { no = 3, item_id = -1 });
 				}
 			}
-			return new { cave_mon = Cave(), rewards = new Dictionary<string, int> { { item.ToString(), 1 } } };
+			return new { cave_mon = Cave(), rewards = got };
 		}
 
 		private object Claim(JsonData d)

@@ -224,7 +224,7 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 6: the player's skills come from the server over the GDS tree; locks, grades and icons follow;
-		// a reset replaces them.
+		// a reset replaces them; empty input drops them and their effects.
 		public void PlayerSkills()
 		{
 			StartGame();
@@ -246,8 +246,15 @@ namespace Game.Tests
 			Assert.False(s.isPlayerMonsterSkill("2001"));
 			Assert.Equal(100f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, 100));
 			Assert.Equal(2, s.normalSkillPoints);
+			// A reset adds a skill the player did not hold, with its effect.
+			s.ResetPlayerSkills(new Dictionary<string, int> { { "1001", 2 }, { "2001", 1 } });
+			Assert.Equal(110f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, 100));
 			s.SeedPlayerSkills(new Dictionary<string, int> { { "1001", 0 }, { "2001", 1 } });
 			Assert.True(s.isSkillLock("2002", 0));
+			// Empty input drops every skill's effect too.
+			s.SeedPlayerSkills(null);
+			Assert.Equal(100f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, 100));
+			Assert.Equal(0, s.monsterSkillPoints);
 		}
 
 		[Fact]
@@ -297,7 +304,7 @@ namespace Game.Tests
 		[Fact]
 		// Job 8: the cave monster screen opened by the frame: four attacks (the first free, then a sword each) fell
 		// the monster, a chest is opened and claimed; the server's inventory and the screen follow; the free attack
-		// returns at the next UTC day, as the screen counts down.
+		// returns at the next UTC day, as the screen counts down; a premium attack's two items fly in.
 		public void CaveMonsterGame()
 		{
 			StartGame();
@@ -326,6 +333,17 @@ namespace Game.Tests
 			Run(0.2f);
 			GetAndUseItemWindow buy = (GetAndUseItemWindow)QuickWindow.instance.content;
 			Assert.Equal(new[] { ItemProxy.Instance.getPlayerItemCount(Player.SWORD).ToString(), "50" }, new[] { buy.countLabel.text, buy.goldNumber.text });
+			// A free premium attack: both its items fly in and the attack button comes back.
+			lock (srv.Player) {
+				srv.Player.States.Add(5);
+				srv.Player.FreeAt = 0;
+			}
+			bool premium = false;
+			SmallGameProxy.Instance.SwitchMode(1, () => premium = true, null);
+			Until(() => premium);
+			sg.OnSwitchAttackMode();
+			Assert.False(sg.btnAttackMask.isEnabled);
+			Until(() => sg.btnAttackMask.isEnabled);
 		}
 
 		[Fact]
@@ -434,13 +452,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 12: the merchant's items, a refresh and an exchange that pays and delivers as the server says.
+		// Job 12: the merchant's items (the own city's with no cell), a refresh and an exchange that pays and delivers as the server says.
 		public void MapMerchant()
 		{
 			StartGame();
 			Catch fly = Listen(OpenRewardsEffectNotication.NAME);
 			MapCellVO cell = new MapCellVO { obj_id = 9, merchant = new MapMerchantVO { obj_id = 9 } };
 			bool got = false, refreshed = false;
+			// No cell: the own city's merchant takes the reply.
+			NetProxy.Instance.OnGetMerchantItemList(null, () => got = true, null);
+			Until(() => got);
+			Assert.Equal(7001, MapMerchantProxy.Instance.merchant.id);
+			got = false;
 			NetProxy.Instance.OnGetMerchantItemList(cell, () => got = true, null);
 			Until(() => got);
 			Assert.Same(cell.merchant, MapMerchantProxy.Instance.merchant);
@@ -631,7 +654,7 @@ namespace Game.Tests
 
 		[Fact]
 		// Job 19: effects over frames: the cloud closes in and calls back once; the sky starts one weather; an item
-		// flies to its target and goes; the exp/power banner shows the gains and its particles reach the chrome;
+		// flies to its target and goes; the exp/power banner shows the gains and its particles, at the chrome's scale, reach it;
 		// a path walker heads to its next node; depth adjust forces queue and order; the circle fills radially.
 		public void Effects()
 		{
@@ -662,6 +685,8 @@ namespace Game.Tests
 			fx.collectionItems(Vector3.zero, new Vector3(2, 0, 0), (Texture)null, 3, 7f);
 			FlyIcon icon = fx.gameObject.GetComponentInChildren<FlyIcon>();
 			Assert.Equal("x3", icon.texture.transform.Find("number").GetComponent<UILabel>().text);
+			// The UI root scales the chrome, as on a device.
+			MainGame.Instance.chrome.transform.localScale = Vector3.one * 0.5f;
 			banner.expPowerFly(10, 5);
 			circle.SetPercent(0.4f);
 			Run(0.6f);
@@ -676,6 +701,8 @@ namespace Game.Tests
 			Assert.Equal(PlayerPrefs.GetInt("GKGame_Weather_Day" + day) == 0, sky.snow.gameObject.activeSelf);
 			ExpPowerFlyIcon shown = banner.gameObject.GetComponentInChildren<ExpPowerFlyIcon>();
 			Assert.Equal(new[] { "+10", "+5" }, new[] { shown.expValue.text, shown.powerValue.text });
+			Run(1f);
+			Assert.Equal(Vector3.one, MainGame.Instance.chrome.transform.Find("collect_xp_particles").localScale);
 			Until(() => c.got.Count == 2);
 			Assert.Equal(new[] { "collect_power_effect", "collect_xp_effect" }, c.got.Select(n => n.Name).OrderBy(n => n));
 			Assert.InRange(walker.moveObject.position.z, 1f, 3.9f);

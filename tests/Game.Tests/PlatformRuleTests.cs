@@ -251,7 +251,7 @@ namespace Game.Tests
 
 		[Fact]
 		// The game's product ids map to the SDK's (unknown → ""); with no store data the SDK's products are priced from
-		// the HKD table (unknown → 1), and the original price adds the discount percent.
+		// the HKD table (unknown → 1), and the original price adds the discount percent; unprefixed ids get "$".
 		public void SdkProductIdsAndPriceTable()
 		{
 			OASISPlatformCaller sdk = new OASISPlatformCaller();
@@ -263,6 +263,9 @@ namespace Game.Tests
 			Assert.Equal("", sdk.IGetProductID("com.elvaza.rok.1.99"));
 			Assert.Equal("HK$1.00", pay.localizedPriceString("oas.mwoken.1.1"));
 			Assert.Equal("HK$12.00", pay.originalPriceString(sdk.IGetProductID("com.elvaza.rok.0.99"), 0.5f));
+			// The base listener has no prefix: before the store starts, "$" goes before the id.
+			IPayment plain = new IPayment();
+			Assert.Equal(new[] { "$4.00", "$6.00" }, new[] { plain.localizedPriceString("4.00"), plain.originalPriceString("4.00", 0.5f) });
 		}
 
 		static string User(string id, string token, string errorMsg)
