@@ -188,7 +188,7 @@ namespace GameServer
 			};
 			apis[19004] = d => {
 				Chest c = Chests.Find(x => x.no == Int(d, "no"));
-				if (c == null || c.slot_id != 0) throw new Refused(35003, "server.error.cavemonster.chest");
+				if (c == null || c.slot_id != 0 || Chests.Exists(x => x.slot_id == Int(d, "slot_id"))) throw new Refused(35003, "server.error.cavemonster.chest");
 				c.slot_id = Int(d, "slot_id");
 				if (AttackMode == 0 || c.item_id == -1) CanClaim = 1;
 				return new { cave_mon = Cave() };
