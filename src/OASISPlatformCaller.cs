@@ -298,8 +298,8 @@ public class OASISPlatformCaller : IPlatForm
 		{
 			// First sign-in is when no platform uid is stored yet; a different uid on a later
 			// callback means the account was switched.
-			bool flag = string.IsNullOrEmpty(this.m_platformUID);
-			bool flag2 = !flag && this.m_platformUID != userInfoData.userID;
+			bool firstSignIn = string.IsNullOrEmpty(this.m_platformUID);
+			bool userSwitched = !firstSignIn && this.m_platformUID != userInfoData.userID;
 			// Token, platform and uid are updated before the notifications, so listeners read the
 			// new values.
 			this.m_platformToken = userInfoData.token;
@@ -307,11 +307,11 @@ public class OASISPlatformCaller : IPlatForm
 			this.m_platformUID = userInfoData.userID;
 			// The first sign-in reports SDK success; a switch restarts the game; a repeat sign-in
 			// with the same uid sends nothing.
-			if (flag)
+			if (firstSignIn)
 			{
 				SELSAVIO.MVC.Facade.Instance.SendNotification(new SDKNotification(true));
 			}
-			else if (flag2)
+			else if (userSwitched)
 			{
 				SELSAVIO.MVC.Facade.Instance.SendNotification(new DefaultNotication("restart_game"));
 			}

@@ -17,7 +17,7 @@ using static Game.Tests.TestKit;
 
 namespace Game.Tests
 {
-	// One end-to-end check per job of JOBS.md, on the engine stand-in's frames and the server stand-in in-process.
+	// One end-to-end check per job the game does, on the engine stand-in's frames and the server stand-in in-process.
 	public class JobTests : IDisposable
 	{
 		readonly string oldData = Environment.GetEnvironmentVariable("GK_DATA_PATH");
@@ -102,7 +102,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 1: the Loading scene's StartUp signs in, connects, loads the data, runs the main-game chain to
+		// The Loading scene's StartUp signs in, connects, loads the data, runs the main-game chain to
 		// InitPurchaseCommand and loads Main, whose post-load requests are answered.
 		public void StartTheGame()
 		{
@@ -123,7 +123,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 2: a table the server marks newer is downloaded over HTTP, cached with the version list and loaded
+		// A table the server marks newer is downloaded over HTTP, cached with the version list and loaded
 		// from the cache; the lookups return its rows.
 		public void GameDataDownloadsNewerTable()
 		{
@@ -144,7 +144,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 3: in game a refused request shows the server's reason; pushed maintenance and bans end the session
+		// In game a refused request shows the server's reason; pushed maintenance and bans end the session
 		// with a quit-only alert; a lost socket whose session is stale gets 20064, whose confirm restarts from
 		// scratch; with the server gone the heartbeat's check reports the dead socket once, and Try Again binds
 		// the socket to the session (a restarted server refuses it with 20064).
@@ -189,7 +189,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 4: the heartbeat's checks run about once a second, not every frame: the map monsters update, an
+		// The heartbeat's checks run about once a second, not every frame: the map monsters update, an
 		// ended buff is dropped; the city's yields and burning from the sign-in: resources grow, the fire ends.
 		public void HeartbeatChecksOncePerSecond()
 		{
@@ -207,7 +207,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 5: the chain's InitStoreCommand builds the catalogue from the shipped table: hot tab first, tabs in
+		// The chain's InitStoreCommand builds the catalogue from the shipped table: hot tab first, tabs in
 		// order, prices, and tab names from the language table.
 		public void StoreCatalogue()
 		{
@@ -223,7 +223,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 6: the player's skills come from the server over the GDS tree; locks, grades and icons follow;
+		// The player's skills come from the server over the GDS tree; locks, grades and icons follow;
 		// a reset replaces them; empty input drops them and their effects.
 		public void PlayerSkills()
 		{
@@ -258,7 +258,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 7: a monster model comes from the bundle's local fallback, is pooled and reused; the learned streak
+		// A monster model comes from the bundle's local fallback, is pooled and reused; the learned streak
 		// skill lifts the streak bonus; type checks and names come from the monster table.
 		public void Monsters()
 		{
@@ -302,7 +302,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 8: the cave monster screen opened by the frame: four attacks (the first free, then a sword each) fell
+		// The cave monster screen opened by the frame: four attacks (the first free, then a sword each) fell
 		// the monster, a chest is opened and claimed; the server's inventory and the screen follow; the free attack
 		// returns at the next UTC day, as the screen counts down; a premium attack's two items fly in.
 		public void CaveMonsterGame()
@@ -347,7 +347,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 9: wheel info, a free and a paid spin (items at once, resources 3 s later) and the second jackpot
+		// Wheel info, a free and a paid spin (items at once, resources 3 s later) and the second jackpot
 		// reach the player's items and resources as the server holds them.
 		public void WheelOfFortune()
 		{
@@ -371,7 +371,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 10: alliance requests land in their proxies: create, comments, titles, war history, leader and
+		// Alliance requests land in their proxies: create, comments, titles, war history, leader and
 		// member positions, a placed territory building.
 		public void Alliance()
 		{
@@ -403,7 +403,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 11: bookmarks saved, renamed and deleted with the server's ids, the king flag, a found cell, the
+		// Bookmarks saved, renamed and deleted with the server's ids, the king flag, a found cell, the
 		// GPS list's view points, mapCommand's and cityCommand's switches between city and map.
 		public void WorldMap()
 		{
@@ -452,7 +452,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 12: the merchant's items (the own city's with no cell), a refresh and an exchange that pays and delivers as the server says.
+		// The merchant's items (the own city's with no cell), a refresh and an exchange that pays and delivers as the server says.
 		public void MapMerchant()
 		{
 			StartGame();
@@ -481,7 +481,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 13: the read message ids reach the server.
+		// The read message ids reach the server.
 		public void MarkMessagesRead()
 		{
 			StartGame();
@@ -491,7 +491,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 14: the server gift fetched at start is claimed (gift cleared, items in, the change flown), the
+		// The server gift fetched at start is claimed (gift cleared, items in, the change flown), the
 		// obtain dialog is asked for, and a castle achievement is listed and claimed.
 		public void Rewards()
 		{
@@ -518,7 +518,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 15: the store started by InitPurchaseCommand; the shop opens on pages of the server's packs (names and
+		// The store started by InitPurchaseCommand; the shop opens on pages of the server's packs (names and
 		// prices of the game's table), a page's pack opens its detail with its gifts; an unpaid buy changes nothing; a
 		// paid one completes the pack, the server credits it and pushes a refresh: gold and the pack's limit move.
 		public void InAppPurchase()
@@ -556,7 +556,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 16: native messages to SDKTrackerCallbacks reach the platform: the sign-in answers SDK success and
+		// Native messages to SDKTrackerCallbacks reach the platform: the sign-in answers SDK success and
 		// fills the line server's arguments; an unpaid pay page completes nothing, a paid one (status in any case)
 		// completes the pack, toasts it and tracks revenue; castle events below 20 then every 5th, hero ones from 2;
 		// language (French is 15, not the game's index) and product ids map to the SDK's.
@@ -603,7 +603,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 17: the rename window in the quick window refuses a short name with a toaster, renames with the card
+		// The rename window in the quick window refuses a short name with a toaster, renames with the card
 		// on the server; the avatar picker marks the current avatar, moves the mark on a click and offers OK.
 		public void PlayerProfile()
 		{
@@ -636,7 +636,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 18: GKFrameManager.Show opens the content in a window of the frame with its data; Hide closes it.
+		// GKFrameManager.Show opens the content in a window of the frame with its data; Hide closes it.
 		public void FrameShowAndHide()
 		{
 			StartGame();
@@ -653,7 +653,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 19: effects over frames: the cloud closes in and calls back once; the sky starts one weather; an item
+		// Effects over frames: the cloud closes in and calls back once; the sky starts one weather; an item
 		// flies to its target and goes; the exp/power banner shows the gains and its particles, at the chrome's scale, reach it;
 		// a path walker heads to its next node; depth adjust forces queue and order; the circle fills radially.
 		public void Effects()
@@ -721,7 +721,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 20: a one-finger drag moves the camera against the finger by the zoom's world per pixel and glides on
+		// A one-finger drag moves the camera against the finger by the zoom's world per pixel and glides on
 		// after release; drags stop at the map edge less the half view; pinches clamp zoom to [normal, min(2 normal,
 		// fit)]; released, a wide zoom eases to 85% of max; bounds follow the zoom.
 		public void TouchCameraPanAndPinch()
@@ -768,7 +768,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 21: a bookmark saved on the server is written with its kingdom and coordinates, its coordinate as an
+		// A bookmark saved on the server is written with its kingdom and coordinates, its coordinate as an
 		// underlined link; a fog point pair is coloured.
 		public void CoordinateText()
 		{
@@ -782,7 +782,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		// Job 22: CoroutineSystem downloads text over WWW and bytes over BestHTTP from the server's HTTP; a missing
+		// CoroutineSystem downloads text over WWW and bytes over BestHTTP from the server's HTTP; a missing
 		// file fails on both; in a dev build the ping label's colour follows the delay, which each reply gives.
 		public void Downloads()
 		{
