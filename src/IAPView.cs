@@ -57,8 +57,8 @@ public class IAPView : BaseListView
 		listView.onListViewDragFinished = setPageUI;
 
 		pagePointTemp.gameObject.SetActive(false);
-		pagePointCenterX = pagePointTemp.transform.localPosition.x;
-		pagePointY = pagePointTemp.transform.localPosition.y;
+		pagePointCenterX = pagePointTemp.localPosition.x;
+		pagePointY = pagePointTemp.localPosition.y;
 		pagePointsPanel = pagePointsParent.GetComponent<UIPanel>();
 
 		lblTitle.gameObject.SetActive(false);
@@ -71,10 +71,10 @@ public class IAPView : BaseListView
 		
 		initUI();
 		
-		Indicator canvas = gameObject.GetComponentInChildren<Indicator>();
-		if (null != canvas)
+		Indicator indicator = gameObject.GetComponentInChildren<Indicator>();
+		if (null != indicator)
 		{
-			canvas.gameObject.SetActive(false);
+			indicator.gameObject.SetActive(false);
 		}
 
 		
@@ -82,7 +82,7 @@ public class IAPView : BaseListView
 		List<IapVO> iapList = PaymentProxy.Instance.getIapList(type);
 		// The sentinel must differ from every real iap_type, so the first pack always opens a new
 		// group.
-		int oldTag = -888;
+		int groupType = -888;
 		List<IapVO> voList = null;
 		
 		foreach (IapVO iapVO in iapList)
@@ -92,71 +92,68 @@ public class IAPView : BaseListView
 			// Grouping only merges runs of packs that sit next to each other. If a type shows up
 			// again later in the list, groupList.Add throws on the duplicate key, so the list is
 			// expected to be ordered by type.
-			if (oldTag != iapVO.IapGDS.iap_type)
+			if (groupType != iapVO.IapGDS.iap_type)
 			{
 				if (voList != null)
 				{
-					groupList.Add(oldTag,voList);
+					groupList.Add(groupType,voList);
 				}
 				voList = new List<IapVO>();
-				oldTag = iapVO.IapGDS.iap_type;
+				groupType = iapVO.IapGDS.iap_type;
 			}
 			voList.Add(iapVO);
 		}
 		if (voList != null && voList.Count > 0)
 		{
-			groupList.Add(oldTag,voList);
+			groupList.Add(groupType,voList);
 		}
 		
 		foreach (int groupKey in groupList.Keys)
 		{
-			List<IapVO> tmpList = groupList[groupKey];
+			List<IapVO> groupPacks = groupList[groupKey];
 			switch ((IAPTypeConstants)groupKey)
 			{
 				case IAPTypeConstants.SPECIAL: 
 				{
-					foreach (IapVO vo in tmpList)
+					foreach (IapVO vo in groupPacks)
 					{
-						List<IapVO> _tmpList = new List<IapVO>();
-						_tmpList.Add(vo);
-						IAPItemData data = new IAPItemData(groupKey,_tmpList);
-						itemDataList.Add(data);
+						List<IapVO> pagePacks = new List<IapVO>();
+						pagePacks.Add(vo);
+						itemDataList.Add(new IAPItemData(groupKey,pagePacks));
 					}
 					break;	
 				}
 				case IAPTypeConstants.ADVANCE: 
 				{
 					// Pairs of packs; an odd count leaves a last page with one pack.
-					for (int i = 0 ; i < tmpList.Count ; i+=2)
+					for (int i = 0 ; i < groupPacks.Count ; i+=2)
 					{
-						List<IapVO> _tmpList = new List<IapVO>();
+						List<IapVO> pagePacks = new List<IapVO>();
 						for (int j =0 ; j < 2; j++)
 						{
-							if (i+j < tmpList.Count)
+							if (i+j < groupPacks.Count)
 							{
-								_tmpList.Add(tmpList[i+j]);
+								pagePacks.Add(groupPacks[i+j]);
 							}
 						}
-						IAPItemData data = new IAPItemData(groupKey,_tmpList);
-						itemDataList.Add(data);
+						itemDataList.Add(new IAPItemData(groupKey,pagePacks));
 					}
 					break;	
 				}
 				default:
 				{
 					// Chunks of six, for example 13 packs give pages of 6, 6 and 1.
-					for (int i = 0 ; i < tmpList.Count ; i+=6)
+					for (int i = 0 ; i < groupPacks.Count ; i+=6)
 					{
-						List<IapVO> _tmpList = new List<IapVO>();
+						List<IapVO> pagePacks = new List<IapVO>();
 						for (int j =0 ; j < 6; j++)
 						{
-							if (i+j < tmpList.Count)
+							if (i+j < groupPacks.Count)
 							{
-								_tmpList.Add(tmpList[i+j]);
+								pagePacks.Add(groupPacks[i+j]);
 							}
 						}
-						IAPItemData data = new IAPItemData(groupKey,_tmpList);
-						itemDataList.Add(data);
+						itemDataList.Add(new IAPItemData(groupKey,pagePacks));
 					}
 					break;	
 				}
@@ -253,10 +250,10 @@ public class IAPView : BaseListView
 				return;
 			}
 			int focusIndex = 0;
-			int currentIndex = listView.FocusedItemIndex;
+			int focusedIndex = listView.FocusedItemIndex;
 			if (type == MOVE_TYPE_LEFT)
 			{
-				focusIndex = currentIndex;
+				focusIndex = focusedIndex;
 				focusIndex--;
 				if (focusIndex < 0)
 				{
@@ -265,7 +262,7 @@ public class IAPView : BaseListView
 			}
 			else if (type == MOVE_TYPE_RIGHT)
 			{
-				focusIndex = currentIndex;
+				focusIndex = focusedIndex;
 				int count = itemDataList.Count;
 				focusIndex++;
 				if (focusIndex > count-1)
@@ -281,10 +278,10 @@ public class IAPView : BaseListView
 			{
 				// Dragging is only marked as moving; the list decides the final page and then
 				// calls setPageUI.
-				focusIndex = currentIndex+1;
+				focusIndex = focusedIndex+1;
 			}
 			// A move onto the current page does nothing, so the move flag stays off.
-			if (focusIndex == currentIndex)
+			if (focusIndex == focusedIndex)
 			{
 				return;
 			}
@@ -347,22 +344,22 @@ public class IAPView : BaseListView
 	
 	void initPagePoints()
 	{
-		int pageNumber = itemDataList.Count;
-		if (pageNumber > 0)
+		int pageCount = itemDataList.Count;
+		if (pageCount > 0)
 		{
 			int pointWidth = 38;
 			// Points are spaced 38 apart and centered on the template, for example 3 pages give
 			// offsets of -38, 0 and 38.
-			float pointX = pagePointCenterX - (pageNumber - 1) * 0.5f * pointWidth;
-			for (int i = 0; i < pageNumber; i++)
+			float pointX = pagePointCenterX - (pageCount - 1) * 0.5f * pointWidth;
+			for (int i = 0; i < pageCount; i++)
 			{
-				Transform point = UnityEngine.Object.Instantiate(pagePointTemp) as Transform;
-				point.transform.parent = pagePointsParent;
+				Transform point = UnityEngine.Object.Instantiate(pagePointTemp);
+				point.parent = pagePointsParent;
 				point.Reset();
 				point.gameObject.name = i.ToString();
 				point.gameObject.SetActive(true);
 				
-				point.transform.localPosition = new Vector3(pointX, pagePointY, 0);
+				point.localPosition = new Vector3(pointX, pagePointY, 0);
 				pointX += pointWidth;
 			}
 		}
@@ -415,9 +412,9 @@ public class IAPView : BaseListView
 		}
 	}
 
-	public void SetJumpPage(int type)
+	public void SetJumpPage(int pageID)
 	{
-		jumpPageID = type;
+		jumpPageID = pageID;
 	}
 
 	private void JumpToPage()

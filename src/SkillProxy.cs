@@ -84,24 +84,23 @@ public class SkillProxy : Proxy {
 	/// </summary>
 	public void SeedPlayerSkill(string id,int level){
 		int type = getSkillType(id);
-		Dictionary<string,int> tmap = null;
+		Dictionary<string,int> skillMap = null;
 		if(type==SKILLTYPE_NORMAL){
-			tmap = _playerNormalSkills;
+			skillMap = _playerNormalSkills;
 		}else if(type==SKILLTYPE_MONSTER){
-			tmap = _playerMonsterSkills;			
+			skillMap = _playerMonsterSkills;			
 		}
 		int oldLevel = 0;
-		if(tmap.ContainsKey(id)){
-			oldLevel = tmap[id];
+		if(skillMap.ContainsKey(id)){
+			oldLevel = skillMap[id];
 			if(level ==0){
-				tmap.Remove(id);
+				skillMap.Remove(id);
 			}else{
-				tmap[id] = level;
+				skillMap[id] = level;
 			}
 		}else{
 			if(level!=0){
-				oldLevel=0;
-				tmap.Add(id,level);
+				skillMap.Add(id,level);
 			}
 		
 		}
@@ -122,9 +121,9 @@ public class SkillProxy : Proxy {
 		// runs.
 		foreach(KeyValuePair<string,int> pair in new List<KeyValuePair<string,int>>(_playerNormalSkills)){
 			if(skills.ContainsKey(pair.Key)){
-				int l = skills[pair.Key];
-				if(l != pair.Value){
-					SeedPlayerSkill(pair.Key,l);
+				int newLevel = skills[pair.Key];
+				if(newLevel != pair.Value){
+					SeedPlayerSkill(pair.Key,newLevel);
 				}
 			}else{
 				removed.Add(pair.Key);
@@ -133,9 +132,9 @@ public class SkillProxy : Proxy {
 
 		foreach(KeyValuePair<string,int> pair in new List<KeyValuePair<string,int>>(_playerMonsterSkills)){
 			if(skills.ContainsKey(pair.Key)){
-				int l = skills[pair.Key];
-				if(l != pair.Value){
-					SeedPlayerSkill(pair.Key,l);
+				int newLevel = skills[pair.Key];
+				if(newLevel != pair.Value){
+					SeedPlayerSkill(pair.Key,newLevel);
 				}
 			}else{
 				removed.Add(pair.Key);
@@ -217,11 +216,9 @@ public class SkillProxy : Proxy {
 		Dictionary<int,SkillVO> skills = null;
 		foreach(KeyValuePair<string,Dictionary<int,SkillLevelGDS>> pair in gskills){
 			skills = new Dictionary<int, SkillVO>();
-			foreach(KeyValuePair<int,SkillLevelGDS> pair1 in pair.Value){
+			foreach(KeyValuePair<int,SkillLevelGDS> levelPair in pair.Value){
 				
-				SkillVO vo = new SkillVO(pair.Key,pair1.Key);
-				
-				skills.Add(pair1.Key, vo);
+				skills.Add(levelPair.Key, new SkillVO(pair.Key,levelPair.Key));
 			}
 			_gdsSkills.Add(pair.Key,skills);
 		}
@@ -260,19 +257,19 @@ public class SkillProxy : Proxy {
 		if(level==0){
 			SkillVO svo = Instance.getSkillVO(id,level+1); //找当前技能的下一级的先决条件
 			if(svo.reqSkill1!=0){
-				int l = svo.reqSkill1Lv;
-				if(l > 0){
-					int pl = Instance.getPlayerSkillLevel(svo.reqSkill1.ToString());
-					if(pl < l){
+				int requiredLevel = svo.reqSkill1Lv;
+				if(requiredLevel > 0){
+					int playerLevel = Instance.getPlayerSkillLevel(svo.reqSkill1.ToString());
+					if(playerLevel < requiredLevel){
 						isLock = true;
 					}
 				}
 			}
 			if(svo.reqSkill2!=0){
-				int l = svo.reqSkill2Lv;
-				if(l > 0){
-					int pl = Instance.getPlayerSkillLevel(svo.reqSkill2.ToString());
-					if(pl < l){
+				int requiredLevel = svo.reqSkill2Lv;
+				if(requiredLevel > 0){
+					int playerLevel = Instance.getPlayerSkillLevel(svo.reqSkill2.ToString());
+					if(playerLevel < requiredLevel){
 						isLock = true;
 					}	
 				}
@@ -328,19 +325,19 @@ public class SkillProxy : Proxy {
 	/// a higher suffix matched first. No match gives 0.
 	/// </summary>
 	public int getGrade(string name){
-		int g = 0;
+		int grade = 0;
 		string uname = name.ToUpper();
 		if(uname.EndsWith(".V")){
-			g = 5;
+			grade = 5;
 		}else if(uname.EndsWith(".IV")){
-			g = 4;
+			grade = 4;
 		}else if(uname.EndsWith(".III")){
-			g = 3;
+			grade = 3;
 		}else if(uname.EndsWith(".II")||uname.Contains(".ADVANCE")){
-			g = 2;
+			grade = 2;
 		}else if(uname.EndsWith(".I")){
-			g = 1;
+			grade = 1;
 		}
-		return g;
+		return grade;
 	}
 }
