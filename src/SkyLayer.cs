@@ -45,23 +45,23 @@ public class SkyLayer : MonoBehaviour {
 	{
 		// The key uses the day of month only. The same day in another month reuses the stored
 		// weather.
-		int hash = DateTime.Now.Day;
-		if(PlayerPrefs.GetInt(WEATHER_PREFS_KEY, 0) != hash)
+		int day = DateTime.Now.Day;
+		if(PlayerPrefs.GetInt(WEATHER_PREFS_KEY, 0) != day)
 		{
-			int random = UnityEngine.Random.Range(0, 2);
+			int weather = UnityEngine.Random.Range(0, 2);
 			stopAll();
-			if(random == 0) 
+			if(weather == 0) 
 				playSnow();
 			else 
 				playRain();
-			PlayerPrefs.SetInt(WEATHER_PREFS_KEY, hash);
+			PlayerPrefs.SetInt(WEATHER_PREFS_KEY, day);
 			// The choice is stored under the key plus the day, so reopening on the same day shows
 			// the same weather.
-			PlayerPrefs.SetInt(WEATHER_PREFS_KEY + hash, random);
+			PlayerPrefs.SetInt(WEATHER_PREFS_KEY + day, weather);
 		}
 		else
 		{
-			int weather = PlayerPrefs.GetInt(WEATHER_PREFS_KEY + hash);
+			int weather = PlayerPrefs.GetInt(WEATHER_PREFS_KEY + day);
 			stopAll();
 			if(weather == 0) 
 				playSnow();
@@ -89,9 +89,9 @@ public class SkyLayer : MonoBehaviour {
             if (random > 0.7f)
             {
                 ps.startDelay = 0.1f * count;
-                ps.transform.localRotation = Quaternion.Euler(0f, 45f + countJC(count, 20f), 0f);
-                position.x = countJC(count, -0.37f);
-                position.z = countJC(count, 0.3f);
+                ps.transform.localRotation = Quaternion.Euler(0f, 45f + alternatingValue(count, 20f), 0f);
+                position.x = alternatingValue(count, -0.37f);
+                position.z = alternatingValue(count, 0.3f);
                 ps.transform.localPosition = position;
                 // Integer division shrinks size in pairs: counts 0 → 1.8, 1 and 2 → 1.3, 3 and 4 →
                 // 0.8.
@@ -153,7 +153,7 @@ public class SkyLayer : MonoBehaviour {
 	/// 计算正负交替后的值
 	/// </summary>
 	/// <param name="index">索引从0开始，正， 负， 正， 负</param>
-	private float countJC(int index, float value)
+	private float alternatingValue(int index, float value)
 	{
 		// Integer halving pairs the indices. Index 0 gives 0, 1 gives -v, 2 gives v, 3 gives -2v,
 		// 4 gives 2v.
