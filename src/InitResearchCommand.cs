@@ -19,8 +19,8 @@ public class InitResearchCommand : SimpleCommand
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		// The next notification is sent right after queuing this request, not from its callback,
 		// so later steps run before the research reply arrives.
-		GKNet.Instance.Send<ReceiveInitResearchVO>(NetAPI.GAME_SERVER, 13120, param, delegate(ReceiveInitResearchVO obj) {
-			ResearchProxy.Instance.SeedPlayerResearchs(obj.techs);
+		GKNet.Instance.Send<ReceiveInitResearchVO>(NetAPI.GAME_SERVER, 13120, param, delegate(ReceiveInitResearchVO receive) {
+			ResearchProxy.Instance.SeedPlayerResearchs(receive.techs);
 		});
 		// The hospital step follows research in the startup chain.
 		SendNotification(new DefaultNotication("initHospitalNotification"));

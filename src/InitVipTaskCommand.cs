@@ -17,7 +17,7 @@ public class InitVipTaskCommand : SimpleCommand
 
 		// The same type value goes in the request and the proxy calls so the refresh time and
 		// lists are stored under one type.
-		int type = 3;
+		int type = (int)GLOBALTaskType.VIP_QUEST;
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		param.Add("type", type);
 		GKNet.Instance.Send<GetAllianceTaskListVO>(NetAPI.GAME_SERVER, 16090, param, delegate(GetAllianceTaskListVO receive) {

@@ -199,14 +199,14 @@ public class OASISPlatformCaller : IPlatForm
 	/// </summary>
 	public override void ITrackEvent(string eventname, Dictionary<string, string> parameters)
 	{
-		string text = string.Empty;
-		foreach (KeyValuePair<string, string> current in parameters)
+		string lines = string.Empty;
+		foreach (KeyValuePair<string, string> pair in parameters)
 		{
 			// String concatenation in a loop makes a new string per pair, which is fine for the
 			// one or two keys used here.
-			text = text + current.Key + "=" + current.Value + "\n";
+			lines = lines + pair.Key + "=" + pair.Value + "\n";
 		}
-		OASISPlatformCaller.OasisTrackEvent(eventname, text);
+		OASISPlatformCaller.OasisTrackEvent(eventname, lines);
 	}
 
 	/// <summary>
@@ -345,7 +345,7 @@ public class OASISPlatformCaller : IPlatForm
 			if (iapVO != null)
 			{
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				dictionary["name"] = SELSAVIO.I18N.I18n.T(iapVO.Name, null);
+				dictionary["name"] = SELSAVIO.I18N.I18n.T(iapVO.Name);
 				ToasterProxy.Instance.ShowToaster(SELSAVIO.I18N.I18n.T("toaster.purchase.successfully", dictionary), "common_tanhao", 0f);
 			}
 			GKPlatform.Instance.TrackPaymentSuccessEvent();

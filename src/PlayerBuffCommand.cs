@@ -19,8 +19,8 @@ public class PlayerBuffCommand : SimpleCommand
         Dictionary<string, object> param = new Dictionary<string, object>();
         // Buff data is requested without blocking; the callback seeds buffs whenever the reply
         // arrives.
-        GKNet.Instance.Send<ReceiveInitBuffVO>(NetAPI.GAME_SERVER, 13090, param, delegate (ReceiveInitBuffVO obj) {
-            BuffProxy.Instance.SeedPlayerBuffs(obj.buff_list);
+        GKNet.Instance.Send<ReceiveInitBuffVO>(NetAPI.GAME_SERVER, 13090, param, delegate (ReceiveInitBuffVO receive) {
+            BuffProxy.Instance.SeedPlayerBuffs(receive.buff_list);
         });
         // The store step follows, without waiting for the buff reply.
         SendNotification(new DefaultNotication("initStoreNotification"));

@@ -17,8 +17,8 @@ public class PlayerItemCommand : SimpleCommand
 
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		// The item request is not awaited; the next step starts immediately.
-		GKNet.Instance.Send<ReceiveInitItemVO>(NetAPI.GAME_SERVER, 13008, param, delegate(ReceiveInitItemVO obj) {
-			ItemProxy.Instance.SeedPlayerItems(obj.inventory);
+		GKNet.Instance.Send<ReceiveInitItemVO>(NetAPI.GAME_SERVER, NetAPI.PLAYER_ITEMS, param, delegate(ReceiveInitItemVO receive) {
+			ItemProxy.Instance.SeedPlayerItems(receive.inventory);
 		});
 		// Buff config loads next.
 		SendNotification(new DefaultNotication("gdsBuffNotification"));

@@ -17,8 +17,8 @@ public class PlayerSkillCommand : SimpleCommand
 
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		// Skills are seeded in the callback; the chain does not wait for it.
-		GKNet.Instance.Send<ReceiveInitSkillVO>(NetAPI.GAME_SERVER, 13110, param, delegate(ReceiveInitSkillVO obj) {
-			SkillProxy.Instance.SeedPlayerSkills(obj.skills);
+		GKNet.Instance.Send<ReceiveInitSkillVO>(NetAPI.GAME_SERVER, 13110, param, delegate(ReceiveInitSkillVO receive) {
+			SkillProxy.Instance.SeedPlayerSkills(receive.skills);
 		});
 
 		// Alliance research config follows player skills.
