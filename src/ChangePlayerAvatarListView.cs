@@ -117,8 +117,7 @@ public class ChangePlayerAvatarListView : MonoBehaviour
 	/// </summary>
 	public void setPlayerAvatar()
 	{
-		TweenAlpha ta = avatarTexture.GetComponent<TweenAlpha>();
-		ta.PlayForward();
+		avatarTexture.GetComponent<TweenAlpha>().PlayForward();
 	}
 	
 	public void endSetPlayerAvatar()
@@ -126,8 +125,7 @@ public class ChangePlayerAvatarListView : MonoBehaviour
 		avatarTexture.mainTexture = null;
 		avatar = currentId;
 		PlayerProxy.Instance.loadHeroAvatar(currentId, this, indictor, avatarTexture, delegate{
-			TweenAlpha ta = avatarTexture.GetComponent<TweenAlpha>();
-			ta.PlayReverse();
+			avatarTexture.GetComponent<TweenAlpha>().PlayReverse();
 		}, "ChangePlayerAvatar");
 		// OK is only shown when the choice differs from the current avatar.
 		okButton.SetActive(currentId != PlayerProxy.Instance.Avatar);

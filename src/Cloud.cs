@@ -39,9 +39,7 @@ public class Cloud : MonoBehaviour {
 		// A pending callback means a Show is in progress, so a second Show is ignored.
 		if (this.callBack != null)
 			return;
-		if (isInit) {
-			isInit = false;
-		}
+		isInit = false;
 		this.callBack = callBack;
 		if (isPlaying) {
 			willShow = true;

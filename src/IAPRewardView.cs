@@ -58,7 +58,7 @@ public class IAPRewardView : BaseListView
 		buyLabel.rtlConvert = false;
 		// iap_value divided by 100 is passed with the price, for example 30 becomes 0.3; the
 		// struck-through label uses it.
-		buyLabel.text = PaymentProxy.Instance.originalPriceString(productID, (float)iapVO.IapGDS.iap_value / 100f);
+		buyLabel.text = PaymentProxy.Instance.originalPriceString(productID, iapVO.IapGDS.iap_value / 100f);
 		UISprite blackLine = buyLabel.transform.parent.Find("black_line").GetComponent<UISprite>();
 		// The strike line is sized from the label width, so it must be set after the text; 8 adds
 		// a small overhang.
@@ -158,9 +158,9 @@ public class IAPRewardView : BaseListView
 		CancelInvoke();
 	}
 
-	public void setItem(IAPRewardItem reward, int index)
+	public void setItem(IAPRewardItem item, int index)
 	{
-        reward.setItem(rewardDatas[index], index);
+        item.setItem(rewardDatas[index], index);
 	}
 
 }

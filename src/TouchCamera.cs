@@ -65,14 +65,14 @@ public class TouchCamera : MonoBehaviour
 	{
 		// 获取摄像机
 		_camera = GetComponent<Camera>();
-		float a = mapWidth / aspect * pixelPerUnit * 0.5f;
+		float widthFitZoom = mapWidth / aspect * pixelPerUnit * 0.5f;
 		normalZoom = 750 * pixelPerUnit * 0.5f;
-		if (useMinMaxValue == true) {
+		if (useMinMaxValue) {
 			maxZoom = normalZoom;
 			minZoom = normalZoom / 4;
 			_camera.orthographicSize = maxZoom;
 		} else {
-			maxZoom = Mathf.Min (normalZoom * maxOffset, a);
+			maxZoom = Mathf.Min (normalZoom * maxOffset, widthFitZoom);
 			minZoom = normalZoom * minOffset;
 			_camera.orthographicSize = normalZoom * 1.5f;
 		}
@@ -203,9 +203,7 @@ public class TouchCamera : MonoBehaviour
 		}
 		else
 		{	// two fingle	zoom camera
-			if (!isInit) {
-				isInit = true;
-			}
+			isInit = true;
 
 			if (oldTouchPositions [1] == null) {
 				oldTouchPositions [0] = touches [0].position;
@@ -379,9 +377,9 @@ public class TouchCamera : MonoBehaviour
 		}
 	}
 
-	public void Scale(float dt)
+	public void Scale(float size)
 	{
-		_camera.orthographicSize = dt;
+		_camera.orthographicSize = size;
 		CalculateMapBounds();
 	}
 }
