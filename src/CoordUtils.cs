@@ -11,19 +11,16 @@ public class CoordUtils
 
 		// The bracketed hex codes and [u] tags are NGUI label markup for colour and underline, so
 		// these strings need a label that has encoding enabled.
-		string str = string.Format("[47FDFF] {0} [FF0000]- {1}", currentPoint, nextPoint);
-		return str;
+		return string.Format("[47FDFF] {0} [FF0000]- {1}", currentPoint, nextPoint);
 	}
 	
 	public static string FormatBookMark(int kid, int x, int y)
 	{
-		string str = string.Format("K:{0} X:{1} Y:{2}", kid, x, y);
-		return str;
+		return string.Format("K:{0} X:{1} Y:{2}", kid, x, y);
 	}
 	
 	public static string FormatCoord(int x, int y)
 	{
-		string str = string.Format("[u]X:{0} Y:{1}[/u]", x, y);
-		return str;
+		return string.Format("[u]X:{0} Y:{1}[/u]", x, y);
 	}
 }

@@ -94,7 +94,7 @@ public class GDSManager : Proxy
 	public List<LevelAchievementGDS> levelAchievementGDS;
 	public List<MerchantStationRewardGDS> merchantStationRewardGDS;
 
-	public GDSManager() : base("GDSManager"){}
+	public GDSManager() : base(NAME){}
 	
 	public override void OnRegister()
 	{
@@ -383,11 +383,11 @@ public class GDSManager : Proxy
 	
 	private void InitSkillGDS(){
 		csv.defineColumns (typeof(SkillGDS));
-		List<SkillGDS> skill = GetGDS<SkillGDS> ("GDS_skill");
+		List<SkillGDS> skills = GetGDS<SkillGDS> ("GDS_skill");
 		skillGDS = new Dictionary<string, SkillGDS> ();
-		foreach (SkillGDS skil in skill) {
+		foreach (SkillGDS skill in skills) {
 			// Skill keys are the numeric ID turned into a string, so callers look up by ID + "".
-			skillGDS.Add (skil.ID + "", skil);
+			skillGDS.Add (skill.ID + "", skill);
 		}
 	}
 	
@@ -424,8 +424,8 @@ public class GDSManager : Proxy
 		csv.defineColumns (typeof(ResearchGDS));
 		List<ResearchGDS> research = GetGDS<ResearchGDS> ("GDS_research");
 		researchGDS = new Dictionary<string, ResearchGDS> ();
-		foreach (ResearchGDS skil in research) {
-			researchGDS.Add (skil.ID + "", skil);
+		foreach (ResearchGDS row in research) {
+			researchGDS.Add (row.ID + "", row);
 		}
 	}
 	
@@ -436,20 +436,20 @@ public class GDSManager : Proxy
 		csv.defineColumns (typeof(ResearchLevelGDS));
 		List<ResearchLevelGDS> researchLevel = GetGDS<ResearchLevelGDS> ("GDS_research_levels");
 		researchLevelGDS = new Dictionary<string, Dictionary<int, ResearchLevelGDS>> ();
-		Dictionary<int,ResearchLevelGDS> skillDic = new Dictionary<int, ResearchLevelGDS> ();
+		Dictionary<int,ResearchLevelGDS> levelDic = new Dictionary<int, ResearchLevelGDS> ();
 		int id = researchLevel[0].ID;
-		foreach (ResearchLevelGDS skil in researchLevel) {
-			if(id==skil.ID){
-				skillDic.Add(skil.LEVEL,skil);
+		foreach (ResearchLevelGDS row in researchLevel) {
+			if(id==row.ID){
+				levelDic.Add(row.LEVEL,row);
 			}else{
-				researchLevelGDS.Add(id+"",skillDic);
-				id = skil.ID;
-				skillDic = new Dictionary<int, ResearchLevelGDS>();
-				skillDic.Add(skil.LEVEL,skil);
+				researchLevelGDS.Add(id+"",levelDic);
+				id = row.ID;
+				levelDic = new Dictionary<int, ResearchLevelGDS>();
+				levelDic.Add(row.LEVEL,row);
 			}
 		}
-		if(skillDic.Count>0){
-			researchLevelGDS.Add(id+"",skillDic);
+		if(levelDic.Count>0){
+			researchLevelGDS.Add(id+"",levelDic);
 		}
 	}
 	
@@ -506,8 +506,8 @@ public class GDSManager : Proxy
 	private void InitWordFilter(){
 		csv.defineColumns (typeof(WordFilterGDS));
 		// Each row's text is added to the shared word filter. Nothing is stored on this class.
-		List<WordFilterGDS> vipLoginPointGDS = GetGDS<WordFilterGDS> ("GDS_filter_char");
-		foreach (WordFilterGDS wordFilterGDS in vipLoginPointGDS) {
+		List<WordFilterGDS> words = GetGDS<WordFilterGDS> ("GDS_filter_char");
+		foreach (WordFilterGDS wordFilterGDS in words) {
 			WordFilterSystem.Ins.AddWord (wordFilterGDS.STR_CONTENT);
 		}
 	}
@@ -536,9 +536,9 @@ public class GDSManager : Proxy
 		csv.defineColumns(typeof(FieldBuildingGDS));
 		List<FieldBuildingGDS> fieldBuilding = GetGDS<FieldBuildingGDS>( "GDS_field_building" );
 		fieldBuildingGDS = new Dictionary<int, FieldBuildingGDS>();
-		foreach( FieldBuildingGDS mate in fieldBuilding )
+		foreach( FieldBuildingGDS row in fieldBuilding )
 		{
-			fieldBuildingGDS.Add( mate.FIELD_BUILDING_ID, mate );
+			fieldBuildingGDS.Add( row.FIELD_BUILDING_ID, row );
 		}
 	}
 
