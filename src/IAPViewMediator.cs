@@ -61,21 +61,21 @@ public class IAPViewMediator : GKContentMediator
 		if (IAPView != null)
 		{
 			List<IapVO> iapList = PaymentProxy.Instance.getIapList(type);
-			// Despite its name, "same" is true when the list differs: the count has changed, or an
-			// Id is new, or a LimitLeft has changed. Only then is the view rebuilt.
-			bool same = (IAPView.preIDList.Count != iapList.Count);
-			if (!same)
+			// The list has changed when the count differs, an Id is new or a LimitLeft has changed.
+			// Only then is the view rebuilt.
+			bool changed = (IAPView.preIDList.Count != iapList.Count);
+			if (!changed)
 			{
 				foreach (IapVO iapVO in iapList)
 				{
 					if (!IAPView.preIDList.ContainsKey(iapVO.Id) || IAPView.preIDList[iapVO.Id] != iapVO.LimitLeft)
 					{
-						same = true;
+						changed = true;
 						break;
 					}
 				}
 			}
-			if (same)
+			if (changed)
 			{
 				IAPView.clearData();
 				IAPView.initData(type);

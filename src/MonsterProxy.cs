@@ -64,10 +64,10 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
         return "None";
     }
 
-    public void loadAvatarAnimator(int avatar, UnityEngine.Object obj,UnityEngine.GameObject indictor, Action<UnityEngine.GameObject> callback)
+    public void loadAvatarAnimator(int avatar, UnityEngine.Object owner,UnityEngine.GameObject indictor, Action<UnityEngine.GameObject> callback)
     {
         string textureName = "monster_level_" + avatar;
-        Bundles.Instance.LoadAsset(obj, textureName, typeof(UnityEngine.GameObject),
+        Bundles.Instance.LoadAsset(owner, textureName, typeof(UnityEngine.GameObject),
             delegate(UnityEngine.Object receive)
             {
                 if (textureName != "monster_level_" + avatar)
@@ -166,8 +166,7 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
     {
         // A throwaway view object is built with id 0 only to read the type of typeID. Type 2 is a
         // fog tower, 3 a merchant and 4 a merchant station.
-        int type = getMonster(0, typeID).type; 
-        return type == 2;
+        return getMonster(0, typeID).type == 2;
     }
 
     public bool isInitMonsterPoolFull()
@@ -309,7 +308,7 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
           null, delegate(UnityEngine.GameObject obj)
           {
               // The loaded asset is a prefab, and every caller gets its own copy.
-              GameObject go = GameObject.Instantiate(obj) as GameObject;
+              GameObject go = GameObject.Instantiate(obj);
               Monster monster = go.GetComponent<Monster>();
               if (callBack != null)
               {
@@ -351,14 +350,12 @@ public class MonsterProxy : SELSAVIO.MVC.Proxy
 
     public bool isMapMerchant(int typeID)
     {
-        int type = getMonster(0, typeID).type;
-        return type == 3;
+        return getMonster(0, typeID).type == 3;
     }
 
     public bool isMapMerchantStation(int typeID)
     {
-        int type = getMonster(0, typeID).type;
-        return type == 4;
+        return getMonster(0, typeID).type == 4;
     }
 
     public string getMonsterName(MonsterGDS _monstergds)

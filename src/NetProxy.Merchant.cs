@@ -10,7 +10,7 @@ using GKClient;
 public partial class NetProxy : Proxy {
 
 	/**  获取商人商店的商品数据 */
-	public void OnGetMerchantItemList(MapCellVO vo, Action callBack, Action errorCallback, bool init = false, NetIndicatorVO VO = null) {
+	public void OnGetMerchantItemList(MapCellVO vo, Action callBack, Action errorCallback, bool init = false, NetIndicatorVO indicator = null) {
 
 		Dictionary<string, object> postData = new Dictionary<string, object>();
 
@@ -22,7 +22,7 @@ public partial class NetProxy : Proxy {
 			vo = new MapCellVO { merchant = new MapMerchantVO() };
 		}
 		// The indicator is shown before the send so it is up while the request is in flight.
-		NetIndicatorManager.Instance.ShowIndicator(NetAPI.GET_MERCHANT_ITEM_LIST, VO);
+		NetIndicatorManager.Instance.ShowIndicator(NetAPI.GET_MERCHANT_ITEM_LIST, indicator);
 		GKNet.Instance.Send<ReceiveMerchantItemListVO>(
 			NetAPI.GAME_SERVER,
 			NetAPI.GET_MERCHANT_ITEM_LIST,
@@ -85,7 +85,7 @@ public partial class NetProxy : Proxy {
 	}
 
 	/** 与商人交易 */
-	public void OnExchangeMerchantItem(long monsterId, int id, int itemId, string itemName, int count, Vector3 position)
+	public void OnExchangeMerchantItem(long monsterId, int merchantItemId, int itemId, string itemName, int count, Vector3 position)
 	{
 
 		Dictionary<string, object> postData = new Dictionary<string, object>();
@@ -93,7 +93,7 @@ public partial class NetProxy : Proxy {
 		//商人所在的monster_id
 		postData["monster_id"] = monsterId;
 		//商品在后台数据库的下标(必填)
-		postData["merchant_item_id"] = id;
+		postData["merchant_item_id"] = merchantItemId;
 
 
 		// itemId, itemName, count and position are used only locally, for the effect and toaster;
