@@ -108,7 +108,7 @@ public class SmallGame : GKContent
     public void InitHelpContent()
     {
         // Replaces the prefab reference with a live instance parented to this screen.
-        helpContent = Instantiate(helpContent) as UIHelpContent;
+        helpContent = Instantiate(helpContent);
         helpContent.transform.parent = transform;
         helpContent.transform.Reset();
         helpContent.transform.localPosition = new Vector3(300, -190, 0);
@@ -143,7 +143,7 @@ public class SmallGame : GKContent
                         // never shown at once.
                         DestroyImmediate(monsterAvatar.gameObject);
                     }
-                    obj = Instantiate(obj) as GameObject;
+                    obj = Instantiate(obj);
                     obj.transform.parent = tweenAlphaMonster.transform;
                     obj.layer = LayerMask.NameToLayer("UI");// For graphics showing
                     obj.transform.localRotation = Quaternion.Euler(-90, 0, 0);
@@ -176,7 +176,7 @@ public class SmallGame : GKContent
     /// <summary>
     /// Hide the indicator in small monster content view.
     /// </summary>
-    private void InitIndiacator()
+    private void InitIndicator()
     {
         // Hides any child Indicator left active inside this content view.
         Indicator indicator = gameObject.GetComponentInChildren<Indicator>();
@@ -227,7 +227,7 @@ public class SmallGame : GKContent
     {
         this.info = info;
 
-        InitIndiacator();
+        InitIndicator();
 
         InitMonster();
         setSwordCount();
@@ -280,11 +280,11 @@ public class SmallGame : GKContent
                 lblFreeAttack.gameObject.SetActive(false);
             }
 
-            int nextTimespl = Utils.getToNextDaySeconds();
-            lblTimeValue.text = Formatter.FormatTime(nextTimespl, false);
+            int secondsToNextDay = Utils.getToNextDaySeconds();
+            lblTimeValue.text = Formatter.FormatTime(secondsToNextDay, false);
             // At the daily rollover the countdown stops, and monster info is fetched again 1.2 s
             // later so the free attack is picked up.
-            if (nextTimespl <= 1)
+            if (secondsToNextDay <= 1)
             {
                 CancelInvoke("UpdateCostSwordCount");
                 Invoke("GetMonsterInfo", 1.2f);
@@ -319,8 +319,8 @@ public class SmallGame : GKContent
 
         SmallGameChest view = (SmallGameChest)item;
 
-        SmallGameItem info = SmallGameItemList[index];
-        view.setData(index, info.itemID, info.number, info.mode, info.isOpen, info.isCollected);
+        SmallGameItem entry = SmallGameItemList[index];
+        view.setData(index, entry.itemID, entry.number, entry.mode, entry.isOpen, entry.isCollected);
 
         return item;
     }
@@ -483,7 +483,7 @@ public class SmallGame : GKContent
             if(chest != null){
                 chest.enableButton();
             }
-        }, (SELSAVIO.Net.ServerPacket.Error receive)=>{
+        }, (SELSAVIO.Net.ServerPacket.Error error)=>{
             if(chest != null){
                 chest.enableButton();
                 // Rolls back the optimistic slot and can_claim change made above, then refreshes
@@ -500,13 +500,13 @@ public class SmallGame : GKContent
                 {
                     info.api.can_claim = 0;
                 }
-                SendUpdateMonsterInofNotification();
+                SendUpdateMonsterInfoNotification();
             }
-            GKAlert.Show(receive.error_msg, string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
+            GKAlert.Show(error.error_msg, string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
         });
         // Refreshes right away so the optimistic state is shown while the request is still
         // pending.
-        SendUpdateMonsterInofNotification();
+        SendUpdateMonsterInfoNotification();
     }
 
         
@@ -533,7 +533,7 @@ public class SmallGame : GKContent
                 HIdeDialogIndicator();
                 if (this == null)return;
                 Utils.enabledButton(btnMaxAttack);
-            }, (SELSAVIO.Net.ServerPacket.Error receive) =>
+            }, (SELSAVIO.Net.ServerPacket.Error error) =>
             {
                 HIdeDialogIndicator();
                 if (this == null)return;
@@ -541,10 +541,10 @@ public class SmallGame : GKContent
                 isPlayWalkAnimation = false;
                 Utils.enabledButton(btnMaxAttack);
                 // This error code opens the payment dialog instead of showing the server message.
-                if (receive.error_no == 35013) {
+                if (error.error_no == 35013) {
                     showPaymentDialog();
                 } else {
-                    GKAlert.Show(receive.error_msg, string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
+                    GKAlert.Show(error.error_msg, string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
                 }
             });
         }, () =>
@@ -577,17 +577,17 @@ public class SmallGame : GKContent
 
     private void setSwordCount()
     {
-        Transform parentOfMaxAttack = lblSwordCount.transform.parent;
+        Transform swordGroup = lblSwordCount.transform.parent;
         lblSwordCount.text = ExtraMethods.FormatWithComma(info.api.swords);
 
-        Transform btnOfSwordCount = parentOfMaxAttack.Find("button");
+        Transform btnOfSwordCount = swordGroup.Find("button");
         Vector3 pos = lblHave.transform.localPosition;
         // Lays items out left to right from the button's x, centring each label on its half width.
         // For a button at x = 0 and a label 100 wide, the label centre is 0 + 22 + 50 = 72.
         pos.x = btnOfSwordCount.localPosition.x + 22 + lblHave.width * 0.5f;
         lblHave.transform.localPosition = pos;
 
-        Transform Icon = parentOfMaxAttack.Find("ico");
+        Transform Icon = swordGroup.Find("ico");
         pos = Icon.localPosition;
         pos.x = lblHave.transform.localPosition.x + lblHave.width * 0.5f + 18;
         Icon.localPosition = pos;
@@ -615,26 +615,24 @@ public class SmallGame : GKContent
         if (isAdvanceMode())
         {
             lblMaxAttack.text = I18n.T("common.back_primarymode");
-            btnMaxAttack.GetComponent<UIButton>().normalSprite = "greenbtn";
+            btnMaxAttack.normalSprite = "greenbtn";
         }
         else
         {
             lblMaxAttack.text = I18n.T("common.maxattack");
-            btnMaxAttack.GetComponent<UIButton>().normalSprite = "yellowbtn";
+            btnMaxAttack.normalSprite = "yellowbtn";
         }
     }
 
     private void setAttackButton()
     {
-        int aCost = consume();
-        
-        lblCostVale.text = ExtraMethods.FormatWithComma(aCost);
+        lblCostVale.text = ExtraMethods.FormatWithComma(consume());
 
         Transform parent = lblCostVale.transform.parent;
-        Transform btnOfSwordCount = parent.Find("button");
+        Transform btnOfCost = parent.Find("button");
         Vector3 pos = lblCostVale.transform.localPosition;
         // Mirror of setSwordCount: here items are placed right to left, ending at the button's x.
-        pos.x = btnOfSwordCount.localPosition.x - 25 - lblCostVale.width * 0.5f;
+        pos.x = btnOfCost.localPosition.x - 25 - lblCostVale.width * 0.5f;
         lblCostVale.transform.localPosition = pos;
 
         Transform Icon = parent.Find("Sprite");
@@ -647,7 +645,7 @@ public class SmallGame : GKContent
         lblCost.transform.localPosition = pos;
 
         int maxBgWidth = lblCostVale.width + Icon.GetComponent<UISprite>().width + lblCost.width + 58 * 2;
-        btnOfSwordCount.GetComponent<UISprite>().width = maxBgWidth;
+        btnOfCost.GetComponent<UISprite>().width = maxBgWidth;
         
     }
 
@@ -801,7 +799,7 @@ public class SmallGame : GKContent
 
                 for (int i = 0; i < count; i++) {
                     Dictionary <string, int> reward = info.api.rewards [i];
-                    int slotid = (int)reward [dictKey_SlotID];
+                    int slotid = reward [dictKey_SlotID];
                     if (slotid > 0) {
                         maxSlotId = slotid - 1;
                         normalSmallGameChests [maxSlotId].setData (maxSlotId, reward ["item_id"], reward ["item_num"], info.api.attack_mode, true, true);
@@ -923,7 +921,7 @@ public class SmallGame : GKContent
                 tweenAlpha.Play ();
             } else {
                 // A random tilt between -20 and -9 degrees for the slash sprites.
-                float rotation = UnityEngine.Random.Range (-20f, -09f);
+                float rotation = UnityEngine.Random.Range (-20f, -9f);
                 tf.localRotation = Quaternion.Euler (new Vector3 (0, 0, rotation));
                 TweenHeight tweenHeight = tf.GetComponent<TweenHeight> ();
                 tweenHeight.ResetToBeginning ();
@@ -993,10 +991,10 @@ public class SmallGame : GKContent
             {
                 chests = normalSmallGameChests;
             }
-            foreach (KeyValuePair<string, int> dic in receive) {
+            foreach (KeyValuePair<string, int> pair in receive) {
                 // Reward keys are item ids stored as strings. Every chest holding that item
                 // contributes a start position.
-                int itemId = Convert.ToInt32(dic.Key);
+                int itemId = Convert.ToInt32(pair.Key);
                 foreach (SmallGameChest chest in chests)
                 {
                     if (chest.itemID == itemId)
@@ -1023,11 +1021,11 @@ public class SmallGame : GKContent
         // ends up on top of the list. With 3 rewards the delays are 0.3 s, 0.15 s and 0 s.
         int totalCount = receive.Count - 1;
         int index = 0;
-        foreach (KeyValuePair<string, int> dic in receive) {
-            int itemId = Convert.ToInt32(dic.Key);
+        foreach (KeyValuePair<string, int> pair in receive) {
+            int itemId = Convert.ToInt32(pair.Key);
             // When the rewards come from an attack, resPos holds a single Vector3.zero that every
             // fly effect starts from.
-            StartCoroutine(AddSmallGameItemtoListview(itemId, dic.Value, totalCount - index, resPos[isClaim ? index : 0], orthographicSize));
+            StartCoroutine(AddSmallGameItemtoListview(itemId, pair.Value, totalCount - index, resPos[isClaim ? index : 0], orthographicSize));
             index++;
         }
         
@@ -1080,7 +1078,7 @@ public class SmallGame : GKContent
     {
         yield return new WaitForSeconds(seconds);
 
-        SendUpdateMonsterInofNotification();
+        SendUpdateMonsterInfoNotification();
 
         if (isClaim)
         {
@@ -1104,7 +1102,7 @@ public class SmallGame : GKContent
         }
     }
 
-    protected void SendUpdateMonsterInofNotification()
+    protected void SendUpdateMonsterInfoNotification()
     {
         Facade.Instance.SendNotification(new DefaultNotication("update_cave_monster_info"));
     }
