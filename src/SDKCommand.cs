@@ -16,9 +16,9 @@ public class SDKCommand : SimpleCommand
 		switch (notification.Name)
 		{
 			case "SDK_LOGIN_SUCCESS":
-				SDKNotification sdkNotication = notification as SDKNotification;
+				SDKNotification sdkNotification = notification as SDKNotification;
 				NetProxy netProxy = Facade.RetrieveProxy("NetProxy") as NetProxy;
-				if (sdkNotication.result)
+				if (sdkNotification.result)
 				{
 
 

@@ -119,12 +119,12 @@ public class ScreenCenterFlyEffect : FlyEffect
 	private IEnumerator collectionExpPower(string spriteName,Vector3 position, int i)
 	{
 		yield return new WaitForSeconds(1f + i*0.1f);
-		GameObject effect = Instantiate( collectEffectPrefab ) as GameObject;
+		GameObject effect = Instantiate( collectEffectPrefab );
 		effect.transform.parent = MainGame.Instance.chrome.transform;
 		effect.transform.Reset();
 		ParticleSystem ps = effect.GetComponent<ParticleSystem>();
 		ParticleSystem[] childPS = effect.GetComponentsInChildren<ParticleSystem>();
-		TweenPosition tp = effect.gameObject.AddComponent<TweenPosition>();
+		TweenPosition tp = effect.AddComponent<TweenPosition>();
 		// The added mid key at 0.5 → 0.15 bends the default linear curve. Smoothing every key
 		// gives an easing arc.
 		tp.animationCurve.AddKey(new Keyframe(0.5f, 0.15f));
@@ -186,6 +186,5 @@ public class ScreenCenterFlyEffect : FlyEffect
 		}
 		
 		GameObject.Destroy( ob);
-		ob = null;
 	}
 }

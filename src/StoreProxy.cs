@@ -80,17 +80,17 @@ public class StoreProxy : Proxy {
         // Grouping relies on the sort above to make each TAB one contiguous run.
         int current = -888;
         List<StoreVO> svos=null;
-        foreach(StoreGDS sgds2 in all){            
-            if(current != sgds2.TAB){
+        foreach(StoreGDS sgds in all){            
+            if(current != sgds.TAB){
                 if(svos != null){
                     _stores.Add(current,svos);                    
                 }
                 svos = new List<StoreVO>();
-                current = sgds2.TAB;
+                current = sgds.TAB;
             }
-            StoreVO sov = new StoreVO();
-            sov.Seed(sgds2);
-            svos.Add(sov);
+            StoreVO storeVO = new StoreVO();
+            storeVO.Seed(sgds);
+            svos.Add(storeVO);
         }
         //最后一个
         if(svos!=null && svos.Count>0){
