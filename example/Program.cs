@@ -22,8 +22,8 @@ public static class Program
 		{
 			return new Dictionary<string, Action<INotification>> {
 				{ LoadingNotication.NAME, delegate(INotification n) {
-					LoadingNotication l = (LoadingNotication)n;
-					Console.WriteLine("loading " + l.percent + "% " + l.step);
+					LoadingNotication loading = (LoadingNotication)n;
+					Console.WriteLine("loading " + loading.percent + "% " + loading.step);
 				} },
 				{ NetErrorNotication.NAME, delegate(INotification n) { Show(((NetErrorNotication)n).alertInfo); } },
 				{ ShowFrameNotication.NAME, delegate(INotification n) { Show(((ShowFrameNotication)n).data as AlertInfo); } },

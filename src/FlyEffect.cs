@@ -28,7 +28,7 @@ public class FlyEffect : MonoBehaviour
 		{
 			flyIcon = Resources.Load<GameObject>(FLY_ICON_PATH).GetComponent<FlyIcon>();
 		}
-		FlyIcon icon = Instantiate(flyIcon) as FlyIcon;
+		FlyIcon icon = Instantiate(flyIcon);
 		icon.transform.parent = transform;
 		icon.transform.localScale = Vector3.one * (orthographicSize / 10f);
 		icon.gameObject.SetActive(true);

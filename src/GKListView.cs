@@ -74,7 +74,7 @@ public class GKListView : MonoBehaviour
 	/// <summary>A new item copied from the template and put into the list content.</summary>
 	public IListItem CreateNewItem(ViewListItem template)
 	{
-		ViewListItem item = Instantiate(template) as ViewListItem;
+		ViewListItem item = Instantiate(template);
 		item.transform.parent = Content.transform;
 		item.transform.localScale = Vector3.one;
 		item.gameObject.SetActive(true);

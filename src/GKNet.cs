@@ -226,12 +226,12 @@ public class GKNet
 			if (link.closing) return;
 			link.closing = true;
 			if (links.ContainsKey(server) && links[server] == link) links.Remove(server);
-			Action again;
-			if (error == GKWebSocketErrors.CLOSE && reconnectHandlers.TryGetValue(server, out again))
+			Action reconnect;
+			if (error == GKWebSocketErrors.CLOSE && reconnectHandlers.TryGetValue(server, out reconnect))
 			{
 				Link next = new Link { url = link.url };
 				links[server] = next;
-				next.queue = Connect(server, next, again);
+				next.queue = Connect(server, next, reconnect);
 				return;
 			}
 			Facade.Instance.SendNotification(new NetErrorNotication(null, error, null));

@@ -22,7 +22,7 @@ public class HelperProxy : Proxy
 	{
 		workerBar.Clear();
 		foreach (Worker w in CityProxy.Instance.City.workers) {
-			HelperConstants kind = (HelperConstants)(int)w.type;
+			HelperConstants kind = (HelperConstants)w.type;
 			if (!workerBar.ContainsKey(kind)) {
 				workerBar[kind] = new List<Worker>();
 			}

@@ -28,7 +28,7 @@ namespace SELSAVIO.MVC
 			{
 				RegisterAttribute attr = (RegisterAttribute)Attribute.GetCustomAttribute(view.GetType(), typeof(RegisterAttribute));
 				if (attr == null) continue;
-				mediator = (Mediator)Activator.CreateInstance(attr.MediatorType, (object)view);
+				mediator = (Mediator)Activator.CreateInstance(attr.MediatorType, view);
 				Facade.Instance.RegisterMediator(mediator);
 				return;
 			}
