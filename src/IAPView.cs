@@ -367,7 +367,7 @@ public class IAPView : BaseListView
 
 	public void timeRefreshIapList()
 	{
-		PaymentProxy.Instance.InitIAPForUI(ShowDialogIndicator, HIdeDialogIndicator);
+		PaymentProxy.Instance.InitIAPForUI(ShowDialogIndicator, HideDialogIndicator);
 	}
 	
 	public void delayTimeRefreshIapList()
@@ -389,14 +389,14 @@ public class IAPView : BaseListView
 		NetIndicatorManager.Instance.ShowCustomIndicator("IAPVIEW_INDICATOR", dialog, indicator);
 	}
 
-	public void HIdeDialogIndicator()
+	public void HideDialogIndicator()
 	{
 		GameObject dialog = null;
 		if (this != null )
 		{
 			dialog = this.gameObject;
 		}
-		NetIndicatorManager.Instance.HIdeCustomIndicator("IAPVIEW_INDICATOR", dialog);
+		NetIndicatorManager.Instance.HideCustomIndicator("IAPVIEW_INDICATOR", dialog);
 	}
 
 	/// <summary>
@@ -406,7 +406,7 @@ public class IAPView : BaseListView
 	{
 		if (PaymentProxy.Instance.isIAPInitialized())
 		{
-			HIdeDialogIndicator();
+			HideDialogIndicator();
 			timeRefreshIapList();
 			CancelInvoke("checkIAPInitializ");
 		}
@@ -446,7 +446,7 @@ public class IAPView : BaseListView
 		// Still polling means the indicator is still showing, so it is hidden here.
 		if (IsInvoking("checkIAPInitializ"))
 		{
-			HIdeDialogIndicator();
+			HideDialogIndicator();
 		}
 		CancelInvoke();
 	}

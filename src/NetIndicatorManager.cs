@@ -40,7 +40,7 @@ public class NetIndicatorManager
 		indicator.SetActive(true);
 	}
 
-	public void HIdeCustomIndicator(string key, GameObject root)
+	public void HideCustomIndicator(string key, GameObject root)
 	{
 		GameObject indicator;
 		if (!custom.TryGetValue(key, out indicator)) return;

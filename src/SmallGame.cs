@@ -530,12 +530,12 @@ public class SmallGame : GKContent
             SmallGameProxy.Instance.SwitchMode( isAdvanceMode() ? 0 : 1, () =>
             {
               
-                HIdeDialogIndicator();
+                HideDialogIndicator();
                 if (this == null)return;
                 Utils.enabledButton(btnMaxAttack);
             }, (SELSAVIO.Net.ServerPacket.Error error) =>
             {
-                HIdeDialogIndicator();
+                HideDialogIndicator();
                 if (this == null)return;
                 
                 isPlayWalkAnimation = false;
@@ -550,7 +550,7 @@ public class SmallGame : GKContent
         }, () =>
         {
            
-            HIdeDialogIndicator();
+            HideDialogIndicator();
             if (this == null)return;
             
             Utils.enabledButton(btnMaxAttack);
@@ -572,7 +572,7 @@ public class SmallGame : GKContent
 
     public void GetMonsterInfo()
     {
-        SmallGameProxy.Instance.GetMonsterInfo(ShowDialogIndicator,HIdeDialogIndicator);
+        SmallGameProxy.Instance.GetMonsterInfo(ShowDialogIndicator,HideDialogIndicator);
     }
 
     private void setSwordCount()
@@ -1121,14 +1121,14 @@ public class SmallGame : GKContent
         NetIndicatorManager.Instance.ShowCustomIndicator("SMALLGAME_INDICATOR", root, indicator);
     }
     
-    public void HIdeDialogIndicator()
+    public void HideDialogIndicator()
     {
         GameObject root = null;
         if (this != null)
         {
             root = gameObject;
         }
-        NetIndicatorManager.Instance.HIdeCustomIndicator("SMALLGAME_INDICATOR", root);
+        NetIndicatorManager.Instance.HideCustomIndicator("SMALLGAME_INDICATOR", root);
     }
 
     #endregion
